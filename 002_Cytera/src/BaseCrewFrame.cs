@@ -1,0 +1,10 @@
+using Cytera.Core;
+using Cytera.MobileNetwork;
+using UnityEngine;
+
+/// <summary>
+/// Empty base class shared by the crew frames.
+/// </summary>
+public abstract class BaseCrewFrame : InitDependentMonoBehavior
+{
+}

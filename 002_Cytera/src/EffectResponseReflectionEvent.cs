@@ -1,0 +1,38 @@
+using Cytera.Core;
+using UnityEngine;
+
+public class EffectResponseReflectionEvent : EffectResponseEvent
+{
+	public const float REFLECT_DELAY_SECS = 0.15f;
+
+	private bool mMissed;
+
+	public EffectResponseReflectionEvent(BaseEffect effect)
+		: base(effect)
+	{
+	}
+
+	public bool IsMissed()
+	{
+		return mMissed;
+	}
+
+	public void SetMiss(bool state)
+	{
+		mMissed = state;
+	}
+
+	/// <summary>
+	/// Returns "Deflection" while mMissed is false, which is the default, and "Reflection" while it
+	/// is true.
+	/// </summary>
+	public override string GetSequencerName()
+	{
+		return (!mMissed) ? "Deflection" : "Reflection";
+	}
+
+	public override bool ExecuteHandler(object obj)
+	{
+		return ((HandlerPackage<EffectResponseReflectionEvent>)obj).handler(this);
+	}
+}

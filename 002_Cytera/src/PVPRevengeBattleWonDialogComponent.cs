@@ -1,0 +1,6 @@
+public class PVPRevengeBattleWonDialogComponent : TwoButtonConstructedComponent 
+{
+	public UILabel TrophyAmount;
+	public UILabel DefeatedEnemyLabel;
+	public UILabel TrophyHintLabel;
+}

@@ -1,0 +1,41 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+public class TargetSelectorRandom : ITargetSelector
+{
+    public GameObject SelectTarget(GameObject actor, List<GameObject> targetList)
+    {
+
+        // Empty list gives null and a single target is returned even if avoided.
+        if( targetList.Count == 0)
+            return null;
+
+        if( targetList.Count == 1 )
+            return targetList[0];
+
+        GameObject avoidedTarget = null;
+
+        // pick a random target
+        targetList.Sort(delegate(GameObject x, GameObject y)
+        {
+            return GameConstants.RANDOM.Next(-1, 1);
+        });
+
+        for (int i = 0; i < targetList.Count; i++)
+        {
+            GameObject target = targetList[i];
+            if (CardUtils.IsAvoidedTarget(actor, target))
+            {
+                avoidedTarget = avoidedTarget ?? target;
+            }
+            else
+            {
+                return target;
+            }
+        }
+
+        // If every target is avoided, the first one met in the shuffled order is returned.
+        return avoidedTarget ?? targetList[0];
+    }
+}
