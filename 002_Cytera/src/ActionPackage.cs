@@ -12,6 +12,8 @@ public enum ActionPackageType
     CounterAttack,   // in the midst of a counter attack
     ReactionAttack,  // in the midst of a reaction attack
     AlertAttack,     // in the midst of an alert attack
+    Forced,          // made at the target an effect forces on the card
+    Preemptive,      // a passive power acting before the regular turn
 }
 
 /// <summary> Container class for preparing/picking a card action </summary>

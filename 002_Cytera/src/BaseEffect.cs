@@ -278,7 +278,7 @@ public class BaseEffect
 	{
 	}
 
-	protected Color GetTextColor(int delta)
+	protected Color GetTextColor(int delta = 0)
 	{
 		if (delta > 0) return GameConstants.FLYTEXT_POSITIVE_COLOR;
 		if (delta < 0) return GameConstants.FLYTEXT_NEGATIVE_COLOR;

@@ -14,4 +14,9 @@ public abstract class BasePVPContext : SceneContext
 	{
 		get { return PVPSceneManager.Instance; }
 	}
+
+	protected PVPSceneManager sceneMgr
+	{
+		get { return PVPSceneManager.Instance; }
+	}
 }

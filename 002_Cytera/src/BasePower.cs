@@ -28,7 +28,7 @@ public abstract class BasePower : MonoBehaviour
 	protected float 							mPowerSourceAdditionWithTag;
 	protected float								mPowerSourceAdditionWithoutTag;
 	protected int								mPowerRange = 0;
-	protected TargetingAI						mAIOverride = null;
+	protected TargetingAI						mAIOverride = TargetingAI.Default;
 	bool 										mInitialized = false;
 
 	protected List<string>						mPowerTags;

@@ -225,7 +225,7 @@ public class BattleManager : MonoBehaviour
     private void SetTurnManager()
     {
         // Any turn type other than Alternating falls back to the round order manager.
-        if (_battleContext.TurnType() == TurnManagerType.Alternating)
+        if (_battleContext.TurnType() == TurnType.Alternating)
         {
             _turnManager = new TurnManagerAlternating(_battleContext.FirstPlayer());
         }

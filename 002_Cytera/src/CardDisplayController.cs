@@ -38,7 +38,7 @@ public abstract class CardDisplayController : MonoBehaviour
 	/// This is evaluated once per instance at construction time, so phones get small textures;
 	/// detail and helper cards override it to Normal.
 	/// </summary>
-	protected TextureResourceId.Size textureSize = (DeviceProfileManager.CurrentScreenCategory == Device.Category.phone) ? TextureResourceId.Size.Small : TextureResourceId.Size.Normal;
+	protected TextureResourceId.Size textureSize = (DeviceProfileManager.CurrentScreenCategory == DeviceScreenCategory.SD) ? TextureResourceId.Size.Small : TextureResourceId.Size.Normal;
 }
 
 public class CrateController : CardDisplayController

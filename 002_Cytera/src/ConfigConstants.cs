@@ -193,6 +193,7 @@ public class ConfigConstants
 	/// whitelist.
 	/// </summary>
 	public const string TRAN_MAX_QUEUE_SIZE					= "TRAN_MAX_QUEUE_SIZE";
+	public const string DEBUG_TRANSACTIONS					= "DEBUG_TRANSACTIONS";
 
 	/**
 	* Gamelogger

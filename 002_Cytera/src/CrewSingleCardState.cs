@@ -7,7 +7,7 @@ public class CrewSingleCardState : BaseCrewContext
     private PlayerCardInstance _cardSelected;
     private PlayerCardInstance _cardToTrain;
 
-    public CrewSingleCardState(BaseCardInstance cardSelected, PlayerCardInstance cardToTrain)
+    public CrewSingleCardState(BaseCardInstance cardSelected, PlayerCardInstance cardToTrain = null)
     {
         this._cardToTrain = cardToTrain;
         this._cardSelected = cardSelected as PlayerCardInstance;

@@ -1,4 +1,5 @@
 using UnityEngine;
+using Cytera.Core;
 using System;
 
 /// <summary>

@@ -37,7 +37,7 @@ public class EffectForceTarget : BaseEffect
             priorityHandler = TargetCard().AddComponent<PriorityTargetComponent>();
         }
 
-        priorityHandler.Add(mAffectedTarget, mAttract ? PriorityTargetComponent.PriorityType.HIGH : PriorityTargetComponent.PriorityType.LOW);
+        priorityHandler.Add(mAffectedTarget, mAttract ? PriorityTargetComponent.PriorityType.Forced : PriorityTargetComponent.PriorityType.Avoided);
     }
 
     protected override void Do_RemoveEffect()
@@ -47,7 +47,7 @@ public class EffectForceTarget : BaseEffect
         {
             // Removal has to pass the same priority type as Add did, so mAttract must not change
             // between applying and removing.
-            priorityHandler.Remove(mAffectedTarget, mAttract ? PriorityTargetComponent.PriorityType.HIGH : PriorityTargetComponent.PriorityType.LOW);
+            priorityHandler.Remove(mAffectedTarget, mAttract ? PriorityTargetComponent.PriorityType.Forced : PriorityTargetComponent.PriorityType.Avoided);
         }
     }
 

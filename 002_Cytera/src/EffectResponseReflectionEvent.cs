@@ -17,7 +17,7 @@ public class EffectResponseReflectionEvent : EffectResponseEvent
 		return mMissed;
 	}
 
-	public void SetMiss(bool state)
+	public void SetMiss(bool state = true)
 	{
 		mMissed = state;
 	}

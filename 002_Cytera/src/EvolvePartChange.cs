@@ -21,7 +21,7 @@ public class EvolvePartChange : IPlayerChange
 
 	protected override void DoExecute()
 	{
-        PartsInventory partManager= GameManager.Player.InventoryManager().Parts();
+        SetContainer<PartsSet> partManager= GameManager.Player.InventoryManager().Parts();
 		// Removes one old part and adds one evolved part.
 		partManager.Remove(_oldPart);
 		partManager.Add(_newPart);

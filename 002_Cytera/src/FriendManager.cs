@@ -7,11 +7,14 @@ public class FriendManager
 {
     List<string> _heroCardBases;
     LinkedList<IMissionHelper> _wanderers;
+    List<FriendInstance> _allies;
+    int _maxFriends;
     List<CardPrototype> _heroSwapProtos;
 
     public FriendManager()
     {
         _wanderers = new LinkedList<IMissionHelper>();
+        _allies = new List<FriendInstance>();
         _heroCardBases = new List<string>();
         _heroSwapProtos = new List<CardPrototype>();
     }
@@ -41,6 +44,40 @@ public class FriendManager
     public void AddWanderer(IMissionHelper helper)
     {
         _wanderers.AddLast(helper);
+    }
+
+    public void AddAlly(FriendInstance friend)
+    {
+        _allies.Add(friend);
+    }
+
+    public List<FriendInstance> GetFriends()
+    {
+        return _allies;
+    }
+
+    public List<IMissionHelper> GetBattleAllies()
+    {
+        return _allies.Cast<IMissionHelper>().ToList();
+    }
+
+    /// <summary>
+    /// The whole wanderer pool, in pool order.
+    /// </summary>
+    public List<IMissionHelper> GetBattleWanderers()
+    {
+        return _wanderers.ToList();
+    }
+
+    public void ClearBattleLists()
+    {
+        _allies.Clear();
+        _wanderers.Clear();
+    }
+
+    public void ModifyMaxFriends(int delta)
+    {
+        _maxFriends += delta;
     }
 
     public void UseMissionHelper(IMissionHelper helper)

@@ -202,6 +202,7 @@ public class GameConstants
 	/// </summary>
 	public const int MAX_XP = 999999999;
 	public const int MAX_CREW = 4;
+	public const int ONE_HUNDRED_PERCENT = 100;
 	public const string SPEECH_TAG_SPEAKER = "speaker";
 
 	public const string AGE_GATE_KEY_ID = "id";

@@ -1,4 +1,5 @@
 using UnityEngine;
+using Cytera.Core;
 
 /// <summary>
 /// Card for a helper player that shows the helper's card together with the owner's name, trophies,

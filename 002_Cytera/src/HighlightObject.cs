@@ -35,7 +35,7 @@ public class HighlightObject : AbstractInstruction
         }
 
         Transform tBase = locationTransform;
-        GameObject newHighlight = Instantiate(prefab, tBase.position + objectOffset, tBase.rotation) as GameObject;
+        GameObject newHighlight = GameObject.Instantiate(prefab, tBase.position + objectOffset, tBase.rotation) as GameObject;
         newHighlight.name = id;
         newHighlight.transform.localScale = new Vector3(scale, scale, scale);
 
@@ -48,7 +48,7 @@ public class HighlightObject : AbstractInstruction
         Transform tIcon = newHighlight.transform.FindChild("HighlightingCircle/Icon");
 
         //create new material from sharedmaterial so all the highlighting circles don't share the same graphic
-        Material newTexture = (Material)Instantiate(tIcon.renderer.sharedMaterial);
+        Material newTexture = (Material)GameObject.Instantiate(tIcon.renderer.sharedMaterial);
 
         // Icon enum values pick columns in a 16-wide strip, for example Target = 4 gives an offset
         // of 4 * 0.0625 = 0.25.

@@ -302,10 +302,10 @@ public static class LevelGenerator
 
                 // The new piece's side of the joint always opens as a door or window, never left
                 // Open.
-                partConn.fillMode = (useDoors ? Connection.FillMode.Door : Connection.FillMode.Window);
+                partConn.fillMode = (useDoors ? Connection.FillMode.DoorToRoom : Connection.FillMode.Wall);
                 part.ApplyConnections();
 
-                toConn.fillMode = leaveDoor ? Connection.FillMode.Door : Connection.FillMode.Window;
+                toConn.fillMode = leaveDoor ? Connection.FillMode.DoorToRoom : Connection.FillMode.Wall;
                 toConn.ApplyFillMode();
 
                 level.AddPointsOfInterest(part);

@@ -22,10 +22,10 @@ public class ManageCCTextFont : MonoBehaviour {
     }
 
     private void SetFont() {
-        CultureGroup cultureGroup = LocaleData.GetCultureGroup(null);
+        LocaleData.CultureGroup cultureGroup = LocaleData.GetCultureGroup(null);
         // Western cultures keep the font set in the prefab; other groups switch to the unicode
         // font and its material, and nothing here switches back.
-        if (cultureGroup != CultureGroup.WESTERN) {
+        if (cultureGroup != LocaleData.CultureGroup.Western) {
             CCFont ccFont = unicodeFont;
             gameObject.GetComponent<CCText>().Font = ccFont;
             gameObject.GetComponent<MeshRenderer>().material = fontMaterial;

@@ -1,4 +1,5 @@
 using UnityEngine;
+using Cytera.Core;
 
 
 /// <summary>
@@ -114,7 +115,7 @@ public class MissionEventLaunchFrame : MonoBehaviour
 		// With no image name the texture keeps whatever it showed before.
 		if(!string.IsNullOrEmpty(missionEvent.Image))
 		{
-			NGUITextureUtils.ReplaceTexture(eventImage, new ResourceId(missionEvent.Image, "MissionImages"));
+			NGUITextureUtils.ReplaceTexture(eventImage, new TextureResourceId(missionEvent.Image, "MissionImages"));
 		}
 	}
 

@@ -11,6 +11,7 @@ using Cytera.Core;
 /// </summary>
 public class MissionOperationInstance : IMissionInstance, IEnergyDeductor, IPlayerData
 {
+	public enum DifficultyEnum { Easy = GameConstants.DIFFICULTY_EASY, Medium = GameConstants.DIFFICULTY_MEDIUM, Hard = GameConstants.DIFFICULTY_HARD }
 	private readonly MissionChapterInstance _parent;
     private readonly MissionOperationPrototype _prototype;
 

@@ -16,6 +16,12 @@ public class MissionSceneManager : ISceneManager
 	public UICenterOnChild centering;
 	public UIScrollView worldScrollView;
 	public UIGrid worldGrid;
+	public GameObject eventSelectContainer;
+	public UIGrid eventPackGrid;
+	public GameObject eventLaunchContainer;
+	public UIGrid eventLaunchGrid;
+	public UIScrollView eventLaunchDragPanel;
+	public MissionOperationLaunchFocus missionOperationLaunchFocus;
     public ScrollingNavigationDots navigationDots;
     public UnityEngine.Color specialMissionColor;
 	public MissionOperationController operationContainerPrefab;
@@ -60,7 +66,7 @@ public class MissionSceneManager : ISceneManager
 
 		_containers = new List<GameObject>()
 		              { 
-						  worldSelectContainer };
+						  worldSelectContainer, eventSelectContainer, eventLaunchContainer };
 		if (worldGrid != null)
 		{
             worldGrid.GetComponent<UICenterOnChild>().onStartSpring = OnWorldCentered;

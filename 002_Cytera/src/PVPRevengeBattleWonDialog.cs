@@ -30,7 +30,7 @@ public class PVPRevengeBattleWonDialog : BaseStandardDialog
 	public void SetData(BasePVPRewards rewards, string opponentName)
 	{
 		DialogComp.DefeatedEnemyLabel.text = GameManager.TextManager.GetTextByKeyWithReplacedToken("PVP_BATTLE_REVENGE_WON_DEFEATED_LABEL", "OpponentName", opponentName);
-		DialogComp.TrophyAmount.text = rewards.TrophiesEarned() + " " + GameManager.TextManager.GetText("PVP_BATTLE_ARENA_WON_TROPHY_LABEL");
+		DialogComp.TrophyAmount.text = rewards.PVPMoneyWon() + " " + GameManager.TextManager.GetText("PVP_BATTLE_ARENA_WON_TROPHY_LABEL");
 	}
 
 	private void HandleBuy()

@@ -4,8 +4,15 @@ using Cytera.Valrevex.Common.DataModel;
 public class PVPSceneManager : ISceneManager
 {
 	public ActivatableIDMonoBehavior mainFramePrefab;
+	public GameObject crateConfirmContainer;
+	public PVPCrateConfirmFrame crateConfirmFrame;
+	public GameObject crateOpenContainer;
+	public CrateOpenFrame crateOpenFrame;
+	public GameObject shieldSelectContainer;
+	public PVPShieldSelectFrame shieldSelectFrame;
 	
 	private ActivatableIDMonoBehavior _mainFrame;
+	private GameObject _showingFrame;
 	private static PVPSceneManager _instance;
 
 	public static PVPSceneManager Instance
@@ -33,6 +40,20 @@ public class PVPSceneManager : ISceneManager
 			}
 			return _mainFrame;
 		}
+	}
+
+	/// <summary>
+	/// Hides the main frame and the frame shown last, then shows newFrame.
+	/// </summary>
+	public void SwapFrames(GameObject newFrame)
+	{
+		PVPMainFrame.gameObject.SetActive(false);
+		if (_showingFrame != null)
+		{
+			_showingFrame.SetActive(false);
+		}
+		_showingFrame = newFrame;
+		_showingFrame.SetActive(true);
 	}
 
 }

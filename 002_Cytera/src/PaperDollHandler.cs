@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using BattleHelper;
+using static BattleHelper;
 using Cytera.Core;
 
 public class PaperDollHandler : MonoBehaviour, IFlyingTextActor {

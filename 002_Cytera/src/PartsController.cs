@@ -1,4 +1,5 @@
 using UnityEngine;
+using Cytera.Core;
 
 public class PartsController : CardDisplayController
 {

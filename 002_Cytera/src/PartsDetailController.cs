@@ -1,4 +1,5 @@
 using System;
+using Cytera.Core;
 using UnityEngine;
 
 /// <summary>

@@ -1,6 +1,6 @@
 using UnityEngine;
 using System.Collections;
-using BattleHelper;
+using static BattleHelper;
 using Cytera.Core;
 
 /// <summary>

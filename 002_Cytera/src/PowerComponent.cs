@@ -51,7 +51,8 @@ public abstract class PowerComponent:MonoBehaviour
         TargetPowerValue,
         TargetAffectedAttribute,
         One,
-        TaggedAllyCount
+        TaggedAllyCount,
+        None
     }
 	
 	//Intended moreso for non-full party members

@@ -1,5 +1,5 @@
 using UnityEngine;
-using BattleHelper;
+using static BattleHelper;
 using Cytera.Core;
 
 /// <summary>

@@ -1,5 +1,5 @@
 using UnityEngine;
-using BattleHelper;
+using static BattleHelper;
 
 public class RestartSceneContext : SceneContext
 {

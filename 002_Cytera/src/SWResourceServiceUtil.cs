@@ -160,7 +160,7 @@ public static class SWResourceServiceUtil
 		// so early blueprint requests may find none.
 		coroutineService.ProcessWork(
 			blueManifest.GetResource<TextAsset>(
-				new ResourceId("manifest"), 
+				new ResourceId("manifest", null), 
 				delegate(ResourceId aid, TextAsset rsrc) {
 					try
 					{

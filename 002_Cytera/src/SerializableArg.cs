@@ -67,17 +67,17 @@ public class SerializableArg
     }
 }
 
-public class SerializableArgListUtils
+public static class SerializableArgListUtils
 {
     /// <summary>
     /// Returns the first item with the key, or null. The list itself must not be null.
     /// </summary>
-    public static SerializableArg Get(List<SerializableArg> list, string key)
+    public static SerializableArg Get(this List<SerializableArg> list, string key)
     {
         return list.Find(o => { return o.key == key; });
     }
 
-    public static bool ContainsKey(List<SerializableArg> list, string key)
+    public static bool ContainsKey(this List<SerializableArg> list, string key)
     {
         if (list.Count == 0)
         {
@@ -91,7 +91,7 @@ public class SerializableArgListUtils
     /// Duplicates are not checked. If a key is added twice, Get, AddOrUpdate and Remove all act on
     /// the earlier item.
     /// </summary>
-    public static void Add(List<SerializableArg> list, string key, object value)
+    public static void Add(this List<SerializableArg> list, string key, object value)
     {
         var item = new SerializableArg();
         item.key = key;
@@ -103,7 +103,7 @@ public class SerializableArgListUtils
     /// Updating with a different type leaves the old field set as well. For example, an int and
     /// then a string keeps both intValue and stringValue.
     /// </summary>
-    public static void AddOrUpdate(List<SerializableArg> list, string key, object value)
+    public static void AddOrUpdate(this List<SerializableArg> list, string key, object value)
     {
         var item = Get(list, key);
 

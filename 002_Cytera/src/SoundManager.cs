@@ -2,7 +2,7 @@ using System.Collections;
 using System.Collections.Generic;				// linkedlist
 using Cytera.Core;
 using UnityEngine;
-using Nito;
+using Nito.Collections;
 
 public class SoundManager : MonoBehaviour
 {

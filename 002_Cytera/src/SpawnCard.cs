@@ -25,7 +25,7 @@ public class SpawnCard : AbstractInstruction
             return;
         }
 
-        GameObject newCardPanel = Instantiate(prefab, location.transform.position, location.transform.rotation) as GameObject;
+        GameObject newCardPanel = Object.Instantiate(prefab, location.transform.position, location.transform.rotation) as GameObject;
 
         UITexture tex = newCardPanel.GetComponentInChildren<UITexture>();
         tex.mainTexture = cardTexture;

@@ -28,7 +28,7 @@ public class SpawnSceneObject : AbstractInstruction
 
         Transform tBase = locationTransform;
         // The offset is added in world space and is not turned by the transform's rotation.
-        GameObject newSceneObject = Instantiate(prefab, tBase.position + objectOffset, tBase.rotation) as GameObject;
+        GameObject newSceneObject = GameObject.Instantiate(prefab, tBase.position + objectOffset, tBase.rotation) as GameObject;
         newSceneObject.name = id;
     }
 

@@ -70,4 +70,53 @@ public class SquadCheck
             _excludedCards.AddRange(excludedCards);
         }
     }
+
+    /// <summary>
+    /// Checks the squad and lists what is wrong in Errors: it must hold a card, no more cards than
+    /// the size limit (when one is set), no unique card twice, every required card and none of the
+    /// excluded ones. A name matches a card by its card base or by one of its tags.
+    /// </summary>
+    public void Execute()
+    {
+        TextManager text = GameManager.TextManager;
+        _errors.Clear();
+        List<BaseCardInstance> cards = _squad.GetCards().Where(card => card != null).ToList();
+
+        if (cards.Count == 0)
+        {
+            _errors.Add(text.GetText("MISDLG_INVALID_SQUAD_EMPTY"));
+        }
+        if (_maxSquadSize > 0 && cards.Count > _maxSquadSize)
+        {
+            _errors.Add(text.GetText("MISDLG_INVALID_SQUAD_SIZE", "MaxCrew", _maxSquadSize.ToString()));
+        }
+
+        BaseCardInstance dupe = _squad.FindUniqueDupe();
+        if (dupe != null)
+        {
+            _errors.Add(text.GetText("INVALID_SQUAD_DUPE_WARNING", "CharName", text.GetTextByKey(dupe.GetPrototype().cardNameKey)));
+        }
+
+        foreach (string required in _requiredCards)
+        {
+            if (!cards.Any(card => Matches(card, required)))
+            {
+                _errors.Add(text.GetText("MISDLG_INVALID_SQUAD_REQUIRED", "CardName", required));
+            }
+        }
+        foreach (string excluded in _excludedCards)
+        {
+            if (cards.Any(card => Matches(card, excluded)))
+            {
+                _errors.Add(text.GetText("MISDLG_INVALID_SQUAD_EXCLUDED", "CardName", excluded));
+            }
+        }
+
+        _valid = _errors.Count == 0;
+    }
+
+    private static bool Matches(BaseCardInstance card, string name)
+    {
+        return card.CardBase == name || card.GetPrototype().cardTags.Contains(name);
+    }
 }

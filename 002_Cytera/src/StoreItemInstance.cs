@@ -131,7 +131,7 @@ public class StoreItemInstance : IConditionDataSource, IPurchasableItem
 		// Shows no text when the prototype has no purchased-text key.
 		if (!string.IsNullOrEmpty(_prototype.purchasedTextKey))
 		{
-			GameManager.EventManager.QueueEvent(new FullScreenTextEvent(_prototype.purchasedTextKey) );
+			GameManager.EventManager.QueueEvent(new FullScreenTextEvent(_prototype.purchasedTextKey, FlyText.Style.BONUS) );
 		}
 	}
 	

@@ -74,7 +74,7 @@ public class StoreState : BaseStoreState
 		// Only the in-app shop listens for updates, and LeaveState detaches it under the same
 		// condition.
 		if (_storeType == StoreType.InAppShop) {
-			items = new List<IPurchasableItem> ((from IapShopItemInstance n in GameManager.Player.IAPManager().GetItems (true) select (IPurchasableItem)n));
+			items = new List<IPurchasableItem> ((from InAppPurchaseInstance n in GameManager.Player.IAPManager().GetItems (true) select (IPurchasableItem)n));
 			GameManager.AddListener<InAppShopUpdatedEvent> (HandleInAppUpdated, EventManager.Priority.DEFAULT);
 		} else {
 			items = new List<IPurchasableItem> ((from StoreItemInstance n in GameManager.Player.StoreManager ().GetItems (_storeType) select (IPurchasableItem)n));
@@ -114,7 +114,7 @@ public class StoreState : BaseStoreState
 	/// </summary>
 	private bool HandleInAppUpdated (InAppShopUpdatedEvent evt)
 	{
-		List<IPurchasableItem> items = new List<IPurchasableItem> ((from IapShopItemInstance n in GameManager.Player.IAPManager().GetItems (true) select (IPurchasableItem)n));
+		List<IPurchasableItem> items = new List<IPurchasableItem> ((from InAppPurchaseInstance n in GameManager.Player.IAPManager().GetItems (true) select (IPurchasableItem)n));
 		sceneMgr.StorefrontFrame.Activate (_storeType, items, _selectedItemId, null);
 		return false;
 	}

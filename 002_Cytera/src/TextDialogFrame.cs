@@ -130,7 +130,7 @@ public class TextDialogFrame : MonoBehaviour {
         }
 
 
-		NGUITextureUtils.ReplaceTexture(DialogIcon, new Cytera.Core.TextureResourceId(textureResource, "Portraits", (DeviceProfileManager.CurrentScreenCategory == DeviceScreenCategory.HD ? Cytera.Core.TextureResourceId.Size.HD : Cytera.Core.TextureResourceId.Size.SD), -1)).
+		NGUITextureUtils.ReplaceTexture(DialogIcon, new Cytera.Core.TextureResourceId(textureResource, "Portraits", (DeviceProfileManager.CurrentScreenCategory == DeviceScreenCategory.HD ? Cytera.Core.TextureResourceId.Size.Normal : Cytera.Core.TextureResourceId.Size.Small), -1)).
 			WithErrorHandler( (ID, ERRORDESC, TIMEDOUT, EX) => {DialogIcon.mainTexture = DefaultTexture;});
 		
 		startTime = Time.time;

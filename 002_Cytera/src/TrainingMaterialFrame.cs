@@ -22,6 +22,8 @@ public class TrainingMaterialFrame : CardDisplayController
 
     public override void UpdateCard() { }
 
+    public override void SetActive(bool state) { }
+
     /// <summary>
     /// Fills the slot. PartsSet uses its own tier as both tier and max tier, PlayerCardInstance
     /// uses its own values, and any other kind keeps tier 1/1 with an empty name.
@@ -61,7 +63,7 @@ public class TrainingMaterialFrame : CardDisplayController
         partsController.countLabel.text = string.Empty;
 
         // On low-performance screens the smaller texture is loaded.
-        _consumable.ApplyToTexture(partsController.partImage, DeviceProfileManager.CurrentScreenCategory == DeviceScreenProfile.ScreenPerformanceCategory.Low ? Cytera.Core.TextureResourceId.Size.Small : Cytera.Core.TextureResourceId.Size.Normal);
+        _consumable.ApplyToTexture(partsController.partImage, DeviceProfileManager.CurrentScreenCategory == DeviceScreenCategory.SD ? Cytera.Core.TextureResourceId.Size.Small : Cytera.Core.TextureResourceId.Size.Normal);
     }
 
     private void CheckAffinity()

@@ -56,7 +56,7 @@ namespace Cytera.Core
 			
 			CleanMaterials( tmp );
 			
-			successCallback( tmp );
+			successCallback( id, tmp );
 		}
 	}
 }

@@ -67,7 +67,7 @@ namespace Cytera.Core
 			
 			CleanMaterials( tmp );
 			
-			successCallback( tmp );
+			successCallback( id, tmp );
 		}
 	}
 }

@@ -22,6 +22,19 @@ namespace Cytera.Core
 		public const string TagAgeGate = "AGE_GATE";
 		public const string TagAnalytics = "ANALYTICS";
 
+		// The names the config presets use for the same tags.
+		public const string KEY_DEFAULT = TagDefault;
+		public const string KEY_SYSTEM = TagSystem;
+		public const string KEY_NETWORKING = TagNetworking;
+		public const string KEY_INTEGRATION = TagIntegration;
+		public const string KEY_RESOURCES = TagResources;
+		public const string KEY_SOUND = TagSound;
+		public const string KEY_INSTRUMENTATION = TagInstrumentation;
+		public const string KEY_AGE_GATE = TagAgeGate;
+		public const string KEY_TRANSACTIONS = "TRANSACTIONS";
+		public const string KEY_LOADING = "LOADING";
+		public const string KEY_ONBOARDING = "ONBOARDING";
+
 		private static bool _listenAll = false;
 		private static HashSet< string > _listenTags;
 

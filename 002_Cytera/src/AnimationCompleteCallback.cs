@@ -1,0 +1,4 @@
+/// <summary>
+/// Called once an animation has finished playing.
+/// </summary>
+public delegate void AnimationCompleteCallback();

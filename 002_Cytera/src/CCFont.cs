@@ -1,0 +1,6 @@
+/// <summary>
+/// A font of the mesh text component CCText.
+/// </summary>
+public class CCFont : UnityEngine.Object
+{
+}

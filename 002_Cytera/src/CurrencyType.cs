@@ -1,0 +1,8 @@
+public enum CurrencyType
+{
+    SoftMoney,
+    HardMoney,
+    PvpMoney,
+    RealMoney,
+    Soft = SoftMoney
+}

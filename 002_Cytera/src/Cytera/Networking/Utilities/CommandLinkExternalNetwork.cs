@@ -1,0 +1,27 @@
+namespace Cytera.Networking.Utilities
+{
+    /// <summary>
+    /// Links the player to an account of an external network (network code, account id); the
+    /// server's reply goes to OnSuccessCallback.
+    /// </summary>
+    public class CommandLinkExternalNetwork : INetworkCommand
+    {
+        public SuccessCallback OnSuccessCallback;
+
+        public CommandLinkExternalNetwork(string key, string value)
+        {
+            _url = NetworkUtils.Instance.GetFullURL(NetworkConstants.API_LINK_EXTERNAL_NETWORK);
+            _params["uid"] = NetworkUtils.Instance.UserId;
+            _params["network"] = key;
+            _params["id"] = value;
+        }
+
+        protected override void HandleSuccess(HTTPRequest request)
+        {
+            if (OnSuccessCallback != null)
+            {
+                OnSuccessCallback(ParseResponse(request));
+            }
+        }
+    }
+}

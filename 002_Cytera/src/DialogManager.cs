@@ -1,0 +1,162 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// Creates, shows and reuses the game's dialogs. Each dialog is a component on its own object
+/// under DialogParent; a closed dialog is kept and, with its state cleared, serves the next request
+/// for its type. ForceDialog shows a dialog at once, over any other; QueueDialog shows it once no
+/// dialog is showing. Both return the dialog before its Start runs, so callers can fill it.
+/// </summary>
+public class DialogManager
+{
+    private GameObject _dialogParent;
+    private readonly List<BaseGameDialog> _dialogs = new List<BaseGameDialog>();
+    private readonly List<BaseGameDialog> _queue = new List<BaseGameDialog>();
+
+    /// <summary>
+    /// The object the dialogs live under; it outlives scene loads with the GameManager.
+    /// </summary>
+    public GameObject DialogParent
+    {
+        get
+        {
+            Init();
+            return _dialogParent;
+        }
+    }
+
+    public void Init()
+    {
+        if (_dialogParent == null)
+        {
+            _dialogParent = new GameObject("Dialogs");
+            _dialogParent.transform.parent = GameManager.ServicesNode.transform;
+        }
+    }
+
+    /// <summary>
+    /// Destroys every dialog and the queue.
+    /// </summary>
+    public void CleanupDialogs()
+    {
+        foreach (BaseGameDialog dialog in _dialogs)
+        {
+            dialog.Destroy();
+            Object.Destroy(dialog.gameObject);
+        }
+        _dialogs.Clear();
+        _queue.Clear();
+    }
+
+    public T ForceDialog<T>(string dialogId = null) where T : BaseGameDialog
+    {
+        T dialog = FindQueued<T>(dialogId);
+        if (dialog != null)
+        {
+            _queue.Remove(dialog);
+        }
+        else
+        {
+            dialog = GetDialog<T>(dialogId);
+        }
+        ShowDialog(dialog);
+        return dialog;
+    }
+
+    /// <summary>
+    /// A dialog with the same id that is already waiting is returned instead of a second one.
+    /// </summary>
+    public T QueueDialog<T>(string dialogId = null) where T : BaseGameDialog
+    {
+        T dialog = FindQueued<T>(dialogId);
+        if (dialog != null)
+        {
+            return dialog;
+        }
+
+        dialog = GetDialog<T>(dialogId);
+        if (IsDialogShowing() || _queue.Count > 0)
+        {
+            dialog.gameObject.SetActive(false);
+            _queue.Add(dialog);
+        }
+        else
+        {
+            ShowDialog(dialog);
+        }
+        return dialog;
+    }
+
+    public void Close(BaseGameDialog dialog)
+    {
+        dialog.Hide();
+        ShowNext();
+    }
+
+    /// <summary>
+    /// Hides every showing dialog and drops the waiting ones.
+    /// </summary>
+    public void CloseAll()
+    {
+        _queue.Clear();
+        foreach (BaseGameDialog dialog in _dialogs)
+        {
+            if (dialog.Showing)
+            {
+                dialog.Hide();
+            }
+        }
+    }
+
+    public bool IsDialogShowing()
+    {
+        return _dialogs.Exists(d => d.Showing);
+    }
+
+    private T FindQueued<T>(string dialogId) where T : BaseGameDialog
+    {
+        if (dialogId == null)
+        {
+            return null;
+        }
+        return _queue.Find(d => d is T && d.DialogId == dialogId) as T;
+    }
+
+    /// <summary>
+    /// A closed dialog of the type, cleared, or a new one. Creating it runs its Awake, which loads
+    /// its prefab.
+    /// </summary>
+    private T GetDialog<T>(string dialogId) where T : BaseGameDialog
+    {
+        T dialog = _dialogs.Find(d => d is T && !d.Showing && !_queue.Contains(d)) as T;
+        if (dialog != null)
+        {
+            dialog.ClearState();
+        }
+        else
+        {
+            GameObject go = new GameObject(typeof(T).Name);
+            go.transform.parent = DialogParent.transform;
+            dialog = go.AddComponent<T>();
+            _dialogs.Add(dialog);
+        }
+        dialog.DialogId = dialogId ?? typeof(T).Name;
+        return dialog;
+    }
+
+    private void ShowDialog(BaseGameDialog dialog)
+    {
+        dialog.gameObject.SetActive(true);
+        dialog.Show();
+    }
+
+    private void ShowNext()
+    {
+        if (_queue.Count > 0 && !IsDialogShowing())
+        {
+            BaseGameDialog next = _queue[0];
+            _queue.RemoveAt(0);
+            ShowDialog(next);
+        }
+    }
+}

@@ -1,0 +1,4 @@
+/// <summary>
+/// Called when a button widget is clicked.
+/// </summary>
+public delegate void GenericClickHandler();

@@ -1,0 +1,7 @@
+/// <summary>
+/// An item that can be used up; its change removes it from the inventory.
+/// </summary>
+public interface IConsumable
+{
+    IPlayerChange GetConsumeChange();
+}

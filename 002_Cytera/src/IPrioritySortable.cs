@@ -1,0 +1,7 @@
+/// <summary>
+/// An entry that EventManager.PrioritySort orders; higher values come first.
+/// </summary>
+public interface IPrioritySortable
+{
+    int GetPriority();
+}

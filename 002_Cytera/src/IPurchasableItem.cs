@@ -1,0 +1,37 @@
+using System.Collections.Generic;
+
+/// <summary>
+/// An item the store offers, bought with a game currency or with real money.
+/// </summary>
+public interface IPurchasableItem
+{
+    string GetPrototypeId();
+
+    string GetTitle();
+
+    string GetDescription();
+
+    string GetImage();
+
+    CurrencyType GetCurrency();
+
+    float GetPrice();
+
+    string GetFormattedPrice();
+
+    void ShowPurchaseFullText();
+
+    string GetStorePrefab();
+
+    List<string> GetAdvertText();
+
+    List<string> GetAdvertImages();
+
+    bool ShowCountdown();
+
+    bool IsAvailable();
+
+    bool IsLocked();
+
+    string LockText();
+}

@@ -1,0 +1,9 @@
+/// <summary>
+/// The referral (cross-promotion) store shown over the game.
+/// </summary>
+public interface IReferralStoreService
+{
+    void ShowReferralStore();
+    bool IsReferralStoreVisible();
+    void ReferralStoreCallback(string message);
+}

@@ -1,0 +1,9 @@
+/// <summary>
+/// An item the player can sell for credits.
+/// </summary>
+public interface ISellable
+{
+    int SellPrice();
+
+    ISellableTransaction GetSellTransaction();
+}

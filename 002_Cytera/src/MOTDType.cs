@@ -1,0 +1,5 @@
+public enum MOTDType
+{
+    Main,
+    Mission
+}

@@ -1,0 +1,6 @@
+public enum MissionMasteryOption
+{
+    Always,
+    First,
+    Repeat
+}

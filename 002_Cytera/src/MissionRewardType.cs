@@ -1,0 +1,6 @@
+public enum MissionRewardType
+{
+    CompleteReward,
+    TreasureReward,
+    KillCredit
+}

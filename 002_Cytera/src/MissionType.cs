@@ -1,0 +1,5 @@
+public enum MissionType
+{
+    Story,
+    Special
+}

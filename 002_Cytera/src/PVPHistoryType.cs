@@ -1,0 +1,5 @@
+public enum PVPHistoryType
+{
+    BattleHistory,
+    RevengeHistory
+}

@@ -1,0 +1,6 @@
+public enum PackHighlightType
+{
+    None,
+    Starter,
+    TapJoy
+}

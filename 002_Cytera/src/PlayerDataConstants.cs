@@ -1,0 +1,4 @@
+public static class PlayerDataConstants
+{
+    public const HelperType HELPER_FRIEND = HelperType.Ally;
+}

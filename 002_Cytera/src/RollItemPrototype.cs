@@ -1,0 +1,5 @@
+public class RollItemPrototype
+{
+    public int maxRange;
+    public ReadableChangePrototype changeProto;
+}

@@ -1,0 +1,6 @@
+public enum SpaceType
+{
+    Cards,
+    Parts,
+    Card = Cards
+}

@@ -1,0 +1,7 @@
+using System.Collections.Generic;
+
+public class SquadPoolPrototype
+{
+    public string id;
+    public List<string> squads = new List<string>();
+}

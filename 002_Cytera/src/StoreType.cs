@@ -1,0 +1,8 @@
+public enum StoreType
+{
+    CardShop,
+    BountyShop,
+    ShieldsShop,
+    InAppShop,
+    DonationShop
+}

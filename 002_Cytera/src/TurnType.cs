@@ -1,0 +1,5 @@
+public enum TurnType
+{
+    Alternating,
+    Rounds
+}

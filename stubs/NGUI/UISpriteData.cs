@@ -1,0 +1,7 @@
+// Stand-in for the UI kit's UISpriteData: one sprite's entry in an atlas.
+public class UISpriteData
+{
+    public string name;
+    public int width;
+    public int height;
+}

@@ -1,0 +1,6 @@
+// Stand-in for the billing plug-in's AmazonReceipt: one purchase as the Amazon store reports it. No store is here, so none arrive unless a test makes one.
+public class AmazonReceipt
+{
+    public string sku;
+    public string token;
+}

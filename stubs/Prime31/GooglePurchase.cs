@@ -1,0 +1,9 @@
+// Stand-in for the billing plug-in's GooglePurchase: one purchase as the Android store reports it. No store is here, so none arrive unless a test makes one.
+public class GooglePurchase
+{
+    public string productId;
+    public string orderId;
+    public string purchaseToken;
+    public string originalJson;
+    public string signature;
+}

@@ -1,0 +1,31 @@
+// Stand-in for the game engine's Java bridge (AndroidJavaClass, AndroidJavaObject): there is no Java here, so calls are accepted and return defaults.
+namespace UnityEngine
+{
+    public class AndroidJavaObject
+    {
+        internal AndroidJavaObject()
+        {
+        }
+
+        public void Call(string methodName, params object[] args)
+        {
+        }
+
+        public void CallStatic(string methodName, params object[] args)
+        {
+        }
+
+        /// <summary>default(T); a Java object result is a new stand-in object, so calls on it are accepted too.</summary>
+        public T CallStatic<T>(string methodName, params object[] args)
+        {
+            return typeof(T) == typeof(AndroidJavaObject) ? (T)(object)new AndroidJavaObject() : default(T);
+        }
+    }
+
+    public class AndroidJavaClass : AndroidJavaObject
+    {
+        public AndroidJavaClass(string className)
+        {
+        }
+    }
+}
