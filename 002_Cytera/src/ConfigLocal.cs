@@ -14,6 +14,7 @@ public class ConfigLocal : IConfigFile
 		Configure.Set(ConfigConstants.RESTRICT_VALID_SQUADS,				true);
 		Configure.Set(ConfigConstants.FEATURE_ENABLE_ONBOARDING,			true);
 		Configure.Set(ConfigConstants.ALLOW_LOCAL_PLAYER_JSON,				true);
+		Configure.Set(ConfigConstants.PLAYER_JSON_FILE,    					"emptyPlayerJson");
 		
 		Configure.Set(ConfigConstants.BURSTLY,								false);
 		

@@ -97,7 +97,7 @@ public static class SWResourceServiceUtil
 				if (!addedLevels.Contains(levelString))
 				{
 					addedLevels.Add(levelString);
-					var levelBundle = new AssetBundleMainAssetResourceNode(levelString, "Levels", bundlePath + "/Levels/" + levelString + ".unity3d", 0, service.RequestPool, -1);
+					var levelBundle = new AssetBundleMainAssetResourceNode(levelString, "Levels", bundlePath + "/Levels/" + levelString + ".unity3d", 1, service.RequestPool, -1);
 					levelNode.AddChild(levelBundle);
 				}
 			}
@@ -107,7 +107,7 @@ public static class SWResourceServiceUtil
 		// added to levelNode a second time.
 		foreach (string scriptString in BasePVPInstance.levelScripts )
 		{
-			var levelBundle = new AssetBundleMainAssetResourceNode(scriptString, "Levels", bundlePath + "/Levels/" + scriptString + ".unity3d", 0, service.RequestPool, -1);
+			var levelBundle = new AssetBundleMainAssetResourceNode(scriptString, "Levels", bundlePath + "/Levels/" + scriptString + ".unity3d", 1, service.RequestPool, -1);
 			levelNode.AddChild(levelBundle);
 		}	
 
@@ -219,7 +219,7 @@ public static class SWResourceServiceUtil
 		locNode.SetMissingCallback(delegate(ResourceId id, ResourceError callback) {
 			var imgTexture = new AssetBundleMainAssetResourceNode(
 				id.assetId, "Localization", bundlePath + "/Localization/" + id.assetId + ".unity3d",
-				0, service.RequestPool, -1
+				1, service.RequestPool, -1
 			);
 			locNode.AddChild(imgTexture);
 		});

@@ -106,9 +106,10 @@ namespace SimpleJSON
             }
         }
 
+        /// <summary>A missing key or null reads as an empty array, so the game's loops over absent sections run zero times.</summary>
         public JSONArray AsArray
         {
-            get { return this as JSONArray; }
+            get { return this is JSONNull ? new JSONArray() : this as JSONArray; }
         }
 
         public JSONClass AsObject

@@ -24,7 +24,8 @@ namespace UnityEngine
 
         public static string persistentDataPath => EngineLoop.PersistentDataPath;
 
-        public static string streamingAssetsPath => Path.Combine(AppContext.BaseDirectory, "StreamingAssets");
+        /// <summary>The data folder the player ships: the same one that Resources reads.</summary>
+        public static string streamingAssetsPath => EngineLoop.ResourcesPath;
 
         /// <summary>The scene last built by EngineLoop.LoadScene.</summary>
         public static string loadedLevelName { get; internal set; } = "";

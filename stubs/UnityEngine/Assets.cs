@@ -168,10 +168,10 @@ namespace UnityEngine
     {
         private readonly string _folder;
 
-        internal AssetBundle(string folder)
+        internal AssetBundle(string folder, string name)
         {
             _folder = folder;
-            name = Path.GetFileNameWithoutExtension(folder);
+            this.name = name;
         }
 
         /// <summary>The file named after the bundle, else the first file.</summary>

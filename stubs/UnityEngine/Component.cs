@@ -69,7 +69,6 @@ namespace UnityEngine
         {
             _gameObject.SendMessage(methodName, value);
         }
-
     }
 
     public class Behaviour : Component

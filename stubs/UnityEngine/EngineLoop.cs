@@ -121,13 +121,32 @@ namespace UnityEngine
         /// </summary>
         public static GameObject CreateSceneRoot(string name, params Type[] components)
         {
+            return CreateSceneRoot(name, null, components);
+        }
+
+        /// <summary>As above; setup sets what the blanks can't (the scene's own data) before the root is awakened.</summary>
+        public static GameObject CreateSceneRoot(string name, Action<GameObject> setup, params Type[] components)
+        {
             GameObject go = new GameObject(name);
             foreach (Type t in components)
             {
                 Lifecycle.Attach(go, t);
             }
             Blanks.Fill(go, new HashSet<Type>());
+            setup?.Invoke(go);
             Lifecycle.Activate(go);
+            return go;
+        }
+
+        /// <summary>A prefab with those components and blank-filled fields: outside the scene, live only in its clones.</summary>
+        public static GameObject CreatePrefab(string name, params Type[] components)
+        {
+            GameObject go = new GameObject(name, true);
+            foreach (Type t in components)
+            {
+                Lifecycle.Attach(go, t);
+            }
+            Blanks.Fill(go, new HashSet<Type>());
             return go;
         }
 

@@ -12,6 +12,8 @@ namespace UnityEngine
         /// <summary>Part of a prefab or blank prefab: outside the scene, never awakened or updated.</summary>
         internal bool _isPrefab;
         internal bool _keepOnLoad;
+        /// <summary>A blank prefab of unknown content, or a copy of one: asked for a component it lacks, it makes one.</summary>
+        internal bool _bare;
 
         public GameObject() : this("New Game Object")
         {
@@ -148,8 +150,13 @@ namespace UnityEngine
             return (T)(object)GetComponentInChildren(typeof(T));
         }
 
-        /// <summary>Depth first over this object and its active descendants.</summary>
+        /// <summary>Depth first over this object and its active descendants; else made by a bare blank among them.</summary>
         public Component GetComponentInChildren(Type type)
+        {
+            return FindInChildren(type) ?? Blanks.OnDemandIn(this, type, false);
+        }
+
+        private Component FindInChildren(Type type)
         {
             if (!activeInHierarchy)
             {
@@ -162,7 +169,7 @@ namespace UnityEngine
             }
             foreach (Transform child in transform._children)
             {
-                c = child.gameObject.GetComponentInChildren(type);
+                c = child.gameObject.FindInChildren(type);
                 if (c != null)
                 {
                     return c;
@@ -180,6 +187,11 @@ namespace UnityEngine
         {
             List<T> found = new List<T>();
             Collect(typeof(T), found, true, includeInactive);
+            Component made = found.Count == 0 ? Blanks.OnDemandIn(this, typeof(T), includeInactive) : null;
+            if (made != null)
+            {
+                found.Add((T)(object)made);
+            }
             return found.ToArray();
         }
 

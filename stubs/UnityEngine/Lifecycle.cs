@@ -47,9 +47,13 @@ namespace UnityEngine
             return found;
         }
 
+        /// <summary>The scripts whose messages are running, innermost last.</summary>
+        private static readonly List<MonoBehaviour> _calling = new List<MonoBehaviour>();
+
         /// <summary>Calls a script method; an exception is logged and the frame goes on, as in the engine.</summary>
         internal static object Call(MonoBehaviour target, MethodInfo method, object[] args)
         {
+            _calling.Add(target);
             try
             {
                 return method.Invoke(target, args);
@@ -59,6 +63,16 @@ namespace UnityEngine
                 Debug.LogException(e.InnerException);
                 return null;
             }
+            finally
+            {
+                _calling.RemoveAt(_calling.Count - 1);
+            }
+        }
+
+        /// <summary>Whether a message of a script of exactly that class is running.</summary>
+        internal static bool IsCalling(Type type)
+        {
+            return _calling.Exists(mb => mb.GetType() == type);
         }
 
         internal static void Send(MonoBehaviour target, string message)

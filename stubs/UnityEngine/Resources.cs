@@ -9,7 +9,7 @@ namespace UnityEngine
     /// <summary>
     /// Load(path) returns, in this order: a file at the path (any extension; text files as TextAsset, images as
     /// Texture2D, sounds as AudioClip); a blank prefab named after the path's last part carrying the game's component
-    /// class of that name; a blank asset of the requested art type; else null, as the engine does for a missing path.
+    /// class of that name where one exists (a bare blank prefab where none does); a blank asset of the requested art type.
     /// Results are kept, so the same path gives the same object.
     /// </summary>
     public static class Resources
@@ -103,11 +103,17 @@ namespace UnityEngine
                 if (!_prefabs.TryGetValue(path, out prefab) || !prefab)
                 {
                     Type component = ComponentNamed(name);
-                    if (component == null)
+                    // A script that loads the prefab named after its own class (a dialog, its view) gets the view, not itself.
+                    if (component != null && Lifecycle.IsCalling(component))
+                    {
+                        component = null;
+                    }
+                    if (component == null && type != typeof(Object) && type != typeof(GameObject))
                     {
                         return null;
                     }
                     prefab = Blanks.Prefab(name, component);
+                    prefab._bare = component == null;
                     _prefabs[path] = prefab;
                 }
                 return type == typeof(Object) || type == typeof(GameObject) ? prefab : prefab.GetComponent(type);

@@ -133,6 +133,7 @@ namespace UnityEngine
             dst.tag = src.tag;
             dst.layer = src.layer;
             dst._activeSelf = src._activeSelf;
+            dst._bare = src._bare;
             dst.transform.localPosition = src.transform.localPosition;
             dst.transform.localRotation = src.transform.localRotation;
             dst.transform.localScale = src.transform.localScale;
@@ -207,16 +208,72 @@ namespace UnityEngine
     /// component type gets a blank child object named after the field (a blank prefab outside the scene when the field's
     /// name says prefab or template), filled the same way, each component type once along a path; art gets a blank asset
     /// (engine components too: an Animation gets a blank clip), strings are empty, arrays and lists empty, serializable
-    /// classes new.
+    /// classes new. A blank prefab whose content is unknown (a field that names it only as an object or a transform, a
+    /// Resources path that names no component) is bare: its copies make the components the game asks them for.
     /// </summary>
     internal static class Blanks
     {
         internal static GameObject Prefab(string name, Type component)
         {
             GameObject go = new GameObject(name, true);
-            Lifecycle.Attach(go, component);
+            if (component != null)
+            {
+                Lifecycle.Attach(go, component);
+            }
             Fill(go, new HashSet<Type>());
             return go;
+        }
+
+        /// <summary>OnDemand on the first bare copy in the subtree, depth first; null when there is none.</summary>
+        internal static Component OnDemandIn(GameObject root, Type type, bool includeInactive)
+        {
+            if (root._isPrefab || !includeInactive && !root.activeInHierarchy)
+            {
+                return null;
+            }
+            if (root._bare)
+            {
+                return OnDemand(root, type);
+            }
+            foreach (Transform child in root.transform._children)
+            {
+                Component c = OnDemandIn(child.gameObject, type, includeInactive);
+                if (c != null)
+                {
+                    return c;
+                }
+            }
+            return null;
+        }
+
+        /// <summary>
+        /// The content of a bare blank's copy, made when the game asks it for a component: a blank one of that type, or of
+        /// the concrete subtype that a script above it stores (a dialog's view: the dialog's field names the view's class).
+        /// </summary>
+        internal static Component OnDemand(GameObject go, Type type)
+        {
+            Type asked = type;
+            for (Transform t = go.transform.parent; t != null && type == asked; t = t.parent)
+            {
+                foreach (Component owner in t.gameObject._components)
+                {
+                    FieldInfo stored = Serialization.Fields(owner.GetType())
+                        .Find(f => asked.IsAssignableFrom(f.FieldType) && f.FieldType != asked && !f.FieldType.IsAbstract);
+                    if (stored != null)
+                    {
+                        type = stored.FieldType;
+                        break;
+                    }
+                }
+            }
+            if (type.IsAbstract || !typeof(Component).IsAssignableFrom(type))
+            {
+                return null;
+            }
+            Component c = Lifecycle.Attach(go, type);
+            Fill(go, new HashSet<Type>());
+            Lifecycle.Activate(go);
+            return c;
         }
 
         internal static void Fill(GameObject go, HashSet<Type> path)
@@ -288,6 +345,8 @@ namespace UnityEngine
                 || typeof(Component).IsAssignableFrom(t) && !t.IsAbstract && !path.Contains(t))
             {
                 GameObject blank = new GameObject(f.Name, owner._isPrefab || prefabField);
+                // A prefab named only as an object or a transform has unknown content.
+                blank._bare = prefabField && (t == typeof(GameObject) || t == typeof(Object) || t == typeof(Transform));
                 if (!prefabField)
                 {
                     blank.transform.AttachTo(owner.transform);

@@ -30,7 +30,7 @@ namespace UnityEngine
 
         public void SetParent(Transform parent, bool worldPositionStays)
         {
-            if (parent == _parent)
+            if (ReferenceEquals(parent, _parent))
             {
                 return;
             }

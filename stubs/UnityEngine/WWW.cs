@@ -75,16 +75,24 @@ namespace UnityEngine
         /// <summary>Form-style escaping: spaces become '+'.</summary>
         public static string EscapeURL(string s) => WebUtility.UrlEncode(s);
 
-        /// <summary>An asset bundle from a folder (a path or file:// URL); remembered by Caching once loaded.</summary>
+        /// <summary>
+        /// An asset bundle from a folder (a path or file:// URL), or from the files beside the path that bear its name
+        /// (a bundle of one asset: "Levels/x.unity3d" is the file "Levels/x.txt"); remembered by Caching once loaded.
+        /// </summary>
         public static WWW LoadFromCacheOrDownload(string url, int version)
         {
             string folder = url.StartsWith("file://", StringComparison.Ordinal) ? new Uri(url).LocalPath : url;
+            string name = Path.GetFileNameWithoutExtension(folder);
             if (!Directory.Exists(folder))
             {
-                return new WWW(null, "Couldn't open asset bundle " + url);
+                folder = Path.GetDirectoryName(folder);
+                if (!Directory.Exists(folder) || Directory.GetFiles(folder, name + ".*").Length == 0)
+                {
+                    return new WWW(null, "Couldn't open asset bundle " + url);
+                }
             }
             Caching.Remember(url, version);
-            return new WWW(new AssetBundle(folder), null);
+            return new WWW(new AssetBundle(folder, name), null);
         }
 
         private async Task Send(string url, byte[] postData, Hashtable headers)
