@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using UnityEngine;
 
 /// <summary>
@@ -10,7 +11,7 @@ using UnityEngine;
 /// </summary>
 public static class Program
 {
-    private const string Help = "commands: screen | click NAME | back | wait SECONDS | pause | resume | quit";
+    private const string Help = "commands: screen | click NAME | drag FROM TO | type TEXT | back | wait SECONDS | pause | resume | quit";
 
     public static int Main(string[] args)
     {
@@ -26,6 +27,24 @@ public static class Program
                 }
                 GameManager.ConfigPreset = (IConfigFile)Activator.CreateInstance(preset);
             }
+            else if (args[i] == "--set" && i + 1 < args.Length && args[i + 1].Contains('='))
+            {
+                string[] setting = args[++i].Split('=', 2);
+                Settings.Values[setting[0]] = Settings.Parse(setting[1]);
+            }
+            else if (args[i] == "--log" && i + 1 < args.Length)
+            {
+                Settings.Tags.Add(args[++i]);
+            }
+            else if (args[i] == "--server" && i + 1 < args.Length)
+            {
+                // The networked presets' server, and their connection test, pointed at the given one.
+                Settings.Values[ConfigConstants.SERVER_ADDRESS] = Settings.Values[ConfigConstants.CONNECTION_TEST_ADDRESS] = args[++i];
+            }
+        }
+        if (Settings.Values.Count > 0 || Settings.Tags.Count > 0)
+        {
+            GameManager.ConfigPreset = new Settings(GameManager.ConfigPreset);
         }
 
         EngineLoop.PersistentDataPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData,
@@ -57,6 +76,24 @@ public static class Program
                         Console.WriteLine("nothing to click named " + arg);
                         continue;
                     }
+                    break;
+                case "drag":
+                    string[] ends = arg.Split(' ', 2, StringSplitOptions.RemoveEmptyEntries);
+                    if (ends.Length < 2 || !UICamera.Drag(ScreenText.Find(ends[0]), ScreenText.Find(ends[1].Trim())))
+                    {
+                        Console.WriteLine("nothing to drag from " + arg);
+                        continue;
+                    }
+                    break;
+                case "type":
+                    UIInput input = EngineLoop.AllObjects.Where(go => go.activeInHierarchy).Select(go => go.GetComponent<UIInput>())
+                        .FirstOrDefault(field => field != null && field.isSelected);
+                    if (input == null)
+                    {
+                        Console.WriteLine("no text field is selected");
+                        continue;
+                    }
+                    input.value = arg;
                     break;
                 case "back":
                     Input.SetKeyDown(KeyCode.Escape);

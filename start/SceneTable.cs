@@ -16,16 +16,31 @@ public static class SceneTable
     {
         EngineLoop.RegisterScene(GameConstants.SCENE_SPLASH, BuildIntro);
         EngineLoop.RegisterScene(GameConstants.SCENE_MAIN, BuildMain);
-        EngineLoop.RegisterScene(GameConstants.SCENE_BATTLE, () =>
-        {
-            UI();
-            EngineLoop.CreateSceneRoot("BattleManager", typeof(BattleManager));
-        });
+        EngineLoop.RegisterScene(GameConstants.SCENE_BATTLE, BuildBattle);
         EngineLoop.RegisterScene(GameConstants.SCENE_RESTART, () =>
         {
             UI(typeof(RestartSceneManager), go => go.GetComponent<RestartSceneManager>().startScreenPrefab = StartScreenPrefab());
         });
         EngineLoop.RegisterScene(GameConstants.SCENE_CRAWL, () => UI());
+        ResourcePrefabs();
+    }
+
+    /// <summary>The prefabs the game loads with Resources.Load, set up once: the loaded prefab is kept.</summary>
+    private static void ResourcePrefabs()
+    {
+        // A chapter's button plays the chapter's locked or unlocked sound.
+        MissionLocationOuterFrame world = Resources.Load<MissionLocationOuterFrame>("Missions/MissionLocationOuterFrame");
+        world.StandardChapterPrefab.ButtonHandler.gameObject.AddComponent<UIPlayAudioClipMap>();
+        world.SpecialChapterPrefab.ButtonHandler.gameObject.AddComponent<UIPlayAudioClipMap>();
+        // A chapter's button tells the quests that it shows, as "mission_button_" and the chapter's id.
+        foreach (MissionChapterSelectorFrame chapter in new[] { world.StandardChapterPrefab, world.SpecialChapterPrefab }.Distinct())
+        {
+            chapter.QuestAvailableComp.gameObject.SetActive(false);
+            chapter.QuestAvailableComp = chapter.ButtonHandler.gameObject.AddComponent<AvailableForQuests>();
+        }
+        // A mission's rewards are covers that open at a tap.
+        Resources.Load<MissionCompleteFrame>("Battle/MissionCompleteFrame").missionRewardsFrame.RewardContainerPrefab
+            .gameObject.AddComponent<BoxCollider>();
     }
 
     /// <summary>The scene's UI Root with its camera, and under it an object with the component.</summary>
@@ -55,14 +70,123 @@ public static class SceneTable
     }
 
     /// <summary>
+    /// The battle: the camera rig that walks the level, the battle's manager with its portraits of the player's cards
+    /// and the figures of the enemies, and the scripts that play and tell its turns.
+    /// </summary>
+    private static void BuildBattle()
+    {
+        UI();
+        EngineLoop.CreateSceneRoot("Main Camera", go => go.tag = "MainCamera", typeof(Camera), typeof(SimplePathMover));
+        EngineLoop.CreateSceneRoot("BattleManager", go =>
+        {
+            BattleManager battle = go.GetComponent<BattleManager>();
+            // The loading progress shows on the loading screen.
+            battle.LoadingProgressLabel.transform.parent = battle.LoadingScreenNode.transform;
+            Portraits(battle.PortraitManager);
+            Dolls(battle.PaperDollManager);
+        }, typeof(BattleManager));
+        // The event sequencer plays each turn's events and ends the turn when they are done; the text info shows
+        // the targeting hints.
+        EngineLoop.CreateSceneRoot("EventSequencer", typeof(EventSequencer));
+        EngineLoop.CreateSceneRoot("TextInfo", typeof(TextInfo));
+    }
+
+    /// <summary>
+    /// The portraits are a UI of their own (sized from its root, with its camera). A portrait takes taps; its container plays the card's
+    /// select, ability and death clips; its fly texts are labels that end with their clip.
+    /// </summary>
+    private static void Portraits(PortraitManager portraits)
+    {
+        portraits.gameObject.AddComponent<UIRoot>();
+        portraits.cameraNode.AddComponent<Camera>();
+        PortraitCardHandler card = portraits.cardPrefab;
+        card.gameObject.AddComponent<OvertapHandler>();
+        card.gameObject.AddComponent<Animation>();
+        card.containerHandler.cardHandler = card;
+        // The health bar is a slider that tweens to the card's health.
+        card.hpBar.gameObject.AddComponent<UISlider>();
+        card.hpBar.gameObject.AddComponent<TweenSlider>();
+        Clips(card.containerHandler.gameObject.AddComponent<Animation>(), "PortraitCardSelect", "PortraitCardUnSelect",
+            "PortraitCardDie", "PortraitCardAbilityOwnerActivated", "PortraitCardAbilityOtherActivated",
+            "PortraitCardAbilityOwnerActivatedWithTarget", "PortraitCardAbilityOtherActivatedWithTarget",
+            "PortraitCardAbilityTargetSelect", "PortraitCardAbilityTargetUnSelect");
+        portraits.portraitFlyingText = FlyingText("portraitFlyingText");
+    }
+
+    /// <summary>
+    /// An enemy is a figure (animated by its health) that takes taps, with its highlight and the world UI above it: its
+    /// power bar of cells and the local container of its selection marks (tweens of groups 1 and 2) and fly texts.
+    /// </summary>
+    private static void Dolls(PaperDollManager dolls)
+    {
+        dolls.dollPrefab = EngineLoop.CreatePrefab("dollPrefab", typeof(BoxCollider), typeof(PaperDollHandler), typeof(OvertapHandler),
+            typeof(Animator)).transform;
+        dolls.characterSelectedPrefab = EngineLoop.CreatePrefab("characterSelectedPrefab").transform;
+        At(dolls.characterSelectedPrefab.gameObject, "HCharScaleStates", typeof(Animation));
+        At(dolls.characterSelectedPrefab.gameObject, "HCharScaleStates/HighlightedCharacter/HighlightedCharacterProgress", typeof(Animation));
+        PaperDollPowerHandler ui = EngineLoop.CreatePrefab("uiPrefab", typeof(PaperDollPowerHandler)).GetComponent<PaperDollPowerHandler>();
+        ui.ActiveCell.AddComponent<UISprite>();
+        ui.BackgroundCell.AddComponent<UISprite>();
+        At(ui.gameObject, "LocalContainer/SelectionContainer/Ring", typeof(TweenColor)).GetComponent<TweenColor>().tweenGroup = 1;
+        At(ui.gameObject, "LocalContainer/SelectionContainer/Target", typeof(TweenColor)).GetComponent<TweenColor>().tweenGroup = 2;
+        dolls.uiPrefab = ui.transform;
+        dolls.paperdollFlyingText = FlyingText("paperdollFlyingText");
+    }
+
+    /// <summary>A fly text: a label that removes its holder when its clip ends.</summary>
+    private static GameObject FlyingText(string name)
+    {
+        GameObject text = EngineLoop.CreatePrefab(name, typeof(LabelHandle));
+        Clips(text.GetComponent<LabelHandle>().label.gameObject.AddComponent<Animation>(), "FlyText");
+        text.GetComponent<LabelHandle>().label.gameObject.AddComponent<TextFX>();
+        return text;
+    }
+
+    /// <summary>An animation with a blank clip of each name.</summary>
+    private static void Clips(Animation animation, params string[] names)
+    {
+        foreach (string name in names)
+        {
+            animation.clip = new AnimationClip { name = name };
+        }
+    }
+
+    /// <summary>The object at the path under a prefab, made as needed, with those components added.</summary>
+    private static GameObject At(GameObject prefab, string path, params Type[] components)
+    {
+        Transform t = prefab.transform;
+        foreach (string name in path.Split('/'))
+        {
+            Transform child = t.Find(name);
+            if (child == null)
+            {
+                child = EngineLoop.CreatePrefab(name).transform;
+                child.parent = t;
+            }
+            t = child;
+        }
+        foreach (Type component in components)
+        {
+            t.gameObject.AddComponent(component);
+        }
+        return t.gameObject;
+    }
+
+    /// <summary>
     /// GameInit spawns the GameManager first, then the managers that register themselves with it;
     /// the splash screen shows the loading bar, then the start screen.
     /// </summary>
     private static void BuildIntro()
     {
+        // The onboarding glass pane's blocker covers the screen while a quest holds it; a tap on it gets the quest's
+        // "land of no" text.
+        GlassPane glass = Resources.Load<GlassPane>("Onboarding/GlassPane");
+        glass.defaultClickReactor.gameObject.SetActive(false);
+        glass.defaultClickReactor = glass.blocker.AddComponent<OnClickReactor>();
+        glass.blocker.AddComponent<BoxCollider>();
         EngineLoop.CreateSceneRoot("GameInit", go => go.GetComponent<GameInit>().InitPrefabs = new[]
         {
-            EngineLoop.CreatePrefab("GameManager", typeof(GameManager)),
+            GameManagerPrefab(),
             EngineLoop.CreatePrefab("Audio", typeof(SoundManager)),
             EngineLoop.CreatePrefab("FontManager", typeof(FontManager)),
             EngineLoop.CreatePrefab(InfoManager.INFO_MANAGER_OBJECT_NAME.Trim('_'), typeof(InfoManager)),
@@ -74,6 +198,14 @@ public static class SceneTable
             // The loading bar's ticks are lit through their renderer's material.
             splash.loadingScreen.percentageTick.AddComponent<MeshRenderer>();
         });
+    }
+
+    /// <summary>The game manager; its battles take turns in rounds, each card in its slot's order (its stored turn type).</summary>
+    private static GameObject GameManagerPrefab()
+    {
+        GameObject prefab = EngineLoop.CreatePrefab("GameManager", typeof(GameManager));
+        prefab.GetComponent<GameManager>().turnType = TurnType.Rounds;
+        return prefab;
     }
 
     /// <summary>The start screen; a tap on "tap to start" goes on.</summary>
@@ -97,11 +229,32 @@ public static class SceneTable
             xpBar.AddComponent<UISlider>();
             Child(xpBar, "Background", typeof(UISprite));
             Child(xpBar, "Foreground", typeof(UISprite));
+            // The energy recharge bar is a slider.
+            go.GetComponent<HudTop>().energyTimeBar.gameObject.AddComponent<UISlider>();
+            // The hint button asks the screen for its help; the credits, gems and energy buttons offer more of them, and the
+            // add-space button more card and part space.
+            foreach (string button in new[] { "Hint", "Credits", "Gems", "Energy", "AddSpace" })
+            {
+                GameObject b = new GameObject(button, typeof(ButtonClickReporter));
+                b.GetComponent<ButtonClickReporter>().panelId = AnimatableUIPanel.TopHud;
+                b.transform.parent = go.transform;
+            }
         });
-        foreach (Type hud in new[] { typeof(BottomHud), typeof(TitleBar), typeof(HintBar), typeof(BackButtonBar) })
+        Add(typeof(BottomHud), go =>
+        {
+            // The bottom bar's buttons: each is named for its action (see BottomHud) and reports its clicks.
+            foreach (string button in new[] { "b_Events", "b_Crew", "b_Crates", "b_Arena", "b_Other" })
+            {
+                GameObject b = new GameObject(button, typeof(ButtonClickReporter));
+                b.GetComponent<ButtonClickReporter>().panelId = AnimatableUIPanel.BottomHud;
+                b.transform.parent = go.GetComponent<BottomHud>().buttonContainer;
+            }
+        });
+        foreach (Type hud in new[] { typeof(TitleBar), typeof(HintBar), typeof(BackButtonBar), typeof(TopHudEnergySale), typeof(TopHudGemSale) })
         {
             Add(hud);
         }
+        TextFX();
         ScreenGroup(typeof(MissionSceneManager), go =>
         {
             MissionSceneManager missions = go.GetComponent<MissionSceneManager>();
@@ -109,12 +262,379 @@ public static class SceneTable
             missions.worldGrid.transform.parent = missions.worldDraggablePanel.transform;
             missions.centering = missions.worldGrid.gameObject.AddComponent<UICenterOnChild>();
             missions.navigationDots._ScrollingPanel = missions.worldDraggablePanel.transform;
+            // The operations scroll in a panel whose first child is their grid; its arrows follow that panel.
+            MissionOperationController operations = missions.operationContainerPrefab;
+            operations.scrollView.gameObject.AddComponent<UIPanel>();
+            operations.grid.transform.parent = operations.scrollView.transform;
+            operations.arrows._ScrollingPanel = operations.scrollView.transform;
         });
-        foreach (Type group in new[] { typeof(CrewSceneManager), typeof(StoreSceneManager), typeof(PVPSceneManager),
-            typeof(SettingsSceneManager), typeof(FriendSceneManager), typeof(LeaderboardSceneManager), typeof(CheatsSceneManager) })
+        ScreenGroup(typeof(CrewSceneManager), go =>
+        {
+            Crew(go);
+            MissionLaunch(go.GetComponent<CrewSceneManager>());
+        });
+        ScreenGroup(typeof(StoreSceneManager), Store);
+        foreach (Type group in new[] {
+            typeof(FriendSceneManager) })
         {
             ScreenGroup(group, null);
         }
+        ScreenGroup(typeof(CheatsSceneManager), Cheats);
+        FrameGroup(typeof(LeaderboardSceneManager), Leaderboard);
+        ScreenGroup(typeof(SettingsSceneManager), SettingsScreen);
+        FrameGroup(typeof(PVPSceneManager), Arena);
+    }
+
+    /// <summary>The developer tools' league buttons: each sends its cheat, by name, to the tools' manager.</summary>
+    private static void Cheats(GameObject go)
+    {
+        foreach (string cheat in new[] { "FakePromotionMessage", "FakeDemotionMessage", "FakeSeasonEndMessage" })
+        {
+            UIButtonMessage button = new GameObject(cheat, typeof(UIButtonMessage)).GetComponent<UIButtonMessage>();
+            button.target = go;
+            button.functionName = cheat;
+            button.transform.parent = go.GetComponent<CheatsSceneManager>().SceneContainer.transform;
+        }
+    }
+
+    /// <summary>
+    /// The arena's screens: the crate and shield frames wait, hidden, in their containers; in the main frame the
+    /// league's and the revenge's parts sit in their containers.
+    /// </summary>
+    private static void Arena(GameObject go)
+    {
+        PVPSceneManager pvp = go.GetComponent<PVPSceneManager>();
+        Nest(pvp.crateConfirmContainer, pvp.crateConfirmFrame);
+        Nest(pvp.crateOpenContainer, pvp.crateOpenFrame);
+        Nest(pvp.shieldSelectContainer, pvp.shieldSelectFrame);
+        foreach (GameObject container in new[] { pvp.crateConfirmContainer, pvp.crateOpenContainer, pvp.shieldSelectContainer })
+        {
+            container.SetActive(false);
+        }
+        NewPVPMainFrame frame = EngineLoop.CreatePrefab("NewPVPMainFrame", typeof(NewPVPMainFrame)).GetComponent<NewPVPMainFrame>();
+        Nest(frame.LeagueContainer, frame.UserLeagueIcon, frame.UserTrophiesNum, frame.UserNextTrophiesNum, frame.LeagueTierName,
+            frame.LeagueEndTime, frame.LeagueCurrentBoostNum, frame.LeagueNextBoostNum, frame.LeagueButton, frame.ViewRewardsButton);
+        Nest(frame.NoLeagueContainer, frame.NoLeagueEndTime);
+        Nest(frame.RevengeContainer, frame.RevengeAdapter, frame.RevengeNotif);
+        pvp.mainFramePrefab = frame;
+    }
+
+    private static void Nest(GameObject container, params Component[] parts)
+    {
+        foreach (Component part in parts)
+        {
+            part.transform.parent = container.transform;
+        }
+    }
+
+    /// <summary>The store's screens: the storefront's items scroll in a panel whose first child is their grid, with arrows.</summary>
+    private static void Store(GameObject go)
+    {
+        StorefrontFrame front = go.GetComponent<StoreSceneManager>().storefrontPrefab;
+        front.ScrollView.gameObject.AddComponent<UIPanel>();
+        front.ItemGrid.transform.parent = front.ScrollView.transform;
+        ScrollingArrows arrows = front.ScrollView.gameObject.AddComponent<ScrollingArrows>();
+        arrows._ScrollingPanel = front.ScrollView.transform;
+        arrows._LeftArrowTemplate = EngineLoop.CreatePrefab("LeftArrow", typeof(UISprite)).GetComponent<UISprite>();
+        // The offer wall's tab sits in its container; the shipped items' plain frame has no special-offer or sale overlay.
+        front.TapjoyButtonWidget.transform.parent = front.TapjoyButtonContainer.transform;
+        PurchaseItemFrame item = Resources.Load<PurchaseItemFrame>("Store/PurchaseItemFrame");
+        if (item.specialFrame != null)
+        {
+            UnityEngine.Object.DestroyImmediate(item.specialFrame.gameObject);
+            UnityEngine.Object.DestroyImmediate(item.saleFrame.gameObject);
+        }
+        // The confirm frame's description fades with an alpha tween.
+        StoreCrateHandler crates = go.GetComponent<StoreSceneManager>()._StoreCrateHandler;
+        crates.purchaseItemConfirmPrefab._descriptionContainer.AddComponent<TweenAlpha>();
+        // The complete frame's crate slides in, then opens.
+        PurchaseCompleteFrame complete = crates.purchaseCompletePrefab;
+        complete._crateContainer.AddComponent<TweenPosition>().onFinished.Add(new EventDelegate(complete, "OnCratePositionTweenFinished"));
+        // The shipped crate: its model opens by an animation and holds a slot for each of three cards.
+        GameObject crate = Resources.Load<GameObject>("packs/crate_basic");
+        if (crate.GetComponent<CrateCardLink>() == null)
+        {
+            CrateCardLink link = crate.AddComponent<CrateCardLink>();
+            link._CrateObject = EngineLoop.CreatePrefab("model", typeof(Animation));
+            Transform[] slots = new[] { "left", "middle", "right" }.Select(name => EngineLoop.CreatePrefab(name).transform).ToArray();
+            foreach (Transform slot in slots)
+            {
+                slot.parent = link._CrateObject.transform;
+            }
+            link._LeftCardContainer = slots[0];
+            link._MiddleCardContainer = slots[1];
+            link._RightCardContainer = slots[2];
+        }
+    }
+
+    /// <summary>
+    /// The settings screen: its buttons' handler works on the screen group's panels; the referral button sits in a row of
+    /// its own; the Facebook and game-service buttons are the game connections, the leaderboard and achievements the game
+    /// service's group; the Facebook button's locked and unlocked looks each hold their text (connected or not).
+    /// </summary>
+    private static void SettingsScreen(GameObject go)
+    {
+        SettingsSceneManager settings = go.GetComponent<SettingsSceneManager>();
+        EngineLoop.CreateSceneRoot("SettingsButtonHandler", h =>
+        {
+            h.transform.parent = settings.settingsContainer.transform;
+            SettingsButtonHandler handler = h.GetComponent<SettingsButtonHandler>();
+            foreach (GameObject blank in new[] { handler.aboutContainer, handler.settingsContainer, handler.languageContainer })
+            {
+                UnityEngine.Object.DestroyImmediate(blank);
+            }
+            handler.aboutContainer = settings.aboutContainer;
+            handler.settingsContainer = settings.settingsContainer;
+            handler.languageContainer = settings.languageContainer;
+            handler.referralButton.transform.parent = new GameObject("referralRow").transform;
+            handler.referralButton.transform.parent.parent = h.transform;
+            GameObject facebook = EngineLoop.CreatePrefab("OriginPrefab", typeof(ButtonIconWidgetSource));
+            ButtonWidgetController look = facebook.GetComponent<ButtonIconWidgetSource>()._Button;
+            look.LockText.transform.parent = look.LockContainer.transform;
+            look.UnlockText.transform.parent = look.UnlockContainer.transform;
+            handler.facebookButton.OriginPrefab = facebook.transform;
+            handler.facebookButton._UnlockLocKey = "SETTINGS_FACEBOOK";
+            handler.facebookButton._LockLocKey = "SETTINGS_FACEBOOK_CONNECTED";
+            handler.leaderboardButton.transform.parent = handler.gameServiceContainer.transform;
+            handler.achievementButton.transform.parent = handler.gameServiceContainer.transform;
+            foreach (Component connection in new Component[] { handler.facebookButton, handler.gameServiceButton, handler.controllerButton,
+                handler.gameServiceContainer.transform })
+            {
+                connection.transform.parent = handler.gameConnectionContainer.transform;
+            }
+            SettingsControls(handler);
+        }, typeof(SettingsButtonHandler));
+        AboutAndLanguage(settings);
+    }
+
+    /// <summary>
+    /// The settings' sliders tell the handler when they are let go (battle speed in three steps, sound and music in five);
+    /// the buttons show their names.
+    /// </summary>
+    private static void SettingsControls(SettingsButtonHandler handler)
+    {
+        foreach ((DiscreteSlider slider, int steps, string method) in new[] { (handler.battleSpeedSlider, 3, "OnBattleSpeedSliderChange"),
+            (handler.soundSlider, 5, "OnSoundsSliderChange"), (handler.musicSlider, 5, "OnMusicSliderChange") })
+        {
+            slider._StepCount = steps;
+            slider.OnSlideChangeCallbackObject = handler.gameObject;
+            slider.OnSliderChangeMethod = method;
+        }
+        handler.helpButton._UnlockLocKey = "SETTINGS_HELP";
+        handler.aboutButton._UnlockLocKey = "ABOUT";
+        handler.setLanguageButton._UnlockLocKey = "SETTINGS_LANGUAGE";
+        handler.privacyPolicyButton._UnlockLocKey = "SETTINGS_PRIVACY";
+        handler.termsOfUseButton._UnlockLocKey = "SETTINGS_TERMS";
+    }
+
+    /// <summary>
+    /// The about panel with its two links, and the language panel: a toggle a locale (named "Language-" and the locale,
+    /// with its "Highlight-" mark), one on at a time, then OK.
+    /// </summary>
+    private static void AboutAndLanguage(SettingsSceneManager settings)
+    {
+        EngineLoop.CreateSceneRoot("AboutHandler", go => go.transform.parent = settings.aboutContainer.transform, typeof(AboutHandler));
+        EngineLoop.CreateSceneRoot("LanguageHandler", go =>
+        {
+            LanguageHandler languages = go.GetComponent<LanguageHandler>();
+            // The OK button comes first in the panel, so it is built when the handler wakes and hands it its click.
+            languages.okButton.transform.parent = settings.languageContainer.transform;
+            go.transform.parent = settings.languageContainer.transform;
+            languages.okButton._UnlockLocKey = "SETTINGS_LANGUAGE_OK";
+            foreach ((string locale, string name) in new[] { (LocaleData.CULTURE_ENGLISH, "English"), (LocaleData.CULTURE_FRENCH, "Français") })
+            {
+                GameObject toggle = new GameObject("Language-" + locale, typeof(UIToggle));
+                toggle.transform.parent = languages.grid.transform;
+                toggle.GetComponent<UIToggle>().group = 1;
+                toggle.GetComponent<UIToggle>().onChange.Add(new EventDelegate(languages, "SwitchLanguage"));
+                Child(toggle, "Highlight-" + locale, typeof(UISprite));
+                GameObject label = new GameObject("Label", typeof(UILabel));
+                label.transform.parent = toggle.transform;
+                label.GetComponent<UILabel>().text = name;
+            }
+        }, typeof(LanguageHandler));
+    }
+
+    /// <summary>
+    /// The screens before a mission, in the crew's group: the team (the squad's five slots, each card taking taps, the
+    /// helper's Change and Keep buttons above the detail card) and the helper chooser (the helpers' cards take taps).
+    /// </summary>
+    private static void MissionLaunch(CrewSceneManager crew)
+    {
+        MissionLaunchTeamFrame team = crew.launchTeamPrefab;
+        team.gameObject.AddComponent<DragArbiter>();
+        team.missionGrid.transform.parent = team.missionDragSource.transform;
+        for (int i = 0; i < 5; i++)
+        {
+            EngineLoop.CreatePrefab("slot", typeof(FixedCardContainer), typeof(DropFrame), typeof(BoxCollider)).transform.parent = team.missionGrid.transform;
+        }
+        team.crewCardPrefab = EngineLoop.CreatePrefab("crewCard", typeof(PortraitCardController), typeof(CardClickReporter),
+            typeof(BoxCollider)).transform;
+        team.changeButtonWidgetAdapter.OriginPrefab.gameObject.AddComponent<UIPanel>();
+        team.keepButtonWidgetAdapter.OriginPrefab.gameObject.AddComponent<UIPanel>();
+        crew.helperChoosePrefab.helperCardPrefab = EngineLoop.CreatePrefab("helperCard", typeof(HelperCardController),
+            typeof(CardClickReporter), typeof(BoxCollider));
+    }
+
+    /// <summary>
+    /// The crew's screens. A card shows its stats, takes taps and takes dropped cards; the crew frame settles its drags
+    /// (DragArbiter): its squad is four slots inside the mission drag source, its reserves a scroller of slots, each
+    /// holding a draggable card, inside the reserves drag source.
+    /// </summary>
+    private static void Crew(GameObject go)
+    {
+        CrewSceneManager crew = go.GetComponent<CrewSceneManager>();
+        GameObject card = EngineLoop.CreatePrefab("crewCard", typeof(PortraitCardController), typeof(CardClickReporter),
+            typeof(DropCard), typeof(BoxCollider));
+        card.GetComponent<PortraitCardController>().panelId = AnimatableUIPanel.CrewPanel;
+
+        CrewFrame frame = crew.crewFramePrefab;
+        frame.crewCardPrefab = card.transform;
+        frame.dragArbiter = frame.gameObject.AddComponent<DragArbiter>();
+        frame.missionGrid.transform.parent = frame.missionDragSource.transform;
+        for (int i = 0; i < 4; i++)
+        {
+            EngineLoop.CreatePrefab("slot", typeof(FixedCardContainer), typeof(DropFrame), typeof(BoxCollider)).transform.parent = frame.missionGrid.transform;
+        }
+        EfficientScroller reserves = frame.reservesScroller;
+        reserves.transform.parent = frame.reservesDragSource.transform;
+        reserves.dataProvider = reserves.gameObject.AddComponent<ReserveCardDataProvider>();
+        GameObject view = EngineLoop.CreatePrefab("reserve", typeof(ReserveCardViewTemplate), typeof(FixedCardContainer), typeof(DropFrame));
+        ReserveCardViewTemplate template = view.GetComponent<ReserveCardViewTemplate>();
+        template.bounds.enabled = false;
+        template.crewCard.panelId = AnimatableUIPanel.CrewPanel;
+        foreach (Type component in new[] { typeof(CardClickReporter), typeof(DragCard), typeof(DropCard), typeof(BoxCollider) })
+        {
+            template.crewCard.gameObject.AddComponent(component);
+        }
+        reserves.viewTemplatePrefab = template;
+
+        // A card's detail: a scroller of all the player's cards.
+        EfficientScroller details = crew.detailFramePrefab.scroller;
+        details.dataProvider = details.gameObject.AddComponent<CardDataProvider>();
+        CardDetailViewTemplate detail = EngineLoop.CreatePrefab("cardDetail", typeof(CardDetailViewTemplate)).GetComponent<CardDetailViewTemplate>();
+        detail.bounds.enabled = false;
+        details.viewTemplatePrefab = detail;
+
+        // A part shows its name and count and takes taps.
+        GameObject part = EngineLoop.CreatePrefab("partCard", typeof(PartsController), typeof(CardClickReporter), typeof(BoxCollider));
+
+        // Training: the materials' slots and the consumables beside them, in a scrolling panel; the frame's XP effect
+        // sweeps a panel.
+        crew.trainingFramePrefab = EngineLoop.CreatePrefab("trainingFrame", typeof(TrainingFrame), typeof(XPUpEffect),
+            typeof(SweepingPanel)).GetComponent<TrainingFrame>();
+        TrainingFrame training = crew.trainingFramePrefab;
+        training.gameObject.AddComponent<UIPanel>();
+        training.trainingXPBar.gameObject.AddComponent<UISprite>();
+        training.consumablesPanel.gameObject.AddComponent<UIScrollView>();
+        training.consumablesGrid.transform.parent = training.consumablesPanel.transform;
+        TrainingConsumableFrame consumable = EngineLoop.CreatePrefab("consumable", typeof(TrainingConsumableFrame)).GetComponent<TrainingConsumableFrame>();
+        consumable.crewCardPrefab = card.transform;
+        consumable.partsCardPrefab = part.transform;
+        training.consumableCardPrefab = consumable.transform;
+        TrainingMaterialFrame material = EngineLoop.CreatePrefab("material", typeof(TrainingMaterialFrame)).GetComponent<TrainingMaterialFrame>();
+        // A tier's tiles are laid out in a grid.
+        material.tierController.tierContainer.gameObject.AddComponent<UIGrid>();
+        training.materialCardPrefab = material.transform;
+        training.emptyMaterialsBuyCratesAdapter.transform.parent = training.emptyMaterialsContainer;
+        training.emptyMaterialsPlayMissionsAdapter.transform.parent = training.emptyMaterialsContainer;
+        training.GetComponent<SweepingPanel>()._SweepTween = Sweep(training.gameObject);
+
+        // The parts: a scroller of rows of two, and a part's detail in a scroller of all the parts.
+        EfficientScroller parts = crew.partsFramePrefab.scroller;
+        parts.dataProvider = parts.gameObject.AddComponent<TwoPartsDataProvider>();
+        TwoPartsViewTemplate row = EngineLoop.CreatePrefab("partsRow", typeof(TwoPartsViewTemplate)).GetComponent<TwoPartsViewTemplate>();
+        row.bounds.enabled = false;
+        foreach (PartsController controller in new[] { row.partsControllerA, row.partsControllerB })
+        {
+            controller.gameObject.AddComponent<CardClickReporter>();
+            controller.gameObject.AddComponent<BoxCollider>();
+        }
+        parts.viewTemplatePrefab = row;
+        EfficientScroller partDetails = crew.partDetailFramePrefab.scroller;
+        partDetails.dataProvider = partDetails.gameObject.AddComponent<PartsDataProvider>();
+        PartDetailViewTemplate partDetail = EngineLoop.CreatePrefab("partDetail", typeof(PartDetailViewTemplate)).GetComponent<PartDetailViewTemplate>();
+        partDetail.bounds.enabled = false;
+        partDetails.viewTemplatePrefab = partDetail;
+
+        // Evolving: the cards are shown in detail (a card widget's source); the confirm frame plays its cutscene once the
+        // evolved card's tween has finished, and sweeps the card it came from.
+        CardInstanceWidgetSource widget = EngineLoop.CreatePrefab("cardWidget", typeof(CardInstanceWidgetSource),
+            typeof(DetailCardController)).GetComponent<CardInstanceWidgetSource>();
+        widget.CardController = widget.GetComponent<DetailCardController>();
+        // A trade-in is drawn over the confirm frame in a panel of its own.
+        GameObject ingredient = EngineLoop.CreatePrefab("ingredient", typeof(RecipeIngredientFrame), typeof(UIPanel));
+        CardEvolvePerformFrame evolve = crew.evolveFramePrefab;
+        CrewEvolveInterstitialFrame interstitial = crew.evolveInterstitialFramePrefab;
+        crew.evolveConfirmFramePrefab = EngineLoop.CreatePrefab("evolveConfirmFrame", typeof(CrewEvolveConfirmFrame),
+            typeof(UICutscenePlayer), typeof(VisibilityListSwitch)).GetComponent<CrewEvolveConfirmFrame>();
+        CrewEvolveConfirmFrame confirm = crew.evolveConfirmFramePrefab;
+        confirm.gameObject.AddComponent<UIPanel>();
+        foreach (CardInstanceWidgetAdapter adapter in new[] { evolve.subjectCardWidget, evolve.targetCardWidget, confirm.sourceCardAdapter,
+            confirm.targetCardAdapter, interstitial.EvolveFromCardWidget, interstitial.EvolveToCardWidget })
+        {
+            adapter.OriginPrefab = widget.transform;
+        }
+        confirm.ingredientPrefab = ingredient.transform;
+        confirm._EvolveCardPositionTween.onFinished.Add(new EventDelegate(confirm, "PromotionEffectDone"));
+        confirm._EvolveCardPositionTween.enabled = false;
+        confirm._EvolveCardScaleTween.enabled = false;
+        confirm.sourceCardAdapter.gameObject.AddComponent<SweepingPanel>()._SweepTween = Sweep(confirm.sourceCardAdapter.gameObject);
+
+        crew.sellItemFramePrefab.crewCardPrefab = card.transform;
+        crew.sellItemFramePrefab.partsCardPrefab = part.transform;
+    }
+
+    /// <summary>A sweep's tween, on a child of the panel.</summary>
+    private static UITweener Sweep(GameObject panel)
+    {
+        GameObject sweep = EngineLoop.CreatePrefab("sweep", typeof(TweenAlpha));
+        sweep.transform.parent = panel.transform;
+        return sweep.GetComponent<TweenAlpha>();
+    }
+
+    /// <summary>The leaderboard's screen: each of its two boards is a scroller of rows.</summary>
+    private static void Leaderboard(GameObject go)
+    {
+        LeaderboardMainFrame frame = EngineLoop.CreatePrefab("LeaderboardMainFrame", typeof(LeaderboardMainFrame)).GetComponent<LeaderboardMainFrame>();
+        foreach (EfficientScroller board in new[] { frame.tierScroller, frame.topScroller })
+        {
+            board.dataProvider = board.gameObject.AddComponent<LeaderboardRowDataProvider>();
+            board.viewTemplatePrefab = EngineLoop.CreatePrefab("row", typeof(LeaderboardRowViewTemplate)).GetComponent<LeaderboardRowViewTemplate>();
+        }
+        go.GetComponent<LeaderboardSceneManager>().mainFramePrefab = frame;
+    }
+
+    /// <summary>
+    /// The scene's speech bubbles and flying texts, each built from its prefab: a bubble types its text into its label,
+    /// the others show theirs through a LabelHandle; the instruction banner pops in with a scale tween.
+    /// </summary>
+    private static void TextFX()
+    {
+        Add(typeof(TextFXManager), go =>
+        {
+            TextFXManager fx = go.GetComponent<TextFXManager>();
+            fx.dialogBubblePrefab = EngineLoop.CreatePrefab("DialogBubble", typeof(TextDialogFrame));
+            fx.onboardingTextPrefab = EngineLoop.CreatePrefab("OnboardingText", typeof(LabelHandle));
+            fx.bonusTextPrefab = EngineLoop.CreatePrefab("BonusText", typeof(LabelHandle));
+            fx.menuTextPrefab = EngineLoop.CreatePrefab("MenuText", typeof(LabelHandle));
+            fx.instructionTextPrefab = EngineLoop.CreatePrefab("InstructionText", typeof(LabelHandle));
+            fx.instructionTextPrefab.GetComponent<LabelHandle>().label.gameObject.AddComponent<TweenScale>();
+        });
+    }
+
+    /// <summary>
+    /// A screen group whose manager builds its frames as its own children: the manager's object is its SceneContainer,
+    /// hidden once the manager has woken, so those frames hide with the group.
+    /// </summary>
+    private static void FrameGroup(Type manager, Action<GameObject> setup)
+    {
+        EngineLoop.CreateSceneRoot(manager.Name, go =>
+        {
+            go.transform.parent = _uiRoot.transform;
+            ((ISceneManager)go.GetComponent(manager)).SceneContainer = go;
+            setup(go);
+        }, manager).SetActive(false);
     }
 
     /// <summary>

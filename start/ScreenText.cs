@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Reflection;
 using System.Text;
@@ -103,10 +104,12 @@ public static class ScreenText
         }
     }
 
-    /// <summary>The texts of the labels within the object, in tree order, joined.</summary>
+    /// <summary>The texts of the labels within the object, in tree order, joined; a slider shows its value first.</summary>
     private static string Shown(GameObject go)
     {
-        return string.Join(" | ", go.GetComponentsInChildren<UILabel>().Where(l => l.text.Length > 0).Select(l => l.text));
+        IEnumerable<string> texts = go.GetComponentsInChildren<UILabel>().Where(l => l.text.Length > 0).Select(l => l.text);
+        DiscreteSlider slider = go.GetComponent<DiscreteSlider>();
+        return string.Join(" | ", slider != null ? texts.Prepend(slider.value.ToString(CultureInfo.InvariantCulture)) : texts);
     }
 
     private static bool TakesTaps(GameObject go)

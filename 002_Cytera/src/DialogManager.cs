@@ -14,6 +14,16 @@ public class DialogManager
     private readonly List<BaseGameDialog> _queue = new List<BaseGameDialog>();
 
     /// <summary>
+    /// A currency or energy check with alert that finds the player short opens the out-of dialog for it; the dialog
+    /// calls the check's onComplete once it is cleared.
+    /// </summary>
+    public DialogManager()
+    {
+        GameManager.AddListener<CurrencyRequiredEvent>(HandleCurrencyRequired);
+        GameManager.AddListener<EnergyRequiredEvent>(HandleEnergyRequired);
+    }
+
+    /// <summary>
     /// The object the dialogs live under; it outlives scene loads with the GameManager.
     /// </summary>
     public GameObject DialogParent
@@ -148,6 +158,38 @@ public class DialogManager
     {
         dialog.gameObject.SetActive(true);
         dialog.Show();
+    }
+
+    private bool HandleCurrencyRequired(CurrencyRequiredEvent evt)
+    {
+        BaseStandardDialog dialog;
+        switch (evt.CurrencyType)
+        {
+            case CurrencyType.HardMoney:
+                OutOfHardMoneyDialog hard = ForceDialog<OutOfHardMoneyDialog>();
+                hard.SetAmountRequired(evt.Amount);
+                hard.SetAllowStore(evt.AllowStore);
+                dialog = hard;
+                break;
+            case CurrencyType.PvpMoney:
+                dialog = ForceDialog<OutOfPVPMoneyDialog>();
+                break;
+            default:
+                OutOfSoftMoneyDialog soft = ForceDialog<OutOfSoftMoneyDialog>();
+                soft.SetType(OutOfXType.OutOfX);
+                dialog = soft;
+                break;
+        }
+        dialog.OnComplete = evt.OnComplete;
+        return false;
+    }
+
+    private bool HandleEnergyRequired(EnergyRequiredEvent evt)
+    {
+        OutOfEnergyDialog dialog = ForceDialog<OutOfEnergyDialog>();
+        dialog.SetType(OutOfXType.OutOfX);
+        dialog.OnComplete = evt.OnComplete;
+        return false;
     }
 
     private void ShowNext()

@@ -42,7 +42,7 @@ public class FacebookService : IFacebookService
     
     public FacebookService()
     {
-        facebookPlatform = new FacebookPlatform_android();
+        facebookPlatform = Application.platform == RuntimePlatform.Android ? (IFacebookPlatform)new FacebookPlatform_android() : new FacebookPlatform_simulate();
     }
     
     public void Login()

@@ -397,20 +397,20 @@ public static class GameAnalytics
             return;
         }
 
-        string userId = ServiceLocator.GetService<IFacebookService>().GetId();
+        string userId = ServiceLocator.GetService<IFacebookService>(false).GetId();
         string userDomain = "fb";
 
         if (string.IsNullOrEmpty(userId))
         {
-            userId = ServiceLocator.GetService<IGameCenterService>().GetUserId();
+            userId = ServiceLocator.GetService<IGameCenterService>(false).GetUserId();
 
             if (!string.IsNullOrEmpty(userId))
             {
-                userDomain = ServiceLocator.GetService<IGameCenterService>().GetUserDomain();
+                userDomain = ServiceLocator.GetService<IGameCenterService>(false).GetUserDomain();
             }
         }
 
-        ServiceLocator.GetService<IFacebookService>();
+        ServiceLocator.GetService<IFacebookService>(false);
 
         Dictionary<string, object> gameEvent = new Dictionary<string, object>();
         gameEvent.Add(ANL_KEY_PLAYER_ID, NetworkUtils.Instance.UserId);
@@ -679,7 +679,7 @@ public static class GameAnalytics
     private static void LogEvent(string analyticsEvent, Dictionary<string, object> jsonDictionary)
     {
         Assert.Test(Configure.GetBool("ANALYTICS", false), "Some analytics log doesnt have test on configuration!");
-        IAnalyticsService analyticsService = ServiceLocator.GetService<IAnalyticsService>();
+        IAnalyticsService analyticsService = ServiceLocator.GetService<IAnalyticsService>(false);
         analyticsService.LogEventWithContext(analyticsEvent, jsonDictionary);
     }
 
@@ -690,7 +690,7 @@ public static class GameAnalytics
     private static void LogGameAction(Dictionary<string, object> jsonDictionary, bool logToServer = true)
     {
         Assert.Test(Configure.GetBool("ANALYTICS", false), "Some analytics log doesnt have test on configuration!");
-        IAnalyticsService analyticsService = ServiceLocator.GetService<IAnalyticsService>();
+        IAnalyticsService analyticsService = ServiceLocator.GetService<IAnalyticsService>(false);
         analyticsService.LogGameAction(jsonDictionary);
 
         if (logToServer)
@@ -702,7 +702,7 @@ public static class GameAnalytics
     private static void LogMoneyAction(Dictionary<string, object> jsonDictionary, bool logToServer = true)
     {
         Assert.Test(Configure.GetBool("ANALYTICS", false), "Some analytics log doesnt have test on configuration!");
-        IAnalyticsService analyticsService = ServiceLocator.GetService<IAnalyticsService>();
+        IAnalyticsService analyticsService = ServiceLocator.GetService<IAnalyticsService>(false);
         analyticsService.LogMoneyAction(jsonDictionary);
 
         if (logToServer)

@@ -77,6 +77,7 @@ public class InfoManager : InitDependentMonoBehavior
 	public void AudioDeviceCallback(string message)
 	{
 		GameLog.Log("InfoManager::AudioDeviceCallback:" + message, "INTEGRATION");
+		GameManager.EventManager.QueueEvent(new HeadphonesEvent(message == "1"));
 	}
 
 	public void GameCenterCallback(string message)

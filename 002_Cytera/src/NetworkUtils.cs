@@ -11,6 +11,8 @@ using SimpleJSON;
 public class NetworkUtils
 {
     private static NetworkUtils _instance;
+    private static readonly long _startUpTime = (long)(DateTime.UtcNow - new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc)).TotalMilliseconds
+        - (long)(UnityEngine.Time.realtimeSinceStartup * 1000.0);
 
     public static NetworkUtils Instance
     {
@@ -129,9 +131,12 @@ public class NetworkUtils
         _serverTimeActive = true;
     }
 
+    /// <summary>
+    /// The device clock: its time at start-up, run on by the engine's real time since, so it moves with the frames.
+    /// </summary>
     private static long LocalTime()
     {
-        return (long)(DateTime.UtcNow - new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc)).TotalMilliseconds;
+        return _startUpTime + (long)(UnityEngine.Time.realtimeSinceStartup * 1000.0);
     }
 
     // -------------------------------------------

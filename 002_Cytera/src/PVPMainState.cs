@@ -19,7 +19,7 @@ public class PVPMainState : BasePVPContext
 		
 		TitleBar.SetText( GameManager.TextManager.GetText("PVP_MAIN_TITLE", true), null, false);
 
-		PVPSceneManager.Instance.PVPMainFrame.gameObject.SetActive (true);
+		PVPSceneManager.Instance.SwapFrames (PVPSceneManager.Instance.PVPMainFrame.gameObject);
 		PVPSceneManager.Instance.PVPMainFrame.Activate();
 		
 		GameManager.Player.PVPManager().CheckAndShowMessage(true);

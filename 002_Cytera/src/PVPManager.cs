@@ -104,6 +104,7 @@ public class PVPManager : ITransactionBatchListener, IPlayerData
 	{
 		// History was reloaded, refresh the notification counts
 		GameManager.EventManager.QueueEvent( new NotifUpdatedEvent() );
+		GameManager.EventManager.QueueEvent( new PVPHistoryUpdatedEvent() );
 	}
 	
 	public object AsData()

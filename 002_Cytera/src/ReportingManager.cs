@@ -103,6 +103,7 @@ using UnityEngine;
 			GameManager.EventManager.AddListener<ResetToMainErrorEvent>(HandleClientError, EventManager.Priority.DEFAULT);
 			GameManager.EventManager.AddListener<UnrecoverableErrorEvent>(HandleClientError, EventManager.Priority.DEFAULT);
 			GameManager.EventManager.AddListener<MultipleDevicesError>(HandleClientError, EventManager.Priority.DEFAULT);
+			GameManager.EventManager.AddListener<ForceWorldUpdateError>(HandleClientError, EventManager.Priority.DEFAULT);
 		}
 
 		public void Activate()

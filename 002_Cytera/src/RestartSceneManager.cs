@@ -2,8 +2,9 @@ using UnityEngine;
 using Cytera.Core;
 
 /// <summary>
-/// Lives in the restart scene: runs the restart chain when the scene is entered, then shows the
-/// start screen again, as the splash screen does after the first start.
+/// Lives in the restart scene: runs the restart chain when the scene is entered, then brings up the
+/// reloaded player's messages of the day (as the start-up chain did for the first player) and shows
+/// the start screen again, as the splash screen does after the first start.
 /// </summary>
 public class RestartSceneManager : MonoBehaviour
 {
@@ -32,6 +33,7 @@ public class RestartSceneManager : MonoBehaviour
     private void OnRestartComplete(params object[] args)
     {
         _restartManager.Cleanup();
+        new ProcessMOTDPostInitAction().Execute();
         GameObject obj = Instantiate(startScreenPrefab, Vector3.zero, Quaternion.identity) as GameObject;
         obj.transform.SetParentWithoutTransforming(this.transform.parent);
     }

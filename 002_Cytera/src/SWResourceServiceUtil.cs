@@ -154,7 +154,7 @@ public static class SWResourceServiceUtil
 		var blueprintNode = new SwitchNode<AssetBundleResourceNode>("blueprintNode", "Blueprints");
 		rootNode.AddChild(blueprintNode);
 		// blueprints are a little different in that we don't know what the asset names are so we read in a manifest from the build that lists all the blueprint file names.
-		var blueManifest = new  AssetBundleMainAssetResourceNode(null, null, bundlePath + "/Blueprints/manifest.unity3d", 0, null, -1);
+		var blueManifest = new  AssetBundleMainAssetResourceNode(null, null, bundlePath + "/Blueprints/manifest.unity3d", 1, null, -1);
 		ICoroutineService coroutineService = ServiceLocator.GetService<ICoroutineService>();
 		// Runs asynchronously; blueprint children appear only once the manifest finishes loading,
 		// so early blueprint requests may find none.
@@ -171,7 +171,7 @@ public static class SWResourceServiceUtil
 						{
 							var blueNode = new AssetBundleResourceNode(
 								name, "Blueprints", bundlePath + "/Blueprints/" + name + ".unity3d", 
-								0, delegate(string rName) { return "Assets/ExternalResources/LevelParts/" + rName; }, 
+								1, delegate(string rName) { return "Assets/ExternalResources/LevelParts/" + rName; }, 
 								service.RequestPool, 10000
 							);
 							blueNode.SetDependency(shaderBundle);
@@ -226,7 +226,7 @@ public static class SWResourceServiceUtil
 		rootNode.AddChild(locNode);
 
 		// Powers and power icons are single bundles loaded under fixed names and never cleaned up.
-		var powerBundle = new AssetBundleResourceNode("powers", "Powers", bundlePath + "/Powers.unity3d", 0, null, service.RequestPool, 10000);
+		var powerBundle = new AssetBundleResourceNode("powers", "Powers", bundlePath + "/Powers.unity3d", 1, null, service.RequestPool, 10000);
 		powerBundle.allowCleanup = false;
 		rootNode.AddChild(powerBundle);
 		
@@ -249,7 +249,7 @@ public static class SWResourceServiceUtil
 		fontsNode.SetMissingCallback(delegate(ResourceId id, ResourceError callback) {
 			var fontBundle = new AssetBundleMainAssetResourceNode(
 				id.assetId, "Fonts", bundlePath + "/Fonts/" + id.assetId + ".unity3d",
-				0, service.RequestPool, -1
+				1, service.RequestPool, -1
 			);
 			// Fonts are never unloaded once loaded.
 			fontBundle.allowCleanup = false;

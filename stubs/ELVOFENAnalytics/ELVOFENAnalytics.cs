@@ -61,7 +61,8 @@ namespace Cytera.ELVOFENAnalytics
 
         private static string Format(Dictionary<string, object> values)
         {
-            return values == null ? "{}" : "{" + string.Join(", ", values.Select(pair => pair.Key + ": " + pair.Value)) + "}";
+            return values == null ? "{}" : "{" + string.Join(", ", values.Select(pair => pair.Key + ": "
+                + (pair.Value is Dictionary<string, object> inner ? Format(inner) : pair.Value))) + "}";
         }
     }
 }

@@ -1,9 +1,11 @@
-// Stand-in for the MiniJSON library: JSON text to and from Dictionary<string,object>, List<object>, long, double, string, bool and null.
+// Stand-in for the MiniJSON library: JSON text to and from Dictionary<string,object>, List<object>, long, double, string, bool and null, handed on to System.Text.Json.
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using System.Globalization;
+using System.IO;
 using System.Text;
+using System.Text.Encodings.Web;
+using System.Text.Json;
 
 namespace Utils.MiniJSON
 {
@@ -21,12 +23,12 @@ namespace Utils.MiniJSON
             }
             try
             {
-                Parser parser = new Parser(json);
-                object value = parser.ParseValue();
-                parser.SkipWhitespace();
-                return parser.AtEnd ? value : null;
+                using (JsonDocument doc = JsonDocument.Parse(json))
+                {
+                    return ToObject(doc.RootElement);
+                }
             }
-            catch (FormatException)
+            catch (JsonException)
             {
                 return null;
             }
@@ -38,311 +40,101 @@ namespace Utils.MiniJSON
         /// </summary>
         public static string Serialize(object obj)
         {
-            StringBuilder builder = new StringBuilder();
-            SerializeValue(obj, builder);
-            return builder.ToString();
+            using (MemoryStream stream = new MemoryStream())
+            {
+                using (Utf8JsonWriter writer = new Utf8JsonWriter(stream, new JsonWriterOptions { Encoder = JavaScriptEncoder.UnsafeRelaxedJsonEscaping }))
+                {
+                    Write(writer, obj);
+                }
+                return Encoding.UTF8.GetString(stream.ToArray());
+            }
         }
 
-        private static void SerializeValue(object value, StringBuilder builder)
+        private static object ToObject(JsonElement element)
+        {
+            switch (element.ValueKind)
+            {
+                case JsonValueKind.Object:
+                    Dictionary<string, object> dict = new Dictionary<string, object>();
+                    foreach (JsonProperty property in element.EnumerateObject())
+                    {
+                        dict[property.Name] = ToObject(property.Value);
+                    }
+                    return dict;
+                case JsonValueKind.Array:
+                    List<object> list = new List<object>();
+                    foreach (JsonElement item in element.EnumerateArray())
+                    {
+                        list.Add(ToObject(item));
+                    }
+                    return list;
+                case JsonValueKind.String:
+                    return element.GetString();
+                case JsonValueKind.Number:
+                    long whole;
+                    return element.TryGetInt64(out whole) ? (object)whole : element.GetDouble();
+                case JsonValueKind.True:
+                    return true;
+                case JsonValueKind.False:
+                    return false;
+                default:
+                    return null;
+            }
+        }
+
+        private static void Write(Utf8JsonWriter writer, object value)
         {
             if (value == null)
             {
-                builder.Append("null");
+                writer.WriteNullValue();
             }
             else if (value is string || value is char)
             {
-                SerializeString(value.ToString(), builder);
+                writer.WriteStringValue(value.ToString());
             }
             else if (value is bool)
             {
-                builder.Append((bool)value ? "true" : "false");
+                writer.WriteBooleanValue((bool)value);
             }
             else if (value is IDictionary)
             {
-                IDictionary dict = (IDictionary)value;
-                builder.Append('{');
-                bool first = true;
-                foreach (DictionaryEntry entry in dict)
+                writer.WriteStartObject();
+                foreach (DictionaryEntry entry in (IDictionary)value)
                 {
-                    if (!first)
-                    {
-                        builder.Append(',');
-                    }
-                    SerializeString(entry.Key.ToString(), builder);
-                    builder.Append(':');
-                    SerializeValue(entry.Value, builder);
-                    first = false;
+                    writer.WritePropertyName(entry.Key.ToString());
+                    Write(writer, entry.Value);
                 }
-                builder.Append('}');
+                writer.WriteEndObject();
             }
             else if (value is IEnumerable)
             {
-                builder.Append('[');
-                bool first = true;
+                writer.WriteStartArray();
                 foreach (object item in (IEnumerable)value)
                 {
-                    if (!first)
-                    {
-                        builder.Append(',');
-                    }
-                    SerializeValue(item, builder);
-                    first = false;
+                    Write(writer, item);
                 }
-                builder.Append(']');
+                writer.WriteEndArray();
             }
             else if (value is float)
             {
-                builder.Append(((float)value).ToString("R", CultureInfo.InvariantCulture));
+                writer.WriteNumberValue((float)value);
             }
-            else if (value is double)
+            else if (value is double || value is decimal)
             {
-                builder.Append(((double)value).ToString("R", CultureInfo.InvariantCulture));
+                writer.WriteNumberValue(Convert.ToDouble(value));
             }
             else if (value is int || value is long || value is short || value is byte || value is sbyte
-                || value is uint || value is ulong || value is ushort || value is decimal)
+                || value is uint || value is ushort)
             {
-                builder.Append(Convert.ToString(value, CultureInfo.InvariantCulture));
+                writer.WriteNumberValue(Convert.ToInt64(value));
+            }
+            else if (value is ulong)
+            {
+                writer.WriteNumberValue((ulong)value);
             }
             else
             {
-                SerializeString(value.ToString(), builder);
-            }
-        }
-
-        private static void SerializeString(string s, StringBuilder builder)
-        {
-            builder.Append('"');
-            foreach (char c in s)
-            {
-                switch (c)
-                {
-                    case '"': builder.Append("\\\""); break;
-                    case '\\': builder.Append("\\\\"); break;
-                    case '\b': builder.Append("\\b"); break;
-                    case '\f': builder.Append("\\f"); break;
-                    case '\n': builder.Append("\\n"); break;
-                    case '\r': builder.Append("\\r"); break;
-                    case '\t': builder.Append("\\t"); break;
-                    default:
-                        if (c < ' ')
-                        {
-                            builder.Append("\\u").Append(((int)c).ToString("x4"));
-                        }
-                        else
-                        {
-                            builder.Append(c);
-                        }
-                        break;
-                }
-            }
-            builder.Append('"');
-        }
-
-        private sealed class Parser
-        {
-            private readonly string _json;
-            private int _pos;
-
-            public Parser(string json)
-            {
-                _json = json;
-            }
-
-            public bool AtEnd
-            {
-                get { return _pos >= _json.Length; }
-            }
-
-            public void SkipWhitespace()
-            {
-                while (_pos < _json.Length && char.IsWhiteSpace(_json[_pos]))
-                {
-                    _pos++;
-                }
-            }
-
-            private char Next()
-            {
-                if (_pos >= _json.Length)
-                {
-                    throw new FormatException("JSON ends early");
-                }
-                return _json[_pos++];
-            }
-
-            private void Expect(char c)
-            {
-                SkipWhitespace();
-                if (Next() != c)
-                {
-                    throw new FormatException("JSON: '" + c + "' expected at " + (_pos - 1));
-                }
-            }
-
-            public object ParseValue()
-            {
-                SkipWhitespace();
-                if (AtEnd)
-                {
-                    throw new FormatException("JSON ends early");
-                }
-                char c = _json[_pos];
-                if (c == '{')
-                {
-                    return ParseObject();
-                }
-                if (c == '[')
-                {
-                    return ParseArray();
-                }
-                if (c == '"')
-                {
-                    return ParseString();
-                }
-                if (c == '-' || char.IsDigit(c))
-                {
-                    return ParseNumber();
-                }
-                if (Literal("true"))
-                {
-                    return true;
-                }
-                if (Literal("false"))
-                {
-                    return false;
-                }
-                if (Literal("null"))
-                {
-                    return null;
-                }
-                throw new FormatException("JSON: unexpected '" + c + "' at " + _pos);
-            }
-
-            private bool Literal(string word)
-            {
-                if (string.CompareOrdinal(_json, _pos, word, 0, word.Length) != 0)
-                {
-                    return false;
-                }
-                _pos += word.Length;
-                return true;
-            }
-
-            private Dictionary<string, object> ParseObject()
-            {
-                Dictionary<string, object> dict = new Dictionary<string, object>();
-                Expect('{');
-                SkipWhitespace();
-                if (!AtEnd && _json[_pos] == '}')
-                {
-                    _pos++;
-                    return dict;
-                }
-                while (true)
-                {
-                    SkipWhitespace();
-                    if (AtEnd || _json[_pos] != '"')
-                    {
-                        throw new FormatException("JSON: name expected at " + _pos);
-                    }
-                    string key = ParseString();
-                    Expect(':');
-                    dict[key] = ParseValue();
-                    SkipWhitespace();
-                    char c = Next();
-                    if (c == '}')
-                    {
-                        return dict;
-                    }
-                    if (c != ',')
-                    {
-                        throw new FormatException("JSON: ',' or '}' expected at " + (_pos - 1));
-                    }
-                }
-            }
-
-            private List<object> ParseArray()
-            {
-                List<object> list = new List<object>();
-                Expect('[');
-                SkipWhitespace();
-                if (!AtEnd && _json[_pos] == ']')
-                {
-                    _pos++;
-                    return list;
-                }
-                while (true)
-                {
-                    list.Add(ParseValue());
-                    SkipWhitespace();
-                    char c = Next();
-                    if (c == ']')
-                    {
-                        return list;
-                    }
-                    if (c != ',')
-                    {
-                        throw new FormatException("JSON: ',' or ']' expected at " + (_pos - 1));
-                    }
-                }
-            }
-
-            private string ParseString()
-            {
-                StringBuilder s = new StringBuilder();
-                _pos++;
-                while (true)
-                {
-                    char c = Next();
-                    if (c == '"')
-                    {
-                        return s.ToString();
-                    }
-                    if (c != '\\')
-                    {
-                        s.Append(c);
-                        continue;
-                    }
-                    c = Next();
-                    switch (c)
-                    {
-                        case 'b': s.Append('\b'); break;
-                        case 'f': s.Append('\f'); break;
-                        case 'n': s.Append('\n'); break;
-                        case 'r': s.Append('\r'); break;
-                        case 't': s.Append('\t'); break;
-                        case 'u':
-                            if (_pos + 4 > _json.Length)
-                            {
-                                throw new FormatException("JSON ends early");
-                            }
-                            s.Append((char)int.Parse(_json.Substring(_pos, 4), NumberStyles.HexNumber, CultureInfo.InvariantCulture));
-                            _pos += 4;
-                            break;
-                        default: s.Append(c); break;
-                    }
-                }
-            }
-
-            private object ParseNumber()
-            {
-                int start = _pos;
-                while (_pos < _json.Length && "+-0123456789.eE".IndexOf(_json[_pos]) >= 0)
-                {
-                    _pos++;
-                }
-                string token = _json.Substring(start, _pos - start);
-                long l;
-                if (token.IndexOfAny(new char[] { '.', 'e', 'E' }) < 0 && long.TryParse(token, NumberStyles.Integer, CultureInfo.InvariantCulture, out l))
-                {
-                    return l;
-                }
-                double d;
-                if (double.TryParse(token, NumberStyles.Float, CultureInfo.InvariantCulture, out d))
-                {
-                    return d;
-                }
-                throw new FormatException("JSON: bad number '" + token + "' at " + start);
+                writer.WriteStringValue(value.ToString());
             }
         }
     }

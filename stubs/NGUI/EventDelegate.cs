@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Reflection;
 using UnityEngine;
 
+[System.Serializable]
 public class EventDelegate
 {
     public delegate void Callback();
@@ -10,8 +11,9 @@ public class EventDelegate
     public bool oneShot;
 
     private Callback _callback;
-    private MonoBehaviour _target;
-    private string _methodName;
+    // A target's method is stored with its widget, so a copy calls the copy's target.
+    [SerializeField] private MonoBehaviour _target;
+    [SerializeField] private string _methodName;
 
     public EventDelegate(Callback callback)
     {

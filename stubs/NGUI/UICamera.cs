@@ -42,12 +42,7 @@ public class UICamera : MonoBehaviour
     /// </summary>
     public static bool Click(GameObject go)
     {
-        if (go == null || !go.activeInHierarchy)
-        {
-            return false;
-        }
-        Collider collider = go.GetComponent<Collider>();
-        if (collider != null && !collider.enabled)
+        if (!CanHit(go))
         {
             return false;
         }
@@ -62,5 +57,36 @@ public class UICamera : MonoBehaviour
         go.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);
         go.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
         return true;
+    }
+
+    /// <summary>
+    /// A touch that presses the first object, drags to the second and lets go there, as a touch delivers it:
+    /// OnPress(true), OnDragStart, OnDrag(delta), OnDragOut to the first; OnDragOver and OnDrop, with the dragged
+    /// object, to the second; then OnDragEnd and OnPress(false) to the first. No click follows a drag. False, and
+    /// nothing sent, when either can't be hit.
+    /// </summary>
+    public static bool Drag(GameObject from, GameObject to)
+    {
+        if (!CanHit(from) || !CanHit(to))
+        {
+            return false;
+        }
+        currentCamera = mainCamera;
+        Vector3 delta = to.transform.position - from.transform.position;
+        from.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
+        from.SendMessage("OnDragStart", SendMessageOptions.DontRequireReceiver);
+        from.SendMessage("OnDrag", new Vector2(delta.x, delta.y), SendMessageOptions.DontRequireReceiver);
+        from.SendMessage("OnDragOut", from, SendMessageOptions.DontRequireReceiver);
+        to.SendMessage("OnDragOver", from, SendMessageOptions.DontRequireReceiver);
+        to.SendMessage("OnDrop", from, SendMessageOptions.DontRequireReceiver);
+        from.SendMessage("OnDragEnd", SendMessageOptions.DontRequireReceiver);
+        from.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);
+        return true;
+    }
+
+    private static bool CanHit(GameObject go)
+    {
+        Collider collider = go != null ? go.GetComponent<Collider>() : null;
+        return go != null && go.activeInHierarchy && (collider == null || collider.enabled);
     }
 }

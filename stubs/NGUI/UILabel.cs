@@ -3,7 +3,15 @@ using UnityEngine;
 
 public class UILabel : UIWidget
 {
-    public string text = string.Empty;
+    [SerializeField]
+    private string mText = string.Empty;
     public int fontSize = 16;
     public Font trueTypeFont;
+
+    /// <summary>The text shown; null is kept as empty, as the kit does.</summary>
+    public string text
+    {
+        get { return mText; }
+        set { mText = value ?? string.Empty; }
+    }
 }

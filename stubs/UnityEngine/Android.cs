@@ -1,4 +1,4 @@
-// Stand-in for the game engine's Java bridge (AndroidJavaClass, AndroidJavaObject): there is no Java here, so calls are accepted and return defaults.
+// Stand-in for the game engine's Java bridge (AndroidJavaClass, AndroidJavaObject): there is no Java here, so calls are accepted and return defaults; the ads wrapper's start answers as the ads SDK does (ready).
 namespace UnityEngine
 {
     public class AndroidJavaObject
@@ -7,8 +7,15 @@ namespace UnityEngine
         {
         }
 
+        /// <summary>
+        /// The app's ads wrapper starts the ads SDK, which tells the game's callback object that it is ready.
+        /// </summary>
         public void Call(string methodName, params object[] args)
         {
+            if (methodName == "BurstlyWrapper_init")
+            {
+                GameObject.Find("__InfoManager__").SendMessage("BurstlyCallback", "initialized");
+            }
         }
 
         public void CallStatic(string methodName, params object[] args)

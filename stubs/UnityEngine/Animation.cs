@@ -1,6 +1,7 @@
 // Stand-in for the game engine's animation (Animation, AnimationState, AnimationClip, AnimationEvent, Animator): clips "play" for their length in game time and fire their events; no pose is computed.
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 
 namespace UnityEngine
@@ -70,6 +71,8 @@ namespace UnityEngine
         private readonly List<AnimationState> _states = new List<AnimationState>();
         private readonly Queue<string> _queued = new Queue<string>();
         private AnimationClip _clip;
+        /// <summary>Every clip it has held: a state each.</summary>
+        private AnimationClip[] _clips = new AnimationClip[0];
 
         public AnimationClip clip
         {
@@ -77,9 +80,9 @@ namespace UnityEngine
             set
             {
                 _clip = value;
-                if (value != null && _states.Find(s => s.clip == value) == null)
+                if (value != null && System.Array.IndexOf(_clips, value) < 0)
                 {
-                    _states.Add(new AnimationState(value));
+                    _clips = _clips.Concat(new[] { value }).ToArray();
                 }
             }
         }
@@ -89,6 +92,13 @@ namespace UnityEngine
             get
             {
                 clip = _clip;
+                foreach (AnimationClip c in _clips)
+                {
+                    if (_states.Find(s => s.clip == c) == null)
+                    {
+                        _states.Add(new AnimationState(c));
+                    }
+                }
                 return _states;
             }
         }

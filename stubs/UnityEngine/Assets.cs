@@ -167,6 +167,7 @@ namespace UnityEngine
     public class AssetBundle : Object
     {
         private readonly string _folder;
+        private readonly Dictionary<(string, Type), Object> _loaded = new Dictionary<(string, Type), Object>();
 
         internal AssetBundle(string folder, string name)
         {
@@ -193,9 +194,16 @@ namespace UnityEngine
             }
         }
 
+        /// <summary>An asset by its name (the last part of its path in the bundle), the same object each time.</summary>
         public Object Load(string name, Type type)
         {
-            return Resources.FromFile(_folder, name, type);
+            Object asset;
+            if (!_loaded.TryGetValue((name, type), out asset))
+            {
+                asset = Resources.FromFile(_folder, Path.GetFileName(name), type);
+                _loaded[(name, type)] = asset;
+            }
+            return asset;
         }
 
         public void Unload(bool unloadAllLoadedObjects)

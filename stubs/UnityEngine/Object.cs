@@ -10,7 +10,7 @@ namespace UnityEngine
 
         public virtual string name { get; set; }
 
-        /// <summary>A destroyed object compares equal to null and converts to false, as in the engine.</summary>
+        /// <summary>A destroyed object compares equal to null (and to itself) and converts to false, as in the engine.</summary>
         public static implicit operator bool(Object obj)
         {
             return !ReferenceEquals(obj, null) && !obj._destroyed;
@@ -18,6 +18,10 @@ namespace UnityEngine
 
         public static bool operator ==(Object a, Object b)
         {
+            if (ReferenceEquals(a, b))
+            {
+                return true;
+            }
             bool aNull = !a, bNull = !b;
             if (aNull || bNull)
             {
@@ -34,7 +38,7 @@ namespace UnityEngine
         public override bool Equals(object other)
         {
             Object o = other as Object;
-            return (o != null || other == null) && this == o;
+            return (!ReferenceEquals(o, null) || other == null) && this == o;
         }
 
         public override int GetHashCode()
@@ -96,13 +100,15 @@ namespace UnityEngine
             }
         }
 
-        /// <summary>Keeps the object's root through scene loads.</summary>
+        /// <summary>
+        /// Keeps a root object through scene loads; an object under another goes with its root, as in the engine (which
+        /// keeps only root objects).
+        /// </summary>
         public static void DontDestroyOnLoad(Object target)
         {
             GameObject go = target as GameObject ?? (target as Component)?.gameObject;
             if (go != null)
             {
-                go.transform.root.gameObject._keepOnLoad = true;
                 go._keepOnLoad = true;
             }
         }

@@ -8,8 +8,9 @@ namespace UnityEngine
 {
     /// <summary>
     /// Load(path) returns, in this order: a file at the path (any extension; text files as TextAsset, images as
-    /// Texture2D, sounds as AudioClip); a blank prefab named after the path's last part carrying the game's component
-    /// class of that name where one exists (a bare blank prefab where none does); a blank asset of the requested art type.
+    /// Texture2D, sounds as AudioClip, fonts as Font, ".prefab" files as prefabs: see PrefabFile); a blank prefab named after the path's
+    /// last part carrying the game's component class of that name where one exists (a bare blank prefab where none does);
+    /// a blank asset of the requested art type.
     /// Results are kept, so the same path gives the same object.
     /// </summary>
     public static class Resources
@@ -17,6 +18,7 @@ namespace UnityEngine
         private static readonly string[] TextExtensions = { "", ".txt", ".json", ".bytes", ".csv", ".xml" };
         private static readonly string[] ImageExtensions = { ".png", ".jpg", ".jpeg", ".tga", ".psd" };
         private static readonly string[] SoundExtensions = { ".wav", ".ogg", ".mp3", ".aif" };
+        private static readonly string[] FontExtensions = { ".ttf", ".otf" };
         private static readonly Dictionary<(string, Type), Object> _loaded = new Dictionary<(string, Type), Object>();
         private static readonly Dictionary<string, GameObject> _prefabs = new Dictionary<string, GameObject>();
 
@@ -86,6 +88,15 @@ namespace UnityEngine
                 {
                     asset = Assets.Blank(typeof(AudioClip), name);
                 }
+                else if (FontExtensions.Contains(ext))
+                {
+                    asset = Assets.Blank(typeof(Font), name);
+                }
+                else if (ext == ".prefab")
+                {
+                    GameObject prefab = PrefabFile.Read(name, File.ReadAllText(file));
+                    asset = type == typeof(Object) || type == typeof(GameObject) ? prefab : prefab.GetComponent(type);
+                }
                 if (asset != null && type.IsAssignableFrom(asset.GetType()))
                 {
                     return asset;
@@ -122,7 +133,7 @@ namespace UnityEngine
         }
 
         /// <summary>The game's component class of that name, looked up across the loaded assemblies.</summary>
-        private static Type ComponentNamed(string name)
+        internal static Type ComponentNamed(string name)
         {
             foreach (var assembly in AppDomain.CurrentDomain.GetAssemblies())
             {

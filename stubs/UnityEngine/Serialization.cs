@@ -20,7 +20,7 @@ namespace UnityEngine
 
         /// <summary>
         /// The stored fields of a type below the engine's object classes. An engine component stores its settings and
-        /// asset references (values, strings, objects); its working collections start afresh in a copy.
+        /// asset references (values, strings, objects and arrays of them); its working collections start afresh in a copy.
         /// </summary>
         internal static List<FieldInfo> Fields(Type type)
         {
@@ -36,7 +36,7 @@ namespace UnityEngine
                 foreach (FieldInfo f in t.GetFields(Declared))
                 {
                     if (IsEngineType(t) ? !f.IsLiteral && (f.FieldType.IsValueType || f.FieldType == typeof(string)
-                        || typeof(Object).IsAssignableFrom(f.FieldType)) : IsSerialized(f))
+                        || typeof(Object).IsAssignableFrom(f.FieldType) || typeof(Object[]).IsAssignableFrom(f.FieldType)) : IsSerialized(f))
                     {
                         list.Add(f);
                     }

@@ -18,7 +18,8 @@ namespace UnityEngine
     /// </summary>
     public sealed class WWW : IDisposable
     {
-        private static readonly HttpClient _client = new HttpClient { Timeout = TimeSpan.FromSeconds(30) };
+        // No cookie store: as on the engine, the game sends and keeps its session cookie itself.
+        private static readonly HttpClient _client = new HttpClient(new HttpClientHandler { UseCookies = false }) { Timeout = TimeSpan.FromSeconds(30) };
         private static readonly List<WWW> _inFlight = new List<WWW>();
         private readonly Task _task;
         private byte[] _bytes = new byte[0];

@@ -18,21 +18,24 @@ public class StartupTests
 {
     /// <summary>
     /// A new process on a new device: a clean engine, no settings and no saved PlayerPrefs, the scene table, then the
-    /// first scene. With an age, the device has answered the age gate before.
+    /// first scene, under the preset (ConfigLocal unless one is given). With an age, the device has answered the age gate before.
+    /// Not on a new device, the PlayerPrefs saved by the last run stay.
     /// </summary>
-    private static void StartGame(int? age = null)
+    internal static void StartGame(int? age = null, IConfigFile preset = null, bool newDevice = true)
     {
         string dir = Path.Combine(Path.GetTempPath(), "cytera-startup-tests");
-        if (Directory.Exists(dir))
+        if (newDevice && Directory.Exists(dir))
         {
             Directory.Delete(dir, true);
         }
         EngineLoop.PersistentDataPath = dir;
         EngineLoop.Reset();
         typeof(Configure).GetField("_values", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, new Hashtable());
+        ((IDictionary)typeof(ServiceLocator).GetField("mServiceMap", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).Clear();
+        typeof(GameManager).GetField("_initialized", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
         typeof(GameInit).GetField("ran", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
         NetworkUtils.Instance.ClearPlayerData();
-        GameManager.ConfigPreset = new ConfigLocal();
+        GameManager.ConfigPreset = preset ?? new ConfigLocal();
         if (age != null)
         {
             PlayerPrefs.SetInt(DeviceProfileManager.AGE_GATE_PREF_KEY, age.Value);
@@ -41,7 +44,7 @@ public class StartupTests
         EngineLoop.LoadScene(GameConstants.SCENE_SPLASH);
     }
 
-    private static void RunUntil(Func<bool> done)
+    internal static void RunUntil(Func<bool> done)
     {
         for (int frame = 0; !done(); frame++)
         {
@@ -51,7 +54,7 @@ public class StartupTests
     }
 
     /// <summary>Once the object is on the screen, the player takes a moment, then taps it.</summary>
-    private static void Tap(string name)
+    internal static void Tap(string name)
     {
         RunUntil(() => ScreenText.Find(name) != null);
         EngineLoop.RunSeconds(0.5f);

@@ -50,12 +50,14 @@ namespace Cytera.Networking.Utilities
                 }
                 transaction.ProcessServerResponse(result);
             }
+            // The batch leaves the queue first: the status reflects it, so only later transactions
+            // keep a listener (CurrencyManager) from taking the server's values.
+            CallSuccess();
             // By index, so a listener registered or removed meanwhile does not break the loop.
             for (int i = 0; i < _listeners.Count; i++)
             {
                 _listeners[i].ProcessCommandData(json);
             }
-            CallSuccess();
         }
 
         /// <summary>

@@ -127,8 +127,10 @@ namespace Cytera.Valrevex.Common
 
         private IEnumerator ChangeContext(SceneContext next, bool force, bool goingBack)
         {
-            // Without force, asking for the context the game is in changes nothing.
-            if (!force && _currentContext != null && _currentContext.ContextId == next.ContextId)
+            // Without force, asking for the context the game is in changes nothing. A context of that id in
+            // another scene (the arena after its battle) is not the one the game is in.
+            if (!force && _currentContext != null && _currentContext.ContextId == next.ContextId
+                && (next.SceneName == GameConstants.SCENE_ANY || next.SceneName == Application.loadedLevelName))
             {
                 ChangeNext();
                 yield break;

@@ -1,0 +1,321 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Reflection;
+using Cytera.Core;
+using Cytera.Valrevex.Common;
+using UnityEngine;
+using Xunit;
+
+namespace Cytera.Tests;
+
+using Assert = Xunit.Assert;
+
+/// <summary>
+/// The game's life cycle and its menus: settings, onboarding quests, messages of the day, reminders, analytics, suspend
+/// and resume, restart and errors.
+/// </summary>
+public class LifeTests : IDisposable
+{
+    /// <summary>The settings a test gives stay with it.</summary>
+    public void Dispose()
+    {
+        Settings.Values.Clear();
+    }
+
+    /// <summary>
+    /// A device that answered the age gate, the settings given over the preset as the start's --set gives them, the
+    /// start-up chain completed, then the start screen tapped and the opening crawl (a new player's) skipped: the world
+    /// select.
+    /// </summary>
+    private static void ToWorldSelect(IConfigFile preset = null, bool newDevice = true, params (string Key, object Value)[] settings)
+    {
+        Settings.Values.Clear();
+        foreach ((string key, object value) in settings)
+        {
+            Settings.Values[key] = value;
+        }
+        StartupTests.StartGame(30, new Settings(preset ?? new ConfigLocal()), newDevice);
+        StartupTests.RunUntil(() => GameManager.Instance != null && GameManager.IsInitialized);
+        StartupTests.Tap("StartScreen");
+        StartupTests.RunUntil(() => Application.loadedLevelName == GameConstants.SCENE_CRAWL || Application.loadedLevelName == GameConstants.SCENE_MAIN);
+        if (Application.loadedLevelName == GameConstants.SCENE_CRAWL)
+        {
+            Input.SetKeyDown(KeyCode.Escape);
+        }
+        StartupTests.RunUntil(() => SceneContextManager.CurrentContent?.ContextId == SceneContext.SceneContextId.WorldChooser);
+        EngineLoop.RunSeconds(1f);
+    }
+
+    private static void OpenSettings()
+    {
+        StartupTests.Tap("b_Other");
+        StartupTests.RunUntil(() => SceneContextManager.CurrentContent.ContextId == SceneContext.SceneContextId.Settings);
+        EngineLoop.RunSeconds(0.5f);
+    }
+
+    /// <summary>The start screen again, after the restart chain.</summary>
+    private static void RunUntilRestarted()
+    {
+        StartupTests.RunUntil(() => Application.loadedLevelName == GameConstants.SCENE_RESTART && ScreenText.Find("StartScreen") != null);
+    }
+
+    /// <summary>What the game logs while the action runs.</summary>
+    private static string Logged(Action action)
+    {
+        TextWriter error = Console.Error;
+        StringWriter log = new StringWriter();
+        Console.SetError(log);
+        try
+        {
+            action();
+        }
+        finally
+        {
+            Console.SetError(error);
+        }
+        return log.ToString();
+    }
+
+    [Fact]
+    public void ASliderIsSavedAndBackAfterTheProgramRestarts()
+    {
+        ToWorldSelect();
+        OpenSettings();
+        StartupTests.Tap("soundSlider");
+        Assert.Equal(0.5f, PlayerPrefs.GetFloat("PLAYER_SETTINGS_SOUND_VOLUME"));
+        EngineLoop.Quit();
+
+        ToWorldSelect(newDevice: false);
+        OpenSettings();
+        Assert.Equal(0.5f, ScreenText.Find("soundSlider").GetComponent<DiscreteSlider>().value);
+        Assert.Equal(0f, ScreenText.Find("musicSlider").GetComponent<DiscreteSlider>().value);
+    }
+
+    [Fact]
+    public void ChoosingALanguageRestartsTheGameInIt()
+    {
+        ToWorldSelect(settings: ("DEVELOPERS_TOOLS", true));
+        OpenSettings();
+        StartupTests.Tap("Language");
+        StartupTests.Tap("OK");
+        EngineLoop.RunSeconds(1f);
+        Assert.Equal(SceneContext.SceneContextId.Settings, SceneContextManager.CurrentContent.ContextId);
+
+        try
+        {
+            StartupTests.Tap("Language-fr_FR");
+            StartupTests.Tap("OK");
+            RunUntilRestarted();
+            Assert.Equal(LocaleData.CULTURE_FRENCH, LocaleData.GetLocaleString());
+        }
+        finally
+        {
+            LocaleData.OverrideLocale(null);
+        }
+    }
+
+    [Fact]
+    public void ALinkOpensOnlyWhenThePlayerAgreesToLeave()
+    {
+        ToWorldSelect();
+        OpenSettings();
+        string log = Logged(() =>
+        {
+            StartupTests.Tap("Help");
+            StartupTests.Tap("No");
+            StartupTests.Tap("About");
+            StartupTests.Tap("supportLink");
+            StartupTests.Tap("Yes");
+        });
+        Assert.Equal(new[] { "Application.OpenURL https://example.com/support" },
+            log.Split('\n').Where(line => line.StartsWith("Application.OpenURL")));
+    }
+
+    [Fact]
+    public void TheFirstOnboardingQuestBlocksInputUntilItsWidgetIsTapped()
+    {
+        ToWorldSelect();
+        GameObject blocker = GameManager.GlassPaneManager.GetComponentInChildren<GlassPane>().blocker;
+        StartupTests.RunUntil(() => ScreenText.Find("hoistRoot/ButtonHandler") != null);
+        Assert.True(blocker.activeSelf);
+        // A tap on the glass instead of the widget only gets the quest's hint.
+        StartupTests.Tap("blocker");
+        StartupTests.RunUntil(() => ScreenText.Find("Tap the location.") != null);
+        Assert.False(GameManager.Player.QuestManager().IsQuestComplete("first_world_view"));
+
+        StartupTests.Tap("hoistRoot/ButtonHandler");
+        StartupTests.RunUntil(() => GameManager.Player.QuestManager().IsQuestComplete("first_world_view"));
+        // The next quest takes over on the mission screen that the tap opened.
+        StartupTests.RunUntil(() => ScreenText.Find("hoistRoot/easyButton") != null);
+        Assert.Equal(SceneContext.SceneContextId.MissionLauncher, SceneContextManager.CurrentContent.ContextId);
+    }
+
+    [Fact]
+    public void WithoutOnboardingNoQuestRuns()
+    {
+        ToWorldSelect(settings: (ConfigConstants.FEATURE_ENABLE_ONBOARDING, false));
+        EngineLoop.RunSeconds(5f);
+        Assert.Null(ScreenText.Find("hoistRoot/ButtonHandler"));
+        Assert.False(GameManager.GlassPaneManager.GetComponentInChildren<GlassPane>().blocker.activeSelf);
+        Assert.NotNull(ScreenText.Find("ButtonHandler"));
+    }
+
+    [Fact]
+    public void AMessageOfTheDayShowsOnceAndItsCallToActionOpensTheStore()
+    {
+        ToWorldSelect(new ConfigRobby());
+        StartupTests.Tap("Go to store");
+        StartupTests.RunUntil(() => SceneContextManager.CurrentContent.ContextId == SceneContext.SceneContextId.Shop);
+        Assert.Equal(1, GameManager.Player.MOTDManager().NumberOfTimesExecuted("motd_crates"));
+
+        GameManager.EventManager.QueueEvent(new ChangeUIStateEvent(new MissionWorldSelectContext()));
+        StartupTests.RunUntil(() => SceneContextManager.CurrentContent.ContextId == SceneContext.SceneContextId.WorldChooser);
+        EngineLoop.RunSeconds(1f);
+        Assert.Null(ScreenText.Find("Go to store"));
+    }
+
+    [Fact]
+    public void AMessageOfTheDayWaitsForTheMinimumLevelAndItsConditions()
+    {
+        ToWorldSelect(new ConfigRobby(), true, ("MOTD_MINIMUM_LEVEL", 4));
+        Assert.Null(ScreenText.Find("Go to store"));
+        Assert.False(GameManager.Player.MOTDManager().ShowMOTD(MOTDType.Main, false));
+
+        // A new player of level 1 does not meet the message's own level condition.
+        ToWorldSelect();
+        Assert.Null(GameManager.Player.MOTDManager().GetNext(MOTDType.Main));
+    }
+
+    [Fact]
+    public void PauseSchedulesTheRemindersAndResumeCancelsThem()
+    {
+        ToWorldSelect(null, true, ("LOCAL_NOTIFICATION", true), ("RESTART_FROM_SUSPEND_SECS", 3600));
+        LocalNotificationService device = (LocalNotificationService)ServiceLocator.GetService<ILocalNotificationService>();
+        GameManager.Player.EnergyManager().Modify(-5);
+
+        EngineLoop.Pause(true);
+        List<string> messages = device.Scheduled.Select(n => n.Value).ToList();
+        Assert.Contains("Your crew is waiting for you!", messages);
+        Assert.Contains("Your energy is full again!", messages);
+        // Five energy come back one an update period, starting with the next.
+        long full = GameManager.Player.EnergyManager().NextRechargeTimestamp() + 4 * GameManager.Player.EnergyManager().UPDATE_FREQUENCY;
+        Assert.InRange(device.Scheduled.Single(n => n.Value == "Your energy is full again!").Key, full / 1000 - 60, full / 1000 + 60);
+        Assert.DoesNotContain("Your shield is down. Your base can be attacked!", messages);
+
+        EngineLoop.Pause(false);
+        Assert.Empty(device.Scheduled);
+        EngineLoop.RunSeconds(1f);
+        Assert.Equal(SceneContext.SceneContextId.WorldChooser, SceneContextManager.CurrentContent.ContextId);
+    }
+
+    [Fact]
+    public void ResumeAfterTheSuspendLimitRestartsTheGameToTheStartScreen()
+    {
+        // Without RESTART_FROM_SUSPEND_SECS, as in the start's preset, any resume is past the limit.
+        ToWorldSelect();
+        Player before = GameManager.Player;
+        EngineLoop.Pause(true);
+        EngineLoop.Pause(false);
+        RunUntilRestarted();
+        Assert.NotSame(before, GameManager.Player);
+        Assert.Equal(500, GameManager.Player.CurrencyManager().SoftMoney);
+
+        // Within the limit the game carries on where it was.
+        ToWorldSelect(null, true, ("RESTART_FROM_SUSPEND_SECS", 3600));
+        EngineLoop.Pause(true);
+        EngineLoop.RunSeconds(2f);
+        EngineLoop.Pause(false);
+        EngineLoop.RunSeconds(2f);
+        Assert.Equal(GameConstants.SCENE_MAIN, Application.loadedLevelName);
+    }
+
+    [Fact]
+    public void ARestartThatClearsTheCachesForgetsTheMessagesOfTheDaySeen()
+    {
+        ToWorldSelect(new ConfigRobby());
+        StartupTests.RunUntil(() => ScreenText.Find("Go to store") != null);
+        Assert.True(PlayerPrefs.HasKey("MOTD_SEEN_DATA"));
+        GameManager.DialogManager.CloseAll();
+
+        GameManager.EventManager.QueueEvent(new ChangeUIStateEvent(new RestartSceneContext(true, false)));
+        RunUntilRestarted();
+        Assert.False(PlayerPrefs.HasKey("MOTD_SEEN_DATA"));
+        StartupTests.Tap("StartScreen");
+        StartupTests.RunUntil(() => ScreenText.Find("Go to store") != null);
+    }
+
+    [Fact]
+    public void AnalyticsEventsReachTheAnalyticsServiceOnlyWhenAnalyticsAreOn()
+    {
+        FieldInfo initialised = typeof(GameAnalytics).GetField("mInicialised", BindingFlags.NonPublic | BindingFlags.Static);
+        initialised.SetValue(null, false);
+        string log = Logged(() => ToWorldSelect(null, true, ("ANALYTICS", true), ("ELVOFEN_ANALYTICS_SERVICE", true)));
+        Assert.IsType<ELVOFENAnalyticsService>(ServiceLocator.GetService<IAnalyticsService>());
+        Assert.Contains("[ELVOFENAnalytics] event player_info", log);
+        Assert.Contains("context: onboarding, action: start, type: first_world_view}", log);
+
+        initialised.SetValue(null, false);
+        log = Logged(() => ToWorldSelect());
+        Assert.DoesNotContain("[ELVOFENAnalytics]", log);
+    }
+
+    [Fact]
+    public void AnUnrecoverableErrorShowsTheErrorDialogWhoseButtonRestartsTheGame()
+    {
+        ToWorldSelect();
+        GameManager.EventManager.QueueEvent(new UnrecoverableErrorEvent("Something broke.", "detail: the test broke it"));
+        StartupTests.RunUntil(() => ScreenText.Find("SystemErrorDialog") != null);
+        Assert.Contains("detail: the test broke it", ScreenText.Read());
+
+        StartupTests.Tap("SystemErrorDialog/ConstructedSingleButtonDialog(Clone)/SingleButtonWidget/Container/OriginPrefab(Clone)/_Button");
+        RunUntilRestarted();
+    }
+
+    [Fact]
+    public void WithoutAConnectionTheStartWaitsOnTheNoConnectionDialogUntilTheTestAddressAnswers()
+    {
+        TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
+        probe.Start();
+        string address = "http://127.0.0.1:" + ((IPEndPoint)probe.LocalEndpoint).Port + "/";
+        probe.Stop();
+        Settings.Values.Clear();
+        Settings.Values[ConfigConstants.FORCE_CONNECTION_TEST] = true;
+        Settings.Values[ConfigConstants.CONNECTION_TEST_ADDRESS] = address;
+        StartupTests.StartGame(30, new Settings(new ConfigLocal()));
+        StartupTests.RunUntil(() => ScreenText.Read().Contains("No connection to the game server."));
+        EngineLoop.RunSeconds(5f);
+        Assert.False(GameManager.IsInitialized);
+
+        using (HttpListener server = new HttpListener())
+        {
+            server.Prefixes.Add(address);
+            server.Start();
+            server.BeginGetContext(result => server.EndGetContext(result).Response.Close(), null);
+            StartupTests.RunUntil(() => GameManager.IsInitialized);
+        }
+        StartupTests.RunUntil(() => !ScreenText.Read().Contains("No connection to the game server."));
+    }
+
+    [Fact]
+    public void EachErrorEventShowsItsOwnDialog()
+    {
+        ToWorldSelect();
+        foreach ((AbstractClientErrorEvent error, Type dialog) in new (AbstractClientErrorEvent, Type)[]
+        {
+            (new ResetToMainErrorEvent("reset", "reset"), typeof(ResetToMainErrorDialog)),
+            (new MultipleDevicesError("devices", "devices"), typeof(MultipleDeviceDialog)),
+            (new UnsupportedClientVersionError("version", "version"), typeof(UnsupportedClientVersionDialog)),
+            (new ServerOnFireError("fire", "fire"), typeof(SystemErrorDialog)),
+        })
+        {
+            GameManager.EventManager.QueueEvent(error);
+            StartupTests.RunUntil(() => UnityEngine.Object.FindObjectsOfType(dialog).Length > 0);
+            GameManager.DialogManager.CloseAll();
+            EngineLoop.RunSeconds(0.5f);
+        }
+    }
+}
