@@ -92,8 +92,9 @@ public static class SceneTable
     }
 
     /// <summary>
-    /// The portraits are a UI of their own (sized from its root, with its camera). A portrait takes taps; its container plays the card's
-    /// select, ability and death clips; its fly texts are labels that end with their clip.
+    /// The portraits are a UI of their own (sized from its root, with its camera). A portrait takes taps; its container
+    /// plays the card's select, ability and death clips; its health bar is a slider; its fly texts are labels that end
+    /// with their clip.
     /// </summary>
     private static void Portraits(PortraitManager portraits)
     {
@@ -103,7 +104,6 @@ public static class SceneTable
         card.gameObject.AddComponent<OvertapHandler>();
         card.gameObject.AddComponent<Animation>();
         card.containerHandler.cardHandler = card;
-        // The health bar is a slider that tweens to the card's health.
         card.hpBar.gameObject.AddComponent<UISlider>();
         card.hpBar.gameObject.AddComponent<TweenSlider>();
         Clips(card.containerHandler.gameObject.AddComponent<Animation>(), "PortraitCardSelect", "PortraitCardUnSelect",
@@ -119,16 +119,18 @@ public static class SceneTable
     /// </summary>
     private static void Dolls(PaperDollManager dolls)
     {
-        dolls.dollPrefab = EngineLoop.CreatePrefab("dollPrefab", typeof(BoxCollider), typeof(PaperDollHandler), typeof(OvertapHandler),
-            typeof(Animator)).transform;
+        dolls.dollPrefab = EngineLoop.CreatePrefab("dollPrefab", typeof(BoxCollider), typeof(PaperDollHandler),
+            typeof(OvertapHandler), typeof(Animator)).transform;
         dolls.characterSelectedPrefab = EngineLoop.CreatePrefab("characterSelectedPrefab").transform;
         At(dolls.characterSelectedPrefab.gameObject, "HCharScaleStates", typeof(Animation));
-        At(dolls.characterSelectedPrefab.gameObject, "HCharScaleStates/HighlightedCharacter/HighlightedCharacterProgress", typeof(Animation));
-        PaperDollPowerHandler ui = EngineLoop.CreatePrefab("uiPrefab", typeof(PaperDollPowerHandler)).GetComponent<PaperDollPowerHandler>();
+        At(dolls.characterSelectedPrefab.gameObject, "HCharScaleStates/HighlightedCharacter/HighlightedCharacterProgress",
+            typeof(Animation));
+        PaperDollPowerHandler ui = EngineLoop.CreatePrefab("uiPrefab", typeof(PaperDollPowerHandler))
+            .GetComponent<PaperDollPowerHandler>();
         ui.ActiveCell.AddComponent<UISprite>();
         ui.BackgroundCell.AddComponent<UISprite>();
         At(ui.gameObject, "LocalContainer/SelectionContainer/Ring", typeof(TweenColor)).GetComponent<TweenColor>().tweenGroup = 1;
-        At(ui.gameObject, "LocalContainer/SelectionContainer/Target", typeof(TweenColor)).GetComponent<TweenColor>().tweenGroup = 2;
+        At(ui.gameObject, "LocalContainer/SelectionContainer/Mark", typeof(TweenColor)).GetComponent<TweenColor>().tweenGroup = 2;
         dolls.uiPrefab = ui.transform;
         dolls.paperdollFlyingText = FlyingText("paperdollFlyingText");
     }
@@ -200,7 +202,7 @@ public static class SceneTable
         });
     }
 
-    /// <summary>The game manager; its battles take turns in rounds, each card in its slot's order (its stored turn type).</summary>
+    /// <summary>The game manager; its battles take turns in rounds, slot by slot (its stored turn type).</summary>
     private static GameObject GameManagerPrefab()
     {
         GameObject prefab = EngineLoop.CreatePrefab("GameManager", typeof(GameManager));
@@ -262,6 +264,8 @@ public static class SceneTable
             missions.worldGrid.transform.parent = missions.worldDraggablePanel.transform;
             missions.centering = missions.worldGrid.gameObject.AddComponent<UICenterOnChild>();
             missions.navigationDots._ScrollingPanel = missions.worldDraggablePanel.transform;
+            // The bank of worlds names the focused world in the title bar.
+            missions.worldBank.gameObject.AddComponent<MissionWorldLabel>();
             // The operations scroll in a panel whose first child is their grid; its arrows follow that panel.
             MissionOperationController operations = missions.operationContainerPrefab;
             operations.scrollView.gameObject.AddComponent<UIPanel>();

@@ -1,0 +1,233 @@
+using System;
+using System.Collections.Generic;
+using Cytera.Valrevex.Common;
+using UnityEngine;
+using Xunit;
+
+namespace Cytera.Tests;
+
+using Assert = Xunit.Assert;
+
+/// <summary>
+/// The missions and their battles as the player reaches them: the world select's chapter, Easy, then the battle in the
+/// battle scene, fought by tapping the enemies' figures, and its results. ConfigLocal's player has a ranger and a
+/// medic; the first mission sends two raiders.
+/// </summary>
+public class BattleTests
+{
+    private const string Exit = "LeftButtonWidget/Container/OriginPrefab(Clone)/_Button";
+    private const string Continue = "RightButtonWidget/Container/OriginPrefab(Clone)/_Button";
+
+    private static BattleManager BM
+    {
+        get { return BattleManager.Instance; }
+    }
+
+    /// <summary>The game started on a device that answered the age gate, through the start screen to the world select.</summary>
+    private static Player OpenWorlds()
+    {
+        StartupTests.StartGame(30);
+        StartupTests.RunUntil(() => GameManager.Instance != null && GameManager.IsInitialized);
+        StartupTests.Tap("StartScreen");
+        StartupTests.RunUntil(() => Application.loadedLevelName == GameConstants.SCENE_CRAWL);
+        Input.SetKeyDown(KeyCode.Escape);
+        StartupTests.RunUntil(() => ScreenText.Find("StandardChapterPrefab") != null);
+        return GameManager.Player;
+    }
+
+    /// <summary>The first mission's chapter, then its Easy, until the player's first card waits for an order.</summary>
+    private static Player LaunchFirstMission()
+    {
+        Player player = OpenWorlds();
+        StartupTests.Tap("StandardChapterPrefab");
+        StartupTests.Tap("easyButton");
+        StartupTests.RunUntil(PlayerToAct);
+        return player;
+    }
+
+    private static bool PlayerToAct()
+    {
+        return BM != null && BM.CurrentBattleState is ActionSelectState && CardUtils.GetArmyType(BM.ActingCard) == ArmyType.PLAYER;
+    }
+
+    private static List<GameObject> Living(ArmyType army)
+    {
+        return SquadUtils.GetLivingMembers(BM.GetCurrentSquadFor(army));
+    }
+
+    /// <summary>On each of the player's turns, a tap on the first living enemy's figure, until the end.</summary>
+    private static void Fight(Func<bool> over)
+    {
+        StartupTests.RunUntil(() => over() || PlayerToAct());
+        while (!over())
+        {
+            Assert.True(ScreenText.Tap(Living(ArmyType.NPC)[0].GetComponent<DollLink>().PaperDollInstance));
+            EngineLoop.RunSeconds(0.5f);
+            StartupTests.RunUntil(() => over() || PlayerToAct());
+        }
+    }
+
+    /// <summary>Every card of the player's squad goes down; the battle sees it at the next turn.</summary>
+    private static void Defeat()
+    {
+        foreach (GameObject card in Living(ArmyType.PLAYER))
+        {
+            card.GetComponent<Killable>().Damage(card.CurrentHP());
+        }
+        Assert.True(ScreenText.Tap(Living(ArmyType.NPC)[0].GetComponent<DollLink>().PaperDollInstance));
+        StartupTests.RunUntil(() => ScreenText.Find("MissionContinueDialog") != null);
+    }
+
+    [Fact]
+    public void TheFirstMissionIsLaunchedForItsEnergyWonByStrikingAndPaysItsRewards()
+    {
+        Player player = LaunchFirstMission();
+        Assert.Equal(18, player.EnergyManager().CurrentEnergy);
+        Assert.Equal(2, Living(ArmyType.NPC).Count);
+
+        Fight(() => MissionCompleteFrame.Instance != null);
+        StartupTests.RunUntil(() => ScreenText.Find("ExperienceGainedAmount") != null);
+
+        // The kills' credits and the mission's rewards (50 credits, 30 XP) land in the player's data; the next
+        // operation opens and the first counts as mastered on Easy.
+        Assert.Equal(500 + BM.LootManager.Credits + 50, player.CurrencyManager().SoftMoney);
+        Assert.Equal(30, player.XP);
+        Assert.Equal(1, player.MissionManager().FindOperation("ev1010").Mastery);
+        Assert.False(player.MissionManager().FindOperation("ev1011").IsLocked());
+    }
+
+    [Fact]
+    public void ALostBattleOffersAContinueAndOnExitTheLostScreenReplaysTheMission()
+    {
+        Player player = LaunchFirstMission();
+        Defeat();
+
+        StartupTests.Tap(Exit);
+        StartupTests.RunUntil(() => ScreenText.Find("MissionLostFrame(Clone)") != null);
+        Assert.Equal(0, player.XP);
+        Assert.Equal(0, player.MissionManager().FindOperation("ev1010").Mastery);
+
+        StartupTests.Tap("MissionLostFrame(Clone)/_RightButtonAdapter/Container/OriginPrefab(Clone)/_Button");
+        StartupTests.RunUntil(() => Application.loadedLevelName == GameConstants.SCENE_MAIN && ScreenText.Find("0000_ev1010") != null);
+        Assert.Equal(SceneContext.SceneContextId.MissionLauncher, SceneContextManager.CurrentContent.ContextId);
+    }
+
+    [Fact]
+    public void ContinuingALostBattleCostsGemsAndRevivesTheSquad()
+    {
+        Player player = LaunchFirstMission();
+        Defeat();
+
+        StartupTests.Tap(Continue);
+        StartupTests.RunUntil(PlayerToAct);
+        Assert.Equal(25 - 5, player.CurrencyManager().HardMoney);
+        Assert.Equal(2, Living(ArmyType.PLAYER).Count);
+    }
+
+    [Fact]
+    public void TheEventsButtonFocusesTheSpecialWorldWhoseChapterOpensByItsCondition()
+    {
+        OpenWorlds();
+        StartupTests.Tap("b_Events");
+        StartupTests.RunUntil(() => SceneContextManager.CurrentContent is MissionWorldSelectSpecialContext);
+        Assert.Equal(MissionType.Special, MissionSceneManager.Instance.worldBank.mFocusWorld.MissionType);
+
+        StartupTests.Tap("SpecialChapterPrefab");
+        StartupTests.RunUntil(() => ScreenText.Find("0000_ev2001") != null);
+        Assert.False(GameManager.Player.MissionManager().FindChapter("event1").IsLocked());
+    }
+
+    [Fact]
+    public void BackPausesTheBattleAndItsExitLeavesForTheOperations()
+    {
+        LaunchFirstMission();
+        Input.SetKeyDown(KeyCode.Escape);
+        StartupTests.RunUntil(() => ScreenText.Find("MissionPausedDialog") != null);
+        EngineLoop.RunSeconds(0.5f);
+        Assert.True(BattleHelper.BattleEventManager.Paused);
+
+        StartupTests.Tap(Exit);
+        StartupTests.RunUntil(() => Application.loadedLevelName == GameConstants.SCENE_MAIN && ScreenText.Find("0000_ev1010") != null);
+        Assert.Equal(0, GameManager.Player.MissionManager().FindOperation("ev1010").Mastery);
+    }
+
+    [Fact]
+    public void AMissionIsRefusedWithoutEnergyOrWithAnInvalidSquad()
+    {
+        Player player = OpenWorlds();
+        StartupTests.Tap("StandardChapterPrefab");
+        player.EnergyManager().Modify(-19);
+        StartupTests.Tap("easyButton");
+        StartupTests.RunUntil(() => ScreenText.Find("OutOfEnergyDialog") != null);
+        Assert.Equal(GameConstants.SCENE_MAIN, Application.loadedLevelName);
+        Assert.Equal(1, player.EnergyManager().CurrentEnergy);
+
+        // Closed, the dialog brings the operations back; an empty squad is refused before the energy is looked at.
+        StartupTests.Tap(Exit);
+        player.EnergyManager().Modify(19);
+        player.SquadManager().GetMainSquad().Clear();
+        StartupTests.Tap("easyButton");
+        StartupTests.RunUntil(() => ScreenText.Find("InvalidMissionSquadDialog") != null);
+        Assert.Equal(GameConstants.SCENE_MAIN, Application.loadedLevelName);
+        Assert.Equal(20, player.EnergyManager().CurrentEnergy);
+    }
+
+    [Fact]
+    public void AStrikeTakesTheAttackersAttackAndAGuardTakesItsShareOffUntilItsTurnsEnd()
+    {
+        LaunchFirstMission();
+        GameObject ranger = Living(ArmyType.PLAYER)[0];
+        GameObject medic = Living(ArmyType.PLAYER)[1];
+        BasePower strike = CardUtils.FirstStandardPower(ranger);
+
+        strike.ExecutePower(medic);
+        Assert.Equal(45 - 12, medic.CurrentHP());
+
+        // Guard shields its owner: 30% off each hit for two of its turns.
+        BasePower guard = BattleFactory.CreatePower(medic, GameManager.DataManager.GetPower("guard"));
+        guard.ExecutePower();
+        EngineLoop.RunSeconds(1f);
+        strike.ExecutePower(medic);
+        Assert.Equal(45 - 12 - 8, medic.CurrentHP());
+
+        EffectSet effects = medic.GetComponent<EffectSet>();
+        effects.CheckEffectDurations();
+        Assert.True(effects.HasEffect(typeof(EffectReduceDamage)));
+        effects.CheckEffectDurations();
+        Assert.False(effects.HasEffect(typeof(EffectReduceDamage)));
+    }
+
+    [Fact]
+    public void TheWeakestSelectorPicksTheLivingCardWithTheLeastHealth()
+    {
+        LaunchFirstMission();
+        GameObject raider = Living(ArmyType.NPC)[0];
+        List<GameObject> squad = Living(ArmyType.PLAYER);
+        ITargetSelector weakest = TargetSelectorFactory.GetTargetSelector(TargetingAI.Weakest);
+        Assert.Same(squad[0], weakest.SelectTarget(raider, squad));
+
+        squad[0].GetComponent<Killable>().Damage(30);
+        Assert.Same(squad[0], weakest.SelectTarget(raider, squad));
+        squad[0].GetComponent<Killable>().Damage(10);
+        Assert.Same(squad[1], weakest.SelectTarget(raider, squad));
+    }
+
+    [Fact]
+    public void TurnsGoSlotBySlotBetweenTheSidesAndACardsEffectsCountDownAtTheEndOfItsOwnTurn()
+    {
+        LaunchFirstMission();
+        List<GameObject> players = Living(ArmyType.PLAYER);
+        List<GameObject> enemies = Living(ArmyType.NPC);
+        Assert.Equal(new[] { players[0], enemies[0], players[1], enemies[1] }, BM.GetTurnManager().OrderEstimation(3));
+        BaseEffect shield = new EffectReduceDamage(CardUtils.FirstStandardPower(players[0]), players[0]);
+        shield.SetDuration(2);
+        CardUtils.ExecuteEffectOn(players[0], shield);
+
+        // The ranger's turn ends with its strike; the first raider answers, then the medic waits for an order.
+        Assert.True(ScreenText.Tap(enemies[0].GetComponent<DollLink>().PaperDollInstance));
+        StartupTests.RunUntil(() => BM.ActingCard == enemies[0]);
+        StartupTests.RunUntil(PlayerToAct);
+        Assert.Same(players[1], BM.ActingCard);
+        Assert.Equal(1, shield.durationRemaining);
+    }
+}
