@@ -73,8 +73,8 @@ public class SquadCheck
 
     /// <summary>
     /// Checks the squad and lists what is wrong in Errors: it must hold a card, no more cards than
-    /// the size limit (when one is set), no unique card twice, every required card and none of the
-    /// excluded ones. A name matches a card by its card base or by one of its tags.
+    /// the size limit (when one is set), no unique card twice, and, where the preset restricts squads
+    /// (RESTRICT_VALID_SQUADS), every required card and none of the excluded ones. A name matches a card by its card base or by one of its tags.
     /// </summary>
     public void Execute()
     {
@@ -97,18 +97,22 @@ public class SquadCheck
             _errors.Add(text.GetText("INVALID_SQUAD_DUPE_WARNING", "CharName", text.GetTextByKey(dupe.GetPrototype().cardNameKey)));
         }
 
-        foreach (string required in _requiredCards)
+        // The mission's required and excluded cards apply only where the preset restricts squads.
+        if (Cytera.Core.Configure.GetBool(ConfigConstants.RESTRICT_VALID_SQUADS))
         {
-            if (!cards.Any(card => Matches(card, required)))
+            foreach (string required in _requiredCards)
             {
-                _errors.Add(text.GetText("MISDLG_INVALID_SQUAD_REQUIRED", "CardName", required));
+                if (!cards.Any(card => Matches(card, required)))
+                {
+                    _errors.Add(text.GetText("MISDLG_INVALID_SQUAD_REQUIRED", "CardName", required));
+                }
             }
-        }
-        foreach (string excluded in _excludedCards)
-        {
-            if (cards.Any(card => Matches(card, excluded)))
+            foreach (string excluded in _excludedCards)
             {
-                _errors.Add(text.GetText("MISDLG_INVALID_SQUAD_EXCLUDED", "CardName", excluded));
+                if (cards.Any(card => Matches(card, excluded)))
+                {
+                    _errors.Add(text.GetText("MISDLG_INVALID_SQUAD_EXCLUDED", "CardName", excluded));
+                }
             }
         }
 
