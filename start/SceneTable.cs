@@ -54,12 +54,12 @@ public static class SceneTable
         }
     }
 
-    /// <summary>An object with the component under the UI Root; setup runs before it awakes.</summary>
-    private static void Add(Type component, Action<GameObject> setup = null)
+    /// <summary>An object with the component under the parent (the UI Root unless given); setup runs before it awakes.</summary>
+    private static GameObject Add(Type component, Action<GameObject> setup = null, Transform parent = null)
     {
-        EngineLoop.CreateSceneRoot(component.Name, go =>
+        return EngineLoop.CreateSceneRoot(component.Name, go =>
         {
-            go.transform.parent = _uiRoot.transform;
+            go.transform.parent = parent ?? _uiRoot.transform;
             setup?.Invoke(go);
         }, component);
     }
@@ -235,22 +235,13 @@ public static class SceneTable
             go.GetComponent<HudTop>().energyTimeBar.gameObject.AddComponent<UISlider>();
             // The hint button asks the screen for its help; the credits, gems and energy buttons offer more of them, and the
             // add-space button more card and part space.
-            foreach (string button in new[] { "Hint", "Credits", "Gems", "Energy", "AddSpace" })
-            {
-                GameObject b = new GameObject(button, typeof(ButtonClickReporter));
-                b.GetComponent<ButtonClickReporter>().panelId = AnimatableUIPanel.TopHud;
-                b.transform.parent = go.transform;
-            }
+            Reporters(go.transform, AnimatableUIPanel.TopHud, "Hint", "Credits", "Gems", "Energy", "AddSpace");
         });
         Add(typeof(BottomHud), go =>
         {
-            // The bottom bar's buttons: each is named for its action (see BottomHud) and reports its clicks.
-            foreach (string button in new[] { "b_Events", "b_Crew", "b_Crates", "b_Arena", "b_Other" })
-            {
-                GameObject b = new GameObject(button, typeof(ButtonClickReporter));
-                b.GetComponent<ButtonClickReporter>().panelId = AnimatableUIPanel.BottomHud;
-                b.transform.parent = go.GetComponent<BottomHud>().buttonContainer;
-            }
+            // The bottom bar's buttons, each named for its action (see BottomHud).
+            Reporters(go.GetComponent<BottomHud>().buttonContainer, AnimatableUIPanel.BottomHud, "b_Events", "b_Crew", "b_Crates",
+                "b_Arena", "b_Other");
         });
         foreach (Type hud in new[] { typeof(TitleBar), typeof(HintBar), typeof(BackButtonBar), typeof(TopHudEnergySale), typeof(TopHudGemSale) })
         {
@@ -278,15 +269,22 @@ public static class SceneTable
             MissionLaunch(go.GetComponent<CrewSceneManager>());
         });
         ScreenGroup(typeof(StoreSceneManager), Store);
-        foreach (Type group in new[] {
-            typeof(FriendSceneManager) })
-        {
-            ScreenGroup(group, null);
-        }
+        ScreenGroup(typeof(FriendSceneManager), null);
         ScreenGroup(typeof(CheatsSceneManager), Cheats);
         FrameGroup(typeof(LeaderboardSceneManager), Leaderboard);
         ScreenGroup(typeof(SettingsSceneManager), SettingsScreen);
         FrameGroup(typeof(PVPSceneManager), Arena);
+    }
+
+    /// <summary>Buttons of the panel that report their clicks, each named for its action.</summary>
+    private static void Reporters(Transform parent, AnimatableUIPanel panel, params string[] names)
+    {
+        foreach (string name in names)
+        {
+            GameObject button = new GameObject(name, typeof(ButtonClickReporter));
+            button.GetComponent<ButtonClickReporter>().panelId = panel;
+            button.transform.parent = parent;
+        }
     }
 
     /// <summary>The developer tools' league buttons: each sends its cheat, by name, to the tools' manager.</summary>
@@ -379,9 +377,8 @@ public static class SceneTable
     private static void SettingsScreen(GameObject go)
     {
         SettingsSceneManager settings = go.GetComponent<SettingsSceneManager>();
-        EngineLoop.CreateSceneRoot("SettingsButtonHandler", h =>
+        Add(typeof(SettingsButtonHandler), h =>
         {
-            h.transform.parent = settings.settingsContainer.transform;
             SettingsButtonHandler handler = h.GetComponent<SettingsButtonHandler>();
             foreach (GameObject blank in new[] { handler.aboutContainer, handler.settingsContainer, handler.languageContainer })
             {
@@ -407,7 +404,7 @@ public static class SceneTable
                 connection.transform.parent = handler.gameConnectionContainer.transform;
             }
             SettingsControls(handler);
-        }, typeof(SettingsButtonHandler));
+        }, settings.settingsContainer.transform);
         AboutAndLanguage(settings);
     }
 
@@ -437,7 +434,7 @@ public static class SceneTable
     /// </summary>
     private static void AboutAndLanguage(SettingsSceneManager settings)
     {
-        EngineLoop.CreateSceneRoot("AboutHandler", go => go.transform.parent = settings.aboutContainer.transform, typeof(AboutHandler));
+        Add(typeof(AboutHandler), null, settings.aboutContainer.transform);
         EngineLoop.CreateSceneRoot("LanguageHandler", go =>
         {
             LanguageHandler languages = go.GetComponent<LanguageHandler>();
@@ -467,11 +464,7 @@ public static class SceneTable
     {
         MissionLaunchTeamFrame team = crew.launchTeamPrefab;
         team.gameObject.AddComponent<DragArbiter>();
-        team.missionGrid.transform.parent = team.missionDragSource.transform;
-        for (int i = 0; i < 5; i++)
-        {
-            EngineLoop.CreatePrefab("slot", typeof(FixedCardContainer), typeof(DropFrame), typeof(BoxCollider)).transform.parent = team.missionGrid.transform;
-        }
+        Slots(team.missionGrid, team.missionDragSource, 5);
         team.crewCardPrefab = EngineLoop.CreatePrefab("crewCard", typeof(PortraitCardController), typeof(CardClickReporter),
             typeof(BoxCollider)).transform;
         team.changeButtonWidgetAdapter.OriginPrefab.gameObject.AddComponent<UIPanel>();
@@ -495,39 +488,28 @@ public static class SceneTable
         CrewFrame frame = crew.crewFramePrefab;
         frame.crewCardPrefab = card.transform;
         frame.dragArbiter = frame.gameObject.AddComponent<DragArbiter>();
-        frame.missionGrid.transform.parent = frame.missionDragSource.transform;
-        for (int i = 0; i < 4; i++)
-        {
-            EngineLoop.CreatePrefab("slot", typeof(FixedCardContainer), typeof(DropFrame), typeof(BoxCollider)).transform.parent = frame.missionGrid.transform;
-        }
+        Slots(frame.missionGrid, frame.missionDragSource, 4);
         EfficientScroller reserves = frame.reservesScroller;
         reserves.transform.parent = frame.reservesDragSource.transform;
-        reserves.dataProvider = reserves.gameObject.AddComponent<ReserveCardDataProvider>();
-        GameObject view = EngineLoop.CreatePrefab("reserve", typeof(ReserveCardViewTemplate), typeof(FixedCardContainer), typeof(DropFrame));
-        ReserveCardViewTemplate template = view.GetComponent<ReserveCardViewTemplate>();
+        ReserveCardViewTemplate template = Scroller<ReserveCardDataProvider, ReserveCardViewTemplate>(reserves, "reserve",
+            typeof(FixedCardContainer), typeof(DropFrame));
         template.bounds.enabled = false;
         template.crewCard.panelId = AnimatableUIPanel.CrewPanel;
         foreach (Type component in new[] { typeof(CardClickReporter), typeof(DragCard), typeof(DropCard), typeof(BoxCollider) })
         {
             template.crewCard.gameObject.AddComponent(component);
         }
-        reserves.viewTemplatePrefab = template;
 
         // A card's detail: a scroller of all the player's cards.
-        EfficientScroller details = crew.detailFramePrefab.scroller;
-        details.dataProvider = details.gameObject.AddComponent<CardDataProvider>();
-        CardDetailViewTemplate detail = EngineLoop.CreatePrefab("cardDetail", typeof(CardDetailViewTemplate)).GetComponent<CardDetailViewTemplate>();
-        detail.bounds.enabled = false;
-        details.viewTemplatePrefab = detail;
+        Scroller<CardDataProvider, CardDetailViewTemplate>(crew.detailFramePrefab.scroller, "cardDetail").bounds.enabled = false;
 
         // A part shows its name and count and takes taps.
         GameObject part = EngineLoop.CreatePrefab("partCard", typeof(PartsController), typeof(CardClickReporter), typeof(BoxCollider));
 
         // Training: the materials' slots and the consumables beside them, in a scrolling panel; the frame's XP effect
         // sweeps a panel.
-        crew.trainingFramePrefab = EngineLoop.CreatePrefab("trainingFrame", typeof(TrainingFrame), typeof(XPUpEffect),
-            typeof(SweepingPanel)).GetComponent<TrainingFrame>();
-        TrainingFrame training = crew.trainingFramePrefab;
+        TrainingFrame training = crew.trainingFramePrefab = EngineLoop.CreatePrefab("trainingFrame", typeof(TrainingFrame),
+            typeof(XPUpEffect), typeof(SweepingPanel)).GetComponent<TrainingFrame>();
         training.gameObject.AddComponent<UIPanel>();
         training.trainingXPBar.gameObject.AddComponent<UISprite>();
         training.consumablesPanel.gameObject.AddComponent<UIScrollView>();
@@ -545,21 +527,14 @@ public static class SceneTable
         training.GetComponent<SweepingPanel>()._SweepTween = Sweep(training.gameObject);
 
         // The parts: a scroller of rows of two, and a part's detail in a scroller of all the parts.
-        EfficientScroller parts = crew.partsFramePrefab.scroller;
-        parts.dataProvider = parts.gameObject.AddComponent<TwoPartsDataProvider>();
-        TwoPartsViewTemplate row = EngineLoop.CreatePrefab("partsRow", typeof(TwoPartsViewTemplate)).GetComponent<TwoPartsViewTemplate>();
+        TwoPartsViewTemplate row = Scroller<TwoPartsDataProvider, TwoPartsViewTemplate>(crew.partsFramePrefab.scroller, "partsRow");
         row.bounds.enabled = false;
         foreach (PartsController controller in new[] { row.partsControllerA, row.partsControllerB })
         {
             controller.gameObject.AddComponent<CardClickReporter>();
             controller.gameObject.AddComponent<BoxCollider>();
         }
-        parts.viewTemplatePrefab = row;
-        EfficientScroller partDetails = crew.partDetailFramePrefab.scroller;
-        partDetails.dataProvider = partDetails.gameObject.AddComponent<PartsDataProvider>();
-        PartDetailViewTemplate partDetail = EngineLoop.CreatePrefab("partDetail", typeof(PartDetailViewTemplate)).GetComponent<PartDetailViewTemplate>();
-        partDetail.bounds.enabled = false;
-        partDetails.viewTemplatePrefab = partDetail;
+        Scroller<PartsDataProvider, PartDetailViewTemplate>(crew.partDetailFramePrefab.scroller, "partDetail").bounds.enabled = false;
 
         // Evolving: the cards are shown in detail (a card widget's source); the confirm frame plays its cutscene once the
         // evolved card's tween has finished, and sweeps the card it came from.
@@ -570,9 +545,8 @@ public static class SceneTable
         GameObject ingredient = EngineLoop.CreatePrefab("ingredient", typeof(RecipeIngredientFrame), typeof(UIPanel));
         CardEvolvePerformFrame evolve = crew.evolveFramePrefab;
         CrewEvolveInterstitialFrame interstitial = crew.evolveInterstitialFramePrefab;
-        crew.evolveConfirmFramePrefab = EngineLoop.CreatePrefab("evolveConfirmFrame", typeof(CrewEvolveConfirmFrame),
-            typeof(UICutscenePlayer), typeof(VisibilityListSwitch)).GetComponent<CrewEvolveConfirmFrame>();
-        CrewEvolveConfirmFrame confirm = crew.evolveConfirmFramePrefab;
+        CrewEvolveConfirmFrame confirm = crew.evolveConfirmFramePrefab = EngineLoop.CreatePrefab("evolveConfirmFrame",
+            typeof(CrewEvolveConfirmFrame), typeof(UICutscenePlayer), typeof(VisibilityListSwitch)).GetComponent<CrewEvolveConfirmFrame>();
         confirm.gameObject.AddComponent<UIPanel>();
         foreach (CardInstanceWidgetAdapter adapter in new[] { evolve.subjectCardWidget, evolve.targetCardWidget, confirm.sourceCardAdapter,
             confirm.targetCardAdapter, interstitial.EvolveFromCardWidget, interstitial.EvolveToCardWidget })
@@ -589,6 +563,26 @@ public static class SceneTable
         crew.sellItemFramePrefab.partsCardPrefab = part.transform;
     }
 
+    /// <summary>The squad's slots, each holding a card and taking dropped cards, in its grid inside its drag source.</summary>
+    private static void Slots(UIGrid grid, DragDropSource dragSource, int count)
+    {
+        grid.transform.parent = dragSource.transform;
+        for (int i = 0; i < count; i++)
+        {
+            EngineLoop.CreatePrefab("slot", typeof(FixedCardContainer), typeof(DropFrame), typeof(BoxCollider)).transform.parent = grid.transform;
+        }
+    }
+
+    /// <summary>A scroller's data provider and the prefab of its views (the template, with those components).</summary>
+    private static T Scroller<TProvider, T>(EfficientScroller scroller, string name, params Type[] components)
+        where TProvider : ScrollerDataProvider where T : ScrollerViewTemplate
+    {
+        scroller.dataProvider = scroller.gameObject.AddComponent<TProvider>();
+        T view = EngineLoop.CreatePrefab(name, components.Prepend(typeof(T)).ToArray()).GetComponent<T>();
+        scroller.viewTemplatePrefab = view;
+        return view;
+    }
+
     /// <summary>A sweep's tween, on a child of the panel.</summary>
     private static UITweener Sweep(GameObject panel)
     {
@@ -603,8 +597,7 @@ public static class SceneTable
         LeaderboardMainFrame frame = EngineLoop.CreatePrefab("LeaderboardMainFrame", typeof(LeaderboardMainFrame)).GetComponent<LeaderboardMainFrame>();
         foreach (EfficientScroller board in new[] { frame.tierScroller, frame.topScroller })
         {
-            board.dataProvider = board.gameObject.AddComponent<LeaderboardRowDataProvider>();
-            board.viewTemplatePrefab = EngineLoop.CreatePrefab("row", typeof(LeaderboardRowViewTemplate)).GetComponent<LeaderboardRowViewTemplate>();
+            Scroller<LeaderboardRowDataProvider, LeaderboardRowViewTemplate>(board, "row");
         }
         go.GetComponent<LeaderboardSceneManager>().mainFramePrefab = frame;
     }
@@ -633,12 +626,11 @@ public static class SceneTable
     /// </summary>
     private static void FrameGroup(Type manager, Action<GameObject> setup)
     {
-        EngineLoop.CreateSceneRoot(manager.Name, go =>
+        Add(manager, go =>
         {
-            go.transform.parent = _uiRoot.transform;
             ((ISceneManager)go.GetComponent(manager)).SceneContainer = go;
             setup(go);
-        }, manager).SetActive(false);
+        }).SetActive(false);
     }
 
     /// <summary>

@@ -150,7 +150,7 @@ public class AddCardChange : IRewardablePlayerChange
 		if(tex != null)
 		{
             // Texture size 0 on high-def screens, 1 otherwise.
-            _cardInst.ApplyToTexture(tex, (Cytera.Core.TextureResourceId.Size)(DeviceProfileManager.CurrentScreenCategory == DeviceScreenCategory.SD ? 0 : 1));
+            _cardInst.ApplyToTexture(tex, (Cytera.Core.TextureResourceId.Size)(DeviceProfileManager.CurrentScreenCategory == DeviceScreenCategory.HD ? 0 : 1));
 		}
 	}
 

@@ -135,7 +135,7 @@ public class AddPartChange : IRewardablePlayerChange
 		UITexture tex = widget as UITexture;
 		if(tex != null)
 		{
-            _partSet.ApplyToTexture(tex, (Cytera.Core.TextureResourceId.Size)(DeviceProfileManager.CurrentScreenCategory == DeviceScreenCategory.SD ? 0 : 1));
+            _partSet.ApplyToTexture(tex, (Cytera.Core.TextureResourceId.Size)(DeviceProfileManager.CurrentScreenCategory == DeviceScreenCategory.HD ? 0 : 1));
 		}
 	}
 

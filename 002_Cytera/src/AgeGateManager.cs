@@ -3,8 +3,8 @@ using UnityEngine;
 
 /// <summary>
 /// Applies the age gate: while the world data enables it, a player under KID_AGE, or one who gave
-/// no age, is a child, and ads, Facebook, Tapjoy and unconfirmed in-app purchases are closed to
-/// them. Nothing here lifts the gate for a child.
+/// no age, is a child, and ads, the social network, offer walls and unconfirmed in-app purchases
+/// are closed to them. Nothing here lifts the gate for a child.
 /// </summary>
 public class AgeGateManager
 {

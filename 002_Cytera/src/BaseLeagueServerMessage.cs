@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using SimpleJSON;
 
 /// <summary>
@@ -21,19 +22,7 @@ public abstract class BaseLeagueServerMessage : BaseServerMessage
 
     public List<IRewardablePlayerChange> DisplayRewards
     {
-        get
-        {
-            List<IRewardablePlayerChange> rewards = new List<IRewardablePlayerChange>();
-            foreach (IPlayerChange change in _rewards)
-            {
-                IRewardablePlayerChange rewardable = change as IRewardablePlayerChange;
-                if (rewardable != null)
-                {
-                    rewards.Add(rewardable);
-                }
-            }
-            return rewards;
-        }
+        get { return _rewards.OfType<IRewardablePlayerChange>().ToList(); }
     }
 
     public override void ExecuteMessage()

@@ -30,7 +30,6 @@ public class DataManager
     private Dictionary<string, SquadPoolPrototype> _squadPools;
     private Dictionary<string, LevelPoolPrototype> _levelPools;
     private Dictionary<int, LevelPrototype> _levels;
-    private Dictionary<int, PVPLevelPrototype> _pvpLevels;
     private List<LeaguePrototype> _leagues;
     private List<MissionLocationPrototype> _missionLocations;
     private Dictionary<string, MissionOperationPrototype> _missionOperations;
@@ -79,7 +78,6 @@ public class DataManager
         _squadPools = ById<SquadPoolPrototype>(world, "squadPools", p => p.id);
         _levelPools = ById<LevelPoolPrototype>(world, "levelPools", p => p.id);
         _levels = ById<int, LevelPrototype>(world, "levels", p => p.level);
-        _pvpLevels = ById<int, PVPLevelPrototype>(world, "pvpLevels", p => p.level);
         _leagues = ReadList<LeaguePrototype>(world, "leagues");
         _storeItems = ReadList<StoreItemPrototype>(world, "storeItems");
         _packs = ById<PackPrototype>(world, "packs", p => p.id);
@@ -249,11 +247,6 @@ public class DataManager
     public Dictionary<int, LevelPrototype> GetLevels()
     {
         return _levels;
-    }
-
-    public PVPLevelPrototype GetPVPLevel(int level, bool bombOnFailure = false)
-    {
-        return Find(_pvpLevels, level, bombOnFailure, "PVP level");
     }
 
     public List<MissionLocationPrototype> GetMissionLocations()

@@ -6,17 +6,10 @@ using UnityEngine;
 /// A made-up helper for playing without the server: a name from GameConstants.DUMMY_NAMES, a level
 /// near the player's, no arena record, and a card drawn when first asked for.
 /// </summary>
-public class DummyHelper : IMissionHelper
+public class DummyHelper : FriendInstance
 {
-    private readonly HelperType _type;
-    private string _name;
-    private int _level;
-    private int _battles;
-    private BaseCardInstance _helperCard;
-
-    public DummyHelper(HelperType type)
+    public DummyHelper(HelperType type) : base(type)
     {
-        _type = type;
     }
 
     /// <summary>
@@ -28,67 +21,18 @@ public class DummyHelper : IMissionHelper
         _level = Mathf.Max(1, playerLevel + GameConstants.RANDOM.Next(-2, 3));
     }
 
-    public HelperType GetHelperType()
-    {
-        return _type;
-    }
-
-    public string GetName()
-    {
-        return _name;
-    }
-
-    public int GetLevel()
-    {
-        return _level;
-    }
-
-    public int GetBattles()
-    {
-        return _battles;
-    }
-
-    public int GetTrophyCount()
-    {
-        return 0;
-    }
-
-    public string GetLeague()
-    {
-        return GameConstants.LEAGUE_NOT_QUALIFIED;
-    }
-
-    public BaseCardInstance GetHelperCard(bool checkValid = false, MissionOperationInstance operation = null)
+    public override BaseCardInstance GetHelperCard(bool checkValid = false, MissionOperationInstance operation = null)
     {
         if (_helperCard == null)
         {
             _helperCard = CreateCard();
         }
-        if (checkValid && !operation.CheckHelperValid(_helperCard))
-        {
-            return null;
-        }
-        return _helperCard;
+        return base.GetHelperCard(checkValid, operation);
     }
 
-    public void ResetHelperCard()
+    public override void ResetHelperCard()
     {
         _helperCard = null;
-    }
-
-    public int PlayerReward()
-    {
-        return GameManager.DataManager.GetPropAsInt(_type == HelperType.Wanderer ? PropConstants.WandererPlayerBonus : PropConstants.FriendPlayerBonus);
-    }
-
-    public int HelperReward()
-    {
-        return GameManager.DataManager.GetPropAsInt(_type == HelperType.Wanderer ? PropConstants.WandererHelperBonus : PropConstants.FriendHelperBonus);
-    }
-
-    public void UseInBattle()
-    {
-        _battles++;
     }
 
     /// <summary>

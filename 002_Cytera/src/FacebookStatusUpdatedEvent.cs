@@ -1,7 +1,7 @@
 using Cytera.Core;
 
 /// <summary>
-/// Queued when the Facebook login state changes; listeners read the new state from the service.
+/// Queued when the social network login state changes; listeners read the new state from the service.
 /// </summary>
 public class FacebookStatusUpdatedEvent : BaseEvent
 {

@@ -3,16 +3,16 @@ using SimpleJSON;
 /// <summary>
 /// A real player as a helper: an ally befriended after a mission (MissionHelperRewardsFrame), or a
 /// wanderer sent by the server (CommandGetHelpers). It keeps the player's name, level, arena record
-/// and the card it lends.
+/// and the card it lends. DummyHelper builds on it for a made-up helper.
 /// </summary>
 public class FriendInstance : IMissionHelper
 {
     private readonly HelperType _type;
-    private readonly string _name;
-    private readonly int _level;
+    protected string _name;
+    protected int _level;
     private readonly int _trophyCount;
     private readonly string _league;
-    private readonly BaseCardInstance _helperCard;
+    protected BaseCardInstance _helperCard;
     private int _battles;
 
     public FriendInstance(IMissionHelper helper)
@@ -39,6 +39,15 @@ public class FriendInstance : IMissionHelper
         _league = (string)data["league"];
         JSONNode card = data["card"];
         _helperCard = new NPCCardInstance(GameManager.DataManager.GetCard((string)card["prototypeId"]), card["level"].AsInt);
+    }
+
+    /// <summary>
+    /// A helper with no arena record; the subclass names it and gives it its card.
+    /// </summary>
+    protected FriendInstance(HelperType type)
+    {
+        _type = type;
+        _league = GameConstants.LEAGUE_NOT_QUALIFIED;
     }
 
     public HelperType GetHelperType()
@@ -71,7 +80,7 @@ public class FriendInstance : IMissionHelper
         return _league;
     }
 
-    public BaseCardInstance GetHelperCard(bool checkValid = false, MissionOperationInstance operation = null)
+    public virtual BaseCardInstance GetHelperCard(bool checkValid = false, MissionOperationInstance operation = null)
     {
         if (checkValid && !operation.CheckHelperValid(_helperCard))
         {
@@ -83,7 +92,7 @@ public class FriendInstance : IMissionHelper
     /// <summary>
     /// A real player always lends the same card, so there is nothing to draw again.
     /// </summary>
-    public void ResetHelperCard()
+    public virtual void ResetHelperCard()
     {
     }
 

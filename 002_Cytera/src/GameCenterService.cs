@@ -1,7 +1,7 @@
 using Cytera.Core;
 
 /// <summary>
-/// Game services through the GameCircle platform. The platform reports sign-in as "login" and
+/// Game services through the device's game-services platform. The platform reports sign-in as "login" and
 /// sign-out as "logout" through GameCenterCallback, which raises GameCenterAuthorisedEvent.
 /// </summary>
 public class GameCenterService : IGameCenterService
@@ -32,11 +32,6 @@ public class GameCenterService : IGameCenterService
     {
         GameLog.Log("GameCenterService::UnlockAchievement:" + achievementId, "GAME_CENTER");
         _platform.UnlockAchievement(achievementId);
-    }
-
-    public void AddScoreToLeaderboard(int score, string leaderboardId)
-    {
-        _platform.AddScoreToLeaderboard(score, leaderboardId);
     }
 
     public void ShowAchievements()

@@ -6,7 +6,6 @@ using System.Collections.Generic;
 /// </summary>
 public class HudMessagePrototype : BaseConditionalPrototype
 {
-    public string id;
     public string type;
     public int order;
     public List<string> text = new List<string>();

@@ -5,7 +5,6 @@ using System.Collections.Generic;
 /// </summary>
 public interface IAnalyticsService
 {
-    void LogEvent(string analyticsEvent);
     void LogGameAction(Dictionary<string, object> analyticsEvent);
     void LogMoneyAction(Dictionary<string, object> analyticsEvent);
     void LogEventWithContext(string analyticsEvent, Dictionary<string, object> context);

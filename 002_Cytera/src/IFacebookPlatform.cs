@@ -1,5 +1,5 @@
 /// <summary>
-/// The native Facebook bridge that FacebookService drives.
+/// The native social network bridge that FacebookService drives.
 /// </summary>
 public interface IFacebookPlatform
 {
@@ -9,5 +9,4 @@ public interface IFacebookPlatform
     void LogActivity(string appName, string activity, string objectType, string objectUrl);
     void PublishStream(string message, string picture, string name, string link, string caption, string description);
     bool OpenUrl(string url, string sourceApplication);
-    void FacebookCallback(string eventString, string[] parametres);
 }

@@ -1,5 +1,5 @@
 /// <summary>
-/// Facebook login state and sharing; the platform's answers arrive through FacebookCallback.
+/// Social network login state and sharing; the platform's answers arrive through FacebookCallback.
 /// </summary>
 public interface IFacebookService
 {
@@ -8,8 +8,6 @@ public interface IFacebookService
     bool IsLoggedIn();
     string GetId();
     string GetAccessToken();
-    void LogActivity(string appName, string activity, string objectType, string objectUrl);
     void PublishStream(string message, string picture, string name, string link, string caption, string description);
-    bool OpenUrl(string url, string sourceApplication);
     void FacebookCallback(string message);
 }

@@ -11,7 +11,6 @@ public interface IGameCenterPlatform
     string GetUserDomain();
     string GetExternalNetworkCode();
     void UnlockAchievement(string achievementId);
-    void AddScoreToLeaderboard(int score, string leaderboardId);
     void ShowAchievements();
     void ShowLeaderboard(string leaderboardId);
     void GameCenterCallback(string message);

@@ -7,7 +7,6 @@ public interface IGameCenterService
     void SignIn();
     void SignOut();
     void UnlockAchievement(string achievementId);
-    void AddScoreToLeaderboard(int score, string leaderboardId);
     void ShowAchievements();
     void ShowLeaderboard(string leaderboardId);
     bool IsUserAuthenticated();

@@ -3,7 +3,4 @@
 /// </summary>
 public interface ILoadingProgress
 {
-    void Cleanup();
-    int CurrentProgress();
-    int MaxProgress();
 }

@@ -1,7 +1,6 @@
 /// <summary>
-/// A part of the player's state that is saved: AsData returns it in the shape the player JSON uses.
+/// A part of the player's state that is saved.
 /// </summary>
 public interface IPlayerData
 {
-    object AsData();
 }

@@ -15,8 +15,6 @@ public interface IPurchasableItem
 
     CurrencyType GetCurrency();
 
-    float GetPrice();
-
     string GetFormattedPrice();
 
     void ShowPurchaseFullText();
@@ -28,8 +26,6 @@ public interface IPurchasableItem
     List<string> GetAdvertImages();
 
     bool ShowCountdown();
-
-    bool IsAvailable();
 
     bool IsLocked();
 

@@ -1,9 +1,6 @@
 /// <summary>
-/// An item that can fill a recipe requirement, lowering the recipe's cost by its discount.
+/// An item that can fill a recipe requirement.
 /// </summary>
 public interface IRecipeIngredient
 {
-    string IngredientName();
-
-    float RecipeDiscount();
 }

@@ -4,6 +4,5 @@
 public interface IReferralStoreService
 {
     void ShowReferralStore();
-    bool IsReferralStoreVisible();
     void ReferralStoreCallback(string message);
 }

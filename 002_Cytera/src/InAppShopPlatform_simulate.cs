@@ -9,7 +9,7 @@ using Cytera.Core;
 /// </summary>
 public class InAppShopPlatform_simulate : IInAppShopPlatform
 {
-    private InAppShopService _service;
+    protected InAppShopService _service;
 
     public void RegisterCallBacks(InAppShopService service)
     {
@@ -24,7 +24,7 @@ public class InAppShopPlatform_simulate : IInAppShopPlatform
         }
     }
 
-    public void init()
+    public virtual void init()
     {
         GameLog.Log("InAppShopPlatform_simulate::init", "IN_APP_SHOP");
     }
@@ -37,7 +37,7 @@ public class InAppShopPlatform_simulate : IInAppShopPlatform
     /// <summary>
     /// Ids that match no in-app item are left out of the list.
     /// </summary>
-    public void requestProductData(string[] productIds)
+    public virtual void requestProductData(string[] productIds)
     {
         List<InAppPurchaseInstance> items = GameManager.Player.IAPManager().GetItems(false);
         List<InAppProduct> products = new List<InAppProduct>();
@@ -58,13 +58,13 @@ public class InAppShopPlatform_simulate : IInAppShopPlatform
         _service.productListReceivedEvent(products);
     }
 
-    public void purchaseProduct(string productId)
+    public virtual void purchaseProduct(string productId)
     {
         _service.purchaseCancelled("simulated store takes no payment: " + productId);
     }
 
     public void FinishPendingTransaction(string transactionIdentifier)
     {
-        GameLog.Log("InAppShopPlatform_simulate::FinishPendingTransaction: " + transactionIdentifier, "IN_APP_SHOP");
+        GameLog.Log(GetType().Name + "::FinishPendingTransaction: " + transactionIdentifier, "IN_APP_SHOP");
     }
 }

@@ -3,7 +3,6 @@
 /// </summary>
 public class NewsPrototype
 {
-    public string id;
     public double beginTimeMins;
     public string beginMessage;
     public double endTimeMins;

@@ -42,20 +42,6 @@ public class PlatformService : IPlatformService
         return CultureInfo.CurrentUICulture.TwoLetterISOLanguageName;
     }
 
-    /// <summary>
-    /// No push service is linked in; the token, when one arrives, comes through
-    /// InfoManager.UrbanAirshipCallback.
-    /// </summary>
-    public void RegisterUrbanAirship()
-    {
-        GameLog.Log("PlatformService::RegisterUrbanAirship", "INTEGRATION");
-    }
-
-    public string GetUAToken()
-    {
-        return NetworkUtils.Instance.DeviceToken;
-    }
-
     public bool IsAmazonClient()
     {
         return SystemInfo.deviceModel.StartsWith("Amazon", StringComparison.OrdinalIgnoreCase);
@@ -65,14 +51,6 @@ public class PlatformService : IPlatformService
     /// This device has no restricted profiles.
     /// </summary>
     public bool IsRestrictedAccount()
-    {
-        return false;
-    }
-
-    /// <summary>
-    /// Remote notifications are never registered here, so they are off.
-    /// </summary>
-    public bool IsNotificationEnabled()
     {
         return false;
     }
@@ -95,11 +73,6 @@ public class PlatformService : IPlatformService
     {
         PlayerPrefs.DeleteKey(key);
         PlayerPrefs.Save();
-    }
-
-    public void SendEmail(string mailRecipient, string mailSubject, string mailBody)
-    {
-        Application.OpenURL("mailto:" + mailRecipient + "?subject=" + Uri.EscapeDataString(mailSubject) + "&body=" + Uri.EscapeDataString(mailBody));
     }
 
     /// <summary>

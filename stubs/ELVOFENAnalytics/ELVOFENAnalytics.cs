@@ -1,4 +1,4 @@
-// Stands in for the in-house analytics library's client: events wait in a queue while the network is off and are written to the log when sent.
+// Stand-in for the in-house analytics library's client: events wait in a queue while the network is off and are written to the log when sent.
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;

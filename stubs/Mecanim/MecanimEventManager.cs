@@ -1,10 +1,7 @@
-// Stand-in for the animation-event kit's MecanimEventManager: holds the event data the emitters read.
+// Stand-in for the animation-event kit's MecanimEventManager: takes the event data; no animation runs here, so no event is emitted from it.
 public static class MecanimEventManager
 {
-    private static MecanimEventData[] _eventDataSources = new MecanimEventData[0];
-
     public static void SetEventDataSource(MecanimEventData[] dataSources)
     {
-        _eventDataSources = dataSources;
     }
 }

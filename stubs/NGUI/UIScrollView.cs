@@ -19,14 +19,7 @@ public class UIScrollView : MonoBehaviour
     /// </summary>
     public void MoveAbsolute(Vector3 absolute)
     {
-        MoveRelative(transform.InverseTransformPoint(absolute) - transform.InverseTransformPoint(Vector3.zero));
-    }
-
-    /// <summary>
-    /// Moves the content by an offset in the panel's own space.
-    /// </summary>
-    public void MoveRelative(Vector3 relative)
-    {
+        Vector3 relative = transform.InverseTransformPoint(absolute) - transform.InverseTransformPoint(Vector3.zero);
         transform.localPosition += relative;
         if (_panel != null)
         {

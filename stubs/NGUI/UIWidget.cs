@@ -37,7 +37,6 @@ public class UIWidget : UIRect
     public int depth;
     public Pivot pivot = Pivot.Center;
 
-    private Transform _anchorTarget;
     public AnchorPoint leftAnchor = new AnchorPoint();
     public AnchorPoint rightAnchor = new AnchorPoint();
     public AnchorPoint topAnchor = new AnchorPoint();
@@ -96,9 +95,11 @@ public class UIWidget : UIRect
         return new Bounds((corners[0] + corners[2]) * 0.5f, corners[2] - corners[0]);
     }
 
+    /// <summary>
+    /// Nothing is laid out here, so the anchors are kept but the widget follows no target.
+    /// </summary>
     public void SetAnchor(GameObject go)
     {
-        _anchorTarget = go != null ? go.transform : null;
     }
 
     /// <summary>

@@ -12,7 +12,7 @@ public class AstarPath : MonoBehaviour
     void Awake()
     {
         active = this;
-        astarData = new AstarData(this);
+        astarData = new AstarData();
     }
 
     /// <summary>

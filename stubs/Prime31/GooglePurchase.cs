@@ -1,4 +1,4 @@
-// Stand-in for the billing plug-in's GooglePurchase: one purchase as the Android store reports it. No store is here, so none arrive unless a test makes one.
+// Stand-in for the billing plug-in's GooglePurchase: one purchase as the phones' main app store reports it. No store is here, so none arrive unless a test makes one.
 public class GooglePurchase
 {
     public string productId;

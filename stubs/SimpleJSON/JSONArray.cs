@@ -12,7 +12,7 @@ namespace SimpleJSON
         /// <summary>
         /// An index out of range reads as null; setting one out of range appends.
         /// </summary>
-        public override JSONNode this[int index]
+        public JSONNode this[int index]
         {
             get { return index >= 0 && index < _list.Count ? _list[index] : JSONNull.Instance; }
             set
@@ -28,7 +28,7 @@ namespace SimpleJSON
             }
         }
 
-        public override int Count
+        public int Count
         {
             get { return _list.Count; }
         }
@@ -41,23 +41,6 @@ namespace SimpleJSON
         public override void Add(string key, JSONNode item)
         {
             _list.Add(item);
-        }
-
-        public override JSONNode Remove(int index)
-        {
-            if (index < 0 || index >= _list.Count)
-            {
-                return null;
-            }
-            JSONNode node = _list[index];
-            _list.RemoveAt(index);
-            return node;
-        }
-
-        public override JSONNode Remove(JSONNode node)
-        {
-            _list.Remove(node);
-            return node;
         }
 
         public IEnumerator<JSONNode> GetEnumerator()

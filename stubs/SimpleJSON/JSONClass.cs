@@ -22,23 +22,6 @@ namespace SimpleJSON
             set { _dict[key] = value; }
         }
 
-        public override JSONNode this[int index]
-        {
-            get { return index >= 0 && index < _dict.Count ? new List<JSONNode>(_dict.Values)[index] : JSONNull.Instance; }
-            set
-            {
-                if (index >= 0 && index < _dict.Count)
-                {
-                    _dict[new List<string>(_dict.Keys)[index]] = value;
-                }
-            }
-        }
-
-        public override int Count
-        {
-            get { return _dict.Count; }
-        }
-
         public override IEnumerable<JSONNode> Childs
         {
             get { return _dict.Values; }
@@ -50,39 +33,6 @@ namespace SimpleJSON
         public override void Add(string key, JSONNode item)
         {
             _dict[string.IsNullOrEmpty(key) ? System.Guid.NewGuid().ToString() : key] = item;
-        }
-
-        public override JSONNode Remove(string key)
-        {
-            JSONNode node;
-            if (!_dict.TryGetValue(key, out node))
-            {
-                return null;
-            }
-            _dict.Remove(key);
-            return node;
-        }
-
-        public override JSONNode Remove(int index)
-        {
-            if (index < 0 || index >= _dict.Count)
-            {
-                return null;
-            }
-            return Remove(new List<string>(_dict.Keys)[index]);
-        }
-
-        public override JSONNode Remove(JSONNode node)
-        {
-            foreach (KeyValuePair<string, JSONNode> pair in _dict)
-            {
-                if (ReferenceEquals(pair.Value, node))
-                {
-                    _dict.Remove(pair.Key);
-                    break;
-                }
-            }
-            return node;
         }
 
         public Dictionary<string, JSONNode> GetDictionary()

@@ -17,21 +17,10 @@ namespace SimpleJSON
             set { }
         }
 
-        public virtual JSONNode this[int index]
-        {
-            get { return JSONNull.Instance; }
-            set { }
-        }
-
         public virtual string Value
         {
             get { return string.Empty; }
             set { }
-        }
-
-        public virtual int Count
-        {
-            get { return 0; }
         }
 
         public virtual IEnumerable<JSONNode> Childs
@@ -48,32 +37,12 @@ namespace SimpleJSON
             Add(null, item);
         }
 
-        public virtual JSONNode Remove(string key)
-        {
-            return null;
-        }
-
-        public virtual JSONNode Remove(int index)
-        {
-            return null;
-        }
-
-        public virtual JSONNode Remove(JSONNode node)
-        {
-            return node;
-        }
-
         public int AsInt
         {
             get { return (int)AsDouble; }
         }
 
-        public float AsFloat
-        {
-            get { return (float)AsDouble; }
-        }
-
-        public double AsDouble
+        private double AsDouble
         {
             get
             {
@@ -167,11 +136,6 @@ namespace SimpleJSON
                 array.Add(FromObject(item));
             }
             return array;
-        }
-
-        public static implicit operator JSONNode(string s)
-        {
-            return new JSONData(s);
         }
 
         public static implicit operator string(JSONNode d)

@@ -11,7 +11,7 @@ namespace UnityEngine
         internal readonly List<AnimationEvent> _events = new List<AnimationEvent>();
 
         /// <summary>Seconds; a blank clip is 0 s long.</summary>
-        public float length { get; set; }
+        public float length { get; }
 
         public void AddEvent(AnimationEvent evt)
         {
@@ -264,21 +264,25 @@ namespace UnityEngine
         }
     }
 
-    /// <summary>Holds its parameters and settings; there is no state machine to run.</summary>
+    /// <summary>Holds its settings; there is no state machine for its parameters to drive.</summary>
     public class Animator : Behaviour
     {
-        private readonly Dictionary<string, object> _parameters = new Dictionary<string, object>();
-
         public float speed { get; set; } = 1f;
 
         public bool applyRootMotion { get; set; }
 
         public RuntimeAnimatorController runtimeAnimatorController { get; set; }
 
-        public void SetBool(string name, bool value) => _parameters[name] = value;
+        public void SetBool(string name, bool value)
+        {
+        }
 
-        public void SetInteger(string name, int value) => _parameters[name] = value;
+        public void SetInteger(string name, int value)
+        {
+        }
 
-        public void SetFloat(string name, float value) => _parameters[name] = value;
+        public void SetFloat(string name, float value)
+        {
+        }
     }
 }

@@ -1,4 +1,4 @@
-// Stand-in for the game engine's Application, Screen, SystemInfo, Caching and RenderSettings: plain state the start may set.
+// Stand-in for the game engine's Application, Screen, SystemInfo, Caching and RenderSettings: a desktop player's values and the settings the game keeps.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -10,19 +10,13 @@ namespace UnityEngine
 {
     public static class Application
     {
-        /// <summary>A desktop player unless the start sets another.</summary>
-        public static RuntimePlatform platform { get; set; } = RuntimePlatform.LinuxPlayer;
+        /// <summary>A desktop player.</summary>
+        public static RuntimePlatform platform => RuntimePlatform.LinuxPlayer;
 
-        public static bool isEditor => false;
-
-        /// <summary>The client version the configurations name; the start may set another.</summary>
-        public static string version { get; set; } = "1.3.0";
+        /// <summary>The client version the configurations name.</summary>
+        public static string version => "1.3.0";
 
         public static bool runInBackground { get; set; }
-
-        public static SystemLanguage systemLanguage { get; set; } = SystemLanguage.English;
-
-        public static string persistentDataPath => EngineLoop.PersistentDataPath;
 
         /// <summary>The data folder the player ships: the same one that Resources reads.</summary>
         public static string streamingAssetsPath => EngineLoop.ResourcesPath;
@@ -50,8 +44,8 @@ namespace UnityEngine
 
     public static class Screen
     {
-        public static int width { get; set; } = 960;
-        public static int height { get; set; } = 640;
+        public static int width => 960;
+        public static int height => 640;
     }
 
     public static class SystemInfo

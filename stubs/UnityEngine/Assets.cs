@@ -33,8 +33,6 @@ namespace UnityEngine
         }
 
         public string text => Encoding.UTF8.GetString(_bytes);
-
-        public byte[] bytes => _bytes;
     }
 
     public class Texture : Object
@@ -151,7 +149,7 @@ namespace UnityEngine
 
     public class AudioClip : Object
     {
-        /// <summary>Seconds; a blank clip has no samples, so 0 (the start or a test may set it).</summary>
+        /// <summary>Seconds; a blank clip has no samples, so 0 (a test may set it).</summary>
         public float length { get; set; }
     }
 

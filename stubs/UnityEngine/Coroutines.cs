@@ -14,7 +14,7 @@ namespace UnityEngine
     {
         internal readonly float _seconds;
 
-        /// <summary>Waits seconds of game time (scaled by Time.timeScale).</summary>
+        /// <summary>Waits seconds of game time.</summary>
         public WaitForSeconds(float seconds)
         {
             _seconds = seconds;
@@ -33,8 +33,6 @@ namespace UnityEngine
     public sealed class Coroutine : YieldInstruction
     {
         internal readonly MonoBehaviour _owner;
-        internal readonly IEnumerator _root;
-        internal string _methodName;
         internal readonly Stack<IEnumerator> _stack = new Stack<IEnumerator>();
         internal object _wait;
         internal float _resumeAt;
@@ -45,7 +43,6 @@ namespace UnityEngine
         internal Coroutine(MonoBehaviour owner, IEnumerator root)
         {
             _owner = owner;
-            _root = root;
             _stack.Push(root);
         }
     }
@@ -60,8 +57,6 @@ namespace UnityEngine
             public MonoBehaviour Owner;
             public string Method;
             public float At;
-            public float Rate;
-            public bool Cancelled;
         }
 
         private static readonly List<Coroutine> _running = new List<Coroutine>();
@@ -152,20 +147,20 @@ namespace UnityEngine
             _phase = null;
         }
 
-        internal static void Stop(MonoBehaviour owner, Predicate<Coroutine> match)
+        internal static void Stop(MonoBehaviour owner)
         {
             foreach (Coroutine c in _running)
             {
-                if (c._owner == (object)owner && match(c))
+                if (c._owner == (object)owner)
                 {
                     c._done = true;
                 }
             }
         }
 
-        internal static void Invoke(MonoBehaviour owner, string method, float delay, float rate)
+        internal static void Invoke(MonoBehaviour owner, string method, float delay)
         {
-            _invokes.Add(new Invocation { Owner = owner, Method = method, At = Time.time + delay, Rate = rate });
+            _invokes.Add(new Invocation { Owner = owner, Method = method, At = Time.time + delay });
         }
 
         /// <summary>Calls the Invoke methods that are due; those of destroyed scripts are dropped.</summary>
@@ -173,48 +168,24 @@ namespace UnityEngine
         {
             foreach (Invocation inv in _invokes.ToArray())
             {
-                if (inv.Cancelled || !inv.Owner)
+                if (!inv.Owner)
                 {
-                    inv.Cancelled = true;
-                    continue;
+                    _invokes.Remove(inv);
                 }
-                if (inv.At > Time.time)
+                else if (inv.At <= Time.time)
                 {
-                    continue;
-                }
-                if (inv.Rate > 0f)
-                {
-                    inv.At += inv.Rate;
-                }
-                else
-                {
-                    inv.Cancelled = true;
-                }
-                MethodInfo m = Lifecycle.FindMessage(inv.Owner.GetType(), inv.Method, null);
-                if (m == null)
-                {
-                    Debug.LogError("Trying to Invoke method: " + inv.Owner.GetType().Name + "." + inv.Method + " couldn't be called.");
-                    continue;
-                }
-                Lifecycle.Call(inv.Owner, m, m.GetParameters().Length == 0 ? null : new object[] { null });
-            }
-            _invokes.RemoveAll(inv => inv.Cancelled);
-        }
-
-        internal static void CancelInvoke(MonoBehaviour owner, string method)
-        {
-            foreach (Invocation inv in _invokes)
-            {
-                if (inv.Owner == (object)owner && (method == null || inv.Method == method))
-                {
-                    inv.Cancelled = true;
+                    _invokes.Remove(inv);
+                    MethodInfo m = Lifecycle.FindMessage(inv.Owner.GetType(), inv.Method, null);
+                    if (m == null)
+                    {
+                        Debug.LogError("Trying to Invoke method: " + inv.Owner.GetType().Name + "." + inv.Method + " couldn't be called.");
+                    }
+                    else
+                    {
+                        Lifecycle.Call(inv.Owner, m, m.GetParameters().Length == 0 ? null : new object[] { null });
+                    }
                 }
             }
-        }
-
-        internal static bool IsInvoking(MonoBehaviour owner, string method)
-        {
-            return _invokes.Exists(inv => !inv.Cancelled && inv.Owner == (object)owner && inv.Method == method);
         }
 
         internal static void Clear()

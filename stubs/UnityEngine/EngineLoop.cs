@@ -27,9 +27,9 @@ namespace UnityEngine
         private static string _persistentDataPath = Path.Combine(Path.GetTempPath(), "engine-standin", "persistent");
 
         /// <summary>Where Resources.Load reads files; default: the folder "Resources" beside the running program.</summary>
-        public static string ResourcesPath { get; set; } = Path.Combine(AppContext.BaseDirectory, "Resources");
+        public static string ResourcesPath { get; } = Path.Combine(AppContext.BaseDirectory, "Resources");
 
-        /// <summary>Application.persistentDataPath; PlayerPrefs live in a file there and are reloaded when it changes.</summary>
+        /// <summary>The device's data folder; PlayerPrefs live in a file there and are reloaded when it changes.</summary>
         public static string PersistentDataPath
         {
             get { return _persistentDataPath; }
@@ -177,7 +177,7 @@ namespace UnityEngine
             Resources.Clear();
             Caching.CleanCache();
             Application.Reset();
-            Input.Reset();
+            Input.EndFrame();
             QuitRequested = false;
             PlayerPrefs.Load();
         }

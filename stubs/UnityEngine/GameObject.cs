@@ -125,19 +125,6 @@ namespace UnityEngine
             return null;
         }
 
-        /// <summary>By class name, as the engine's string overload.</summary>
-        public Component GetComponent(string type)
-        {
-            foreach (Component c in _components)
-            {
-                if (c.GetType().Name == type)
-                {
-                    return c;
-                }
-            }
-            return null;
-        }
-
         public T[] GetComponents<T>()
         {
             List<T> found = new List<T>();
@@ -195,22 +182,6 @@ namespace UnityEngine
             return found.ToArray();
         }
 
-        public T GetComponentInParent<T>()
-        {
-            for (Transform t = transform; t != null; t = t.parent)
-            {
-                if (t.gameObject.activeInHierarchy)
-                {
-                    Component c = t.gameObject.GetComponent(typeof(T));
-                    if (c != null)
-                    {
-                        return (T)(object)c;
-                    }
-                }
-            }
-            return default(T);
-        }
-
         private void Collect<T>(Type type, List<T> found, bool children, bool includeInactive)
         {
             if (children && !includeInactive && !activeInHierarchy)
@@ -255,39 +226,6 @@ namespace UnityEngine
             {
                 Debug.LogError("SendMessage " + methodName + " has no receiver!");
             }
-        }
-
-        /// <summary>SendMessage to this object and all its descendants.</summary>
-        public void BroadcastMessage(string methodName, object value, SendMessageOptions options)
-        {
-            if (!Broadcast(methodName, value) && options == SendMessageOptions.RequireReceiver)
-            {
-                Debug.LogError("BroadcastMessage " + methodName + " has no receiver!");
-            }
-        }
-
-        /// <summary>SendMessage to this object and its ancestors.</summary>
-        public void SendMessageUpwards(string methodName, object value, SendMessageOptions options)
-        {
-            bool received = false;
-            for (Transform t = transform; t != null; t = t.parent)
-            {
-                received |= t.gameObject.Deliver(methodName, value);
-            }
-            if (!received && options == SendMessageOptions.RequireReceiver)
-            {
-                Debug.LogError("SendMessageUpwards " + methodName + " has no receiver!");
-            }
-        }
-
-        private bool Broadcast(string methodName, object value)
-        {
-            bool received = Deliver(methodName, value);
-            foreach (Transform child in transform._children.ToArray())
-            {
-                received |= child.gameObject.Broadcast(methodName, value);
-            }
-            return received;
         }
 
         internal bool Deliver(string methodName, object value)

@@ -102,12 +102,9 @@ namespace UnityEngine
         {
             foreach (RequireComponent req in type.GetCustomAttributes(typeof(RequireComponent), true))
             {
-                foreach (Type needed in new[] { req.m_Type0, req.m_Type1, req.m_Type2 })
+                if (go.GetComponent(req._type) == null)
                 {
-                    if (needed != null && go.GetComponent(needed) == null)
-                    {
-                        Attach(go, needed);
-                    }
+                    Attach(go, req._type);
                 }
             }
             if (type.IsAbstract || !typeof(Component).IsAssignableFrom(type))
@@ -212,7 +209,7 @@ namespace UnityEngine
         /// <summary>OnDisable if due; coroutines stop, as when the engine deactivates an object.</summary>
         private static void Disable(MonoBehaviour mb)
         {
-            Coroutines.Stop(mb, c => true);
+            Coroutines.Stop(mb);
             if (mb._onEnabled)
             {
                 mb._onEnabled = false;
@@ -262,7 +259,6 @@ namespace UnityEngine
                 if (c is MonoBehaviour mb)
                 {
                     Disable(mb);
-                    Coroutines.CancelInvoke(mb, null);
                 }
             }
             foreach (Transform child in go.transform._children.ToArray())
@@ -301,7 +297,6 @@ namespace UnityEngine
             if (c is MonoBehaviour mb)
             {
                 Disable(mb);
-                Coroutines.CancelInvoke(mb, null);
                 if (mb._awoken)
                 {
                     Send(mb, "OnDestroy");

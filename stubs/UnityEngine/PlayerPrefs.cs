@@ -1,4 +1,4 @@
-// Stand-in for the game engine's PlayerPrefs: typed key/value settings kept in a file under Application.persistentDataPath.
+// Stand-in for the game engine's PlayerPrefs: typed key/value settings kept in a file under EngineLoop.PersistentDataPath.
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
@@ -66,7 +66,5 @@ namespace UnityEngine
         public static bool HasKey(string key) => _values.ContainsKey(key);
 
         public static void DeleteKey(string key) => _values.Remove(key);
-
-        public static void DeleteAll() => _values.Clear();
     }
 }

@@ -44,7 +44,7 @@ namespace UnityEngine
             }
             foreach (KeyValuePair<string, object> component in components)
             {
-                Set(go.GetComponent(component.Key), (Dictionary<string, object>)component.Value, go);
+                Set(Named(go, component.Key), (Dictionary<string, object>)component.Value, go);
             }
             if (data.TryGetValue("children", out value))
             {
@@ -71,6 +71,12 @@ namespace UnityEngine
             }
         }
 
+        /// <summary>The object's component of that class name.</summary>
+        private static Component Named(GameObject go, string type)
+        {
+            return go._components.Find(c => c.GetType().Name == type);
+        }
+
         /// <summary>A part that a field names: a child named after the field, built as a child entry is.</summary>
         private static Component Part(string name, Dictionary<string, object> data, GameObject owner, Type type)
         {
@@ -88,7 +94,7 @@ namespace UnityEngine
             if (typeof(Component).IsAssignableFrom(type))
             {
                 string name = (string)value;
-                return name.Contains("/") ? Resources.Load(name, type) : owner.GetComponent(name);
+                return name.Contains("/") ? Resources.Load(name, type) : Named(owner, name);
             }
             if (type.IsEnum)
             {

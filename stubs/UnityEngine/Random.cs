@@ -21,8 +21,5 @@ namespace UnityEngine
 
         /// <summary>min included, max excluded (max when min >= max).</summary>
         public static int Range(int min, int max) => min >= max ? min : _random.Next(min, max);
-
-        /// <summary>min and max included.</summary>
-        public static float Range(float min, float max) => min + (max - min) * value;
     }
 }

@@ -31,9 +31,9 @@ namespace UnityEngine
 
         public int cullingMask { get; set; } = -1;
 
-        public float nearClipPlane { get; set; } = 0.3f;
+        public float nearClipPlane => 0.3f;
 
-        public float farClipPlane { get; set; } = 1000f;
+        public float farClipPlane => 1000f;
 
         public float aspect => (float)Screen.width / Screen.height;
 

@@ -1,12 +1,11 @@
 // Stand-in for the game engine's Time: game time advanced by EngineLoop.Frame in fixed steps.
 namespace UnityEngine
 {
+    /// <summary>Nothing scales time here, so game time and real time are one: frames times the frame step.</summary>
     public static class Time
     {
         private static double _time;
-        private static double _realtime;
 
-        /// <summary>Game time in seconds, scaled by timeScale.</summary>
         public static float time
         {
             get { return (float)_time; }
@@ -20,10 +19,9 @@ namespace UnityEngine
             get { return deltaTime; }
         }
 
-        /// <summary>Unscaled game time: frames times the frame step, so runs repeat exactly.</summary>
         public static float realtimeSinceStartup
         {
-            get { return (float)_realtime; }
+            get { return time; }
         }
 
         public static int frameCount { get; private set; }
@@ -33,23 +31,23 @@ namespace UnityEngine
             get { return frameCount; }
         }
 
-        public static float timeScale { get; set; } = 1f;
+        public static float timeScale
+        {
+            get { return 1f; }
+        }
 
         internal static void Advance(float step)
         {
             frameCount++;
-            deltaTime = step * timeScale;
-            _time += deltaTime;
-            _realtime += step;
+            deltaTime = step;
+            _time += step;
         }
 
         internal static void Reset()
         {
             _time = 0;
-            _realtime = 0;
             deltaTime = 0f;
             frameCount = 0;
-            timeScale = 1f;
         }
     }
 }

@@ -61,9 +61,7 @@ namespace UnityEngine
 
         public string error => isDone ? _error : null;
 
-        public byte[] bytes => isDone ? _bytes : new byte[0];
-
-        public string text => Encoding.UTF8.GetString(bytes);
+        public string text => isDone ? Encoding.UTF8.GetString(_bytes) : "";
 
         public Dictionary<string, string> responseHeaders { get; } = new Dictionary<string, string>();
 

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using Cytera.Valrevex.Common;
 using UnityEngine;
 using Xunit;
+using static Cytera.Tests.StartupTests;
 
 namespace Cytera.Tests;
 
@@ -26,12 +27,8 @@ public class BattleTests
     /// <summary>The game started on a device that answered the age gate, through the start screen to the world select.</summary>
     private static Player OpenWorlds()
     {
-        StartupTests.StartGame(30);
-        StartupTests.RunUntil(() => GameManager.Instance != null && GameManager.IsInitialized);
-        StartupTests.Tap("StartScreen");
-        StartupTests.RunUntil(() => Application.loadedLevelName == GameConstants.SCENE_CRAWL);
-        Input.SetKeyDown(KeyCode.Escape);
-        StartupTests.RunUntil(() => ScreenText.Find("StandardChapterPrefab") != null);
+        ToMain();
+        WaitFor("StandardChapterPrefab");
         return GameManager.Player;
     }
 
@@ -39,9 +36,9 @@ public class BattleTests
     private static Player LaunchFirstMission()
     {
         Player player = OpenWorlds();
-        StartupTests.Tap("StandardChapterPrefab");
-        StartupTests.Tap("easyButton");
-        StartupTests.RunUntil(PlayerToAct);
+        Tap("StandardChapterPrefab");
+        Tap("easyButton");
+        RunUntil(PlayerToAct);
         return player;
     }
 
@@ -58,12 +55,12 @@ public class BattleTests
     /// <summary>On each of the player's turns, a tap on the first living enemy's figure, until the end.</summary>
     private static void Fight(Func<bool> over)
     {
-        StartupTests.RunUntil(() => over() || PlayerToAct());
+        RunUntil(() => over() || PlayerToAct());
         while (!over())
         {
             Assert.True(ScreenText.Tap(Living(ArmyType.NPC)[0].GetComponent<DollLink>().PaperDollInstance));
             EngineLoop.RunSeconds(0.5f);
-            StartupTests.RunUntil(() => over() || PlayerToAct());
+            RunUntil(() => over() || PlayerToAct());
         }
     }
 
@@ -75,7 +72,7 @@ public class BattleTests
             card.GetComponent<Killable>().Damage(card.CurrentHP());
         }
         Assert.True(ScreenText.Tap(Living(ArmyType.NPC)[0].GetComponent<DollLink>().PaperDollInstance));
-        StartupTests.RunUntil(() => ScreenText.Find("MissionContinueDialog") != null);
+        WaitFor("MissionContinueDialog");
     }
 
     [Fact]
@@ -86,7 +83,7 @@ public class BattleTests
         Assert.Equal(2, Living(ArmyType.NPC).Count);
 
         Fight(() => MissionCompleteFrame.Instance != null);
-        StartupTests.RunUntil(() => ScreenText.Find("ExperienceGainedAmount") != null);
+        WaitFor("ExperienceGainedAmount");
 
         // The kills' credits and the mission's rewards (50 credits, 30 XP) land in the player's data; the next
         // operation opens and the first counts as mastered on Easy.
@@ -97,43 +94,36 @@ public class BattleTests
     }
 
     [Fact]
-    public void ALostBattleOffersAContinueAndOnExitTheLostScreenReplaysTheMission()
+    public void ALostBattleOffersAContinueForGemsAndOnExitTheLostScreenReplaysTheMission()
     {
         Player player = LaunchFirstMission();
         Defeat();
+        Tap(Continue);
+        RunUntil(PlayerToAct);
+        Assert.Equal(25 - 5, player.CurrencyManager().HardMoney);
+        Assert.Equal(2, Living(ArmyType.PLAYER).Count);
 
-        StartupTests.Tap(Exit);
-        StartupTests.RunUntil(() => ScreenText.Find("MissionLostFrame(Clone)") != null);
+        Defeat();
+        Tap(Exit);
+        WaitFor("MissionLostFrame(Clone)");
         Assert.Equal(0, player.XP);
         Assert.Equal(0, player.MissionManager().FindOperation("ev1010").Mastery);
 
-        StartupTests.Tap("MissionLostFrame(Clone)/_RightButtonAdapter/Container/OriginPrefab(Clone)/_Button");
-        StartupTests.RunUntil(() => Application.loadedLevelName == GameConstants.SCENE_MAIN && ScreenText.Find("0000_ev1010") != null);
+        Tap("MissionLostFrame(Clone)/_RightButtonAdapter/Container/OriginPrefab(Clone)/_Button");
+        RunUntil(() => Application.loadedLevelName == GameConstants.SCENE_MAIN && ScreenText.Find("0000_ev1010") != null);
         Assert.Equal(SceneContext.SceneContextId.MissionLauncher, SceneContextManager.CurrentContent.ContextId);
-    }
-
-    [Fact]
-    public void ContinuingALostBattleCostsGemsAndRevivesTheSquad()
-    {
-        Player player = LaunchFirstMission();
-        Defeat();
-
-        StartupTests.Tap(Continue);
-        StartupTests.RunUntil(PlayerToAct);
-        Assert.Equal(25 - 5, player.CurrencyManager().HardMoney);
-        Assert.Equal(2, Living(ArmyType.PLAYER).Count);
     }
 
     [Fact]
     public void TheEventsButtonFocusesTheSpecialWorldWhoseChapterOpensByItsCondition()
     {
         OpenWorlds();
-        StartupTests.Tap("b_Events");
-        StartupTests.RunUntil(() => SceneContextManager.CurrentContent is MissionWorldSelectSpecialContext);
+        Tap("b_Events");
+        RunUntil(() => SceneContextManager.CurrentContent is MissionWorldSelectSpecialContext);
         Assert.Equal(MissionType.Special, MissionSceneManager.Instance.worldBank.mFocusWorld.MissionType);
 
-        StartupTests.Tap("SpecialChapterPrefab");
-        StartupTests.RunUntil(() => ScreenText.Find("0000_ev2001") != null);
+        Tap("SpecialChapterPrefab");
+        WaitFor("0000_ev2001");
         Assert.False(GameManager.Player.MissionManager().FindChapter("event1").IsLocked());
     }
 
@@ -142,12 +132,12 @@ public class BattleTests
     {
         LaunchFirstMission();
         Input.SetKeyDown(KeyCode.Escape);
-        StartupTests.RunUntil(() => ScreenText.Find("MissionPausedDialog") != null);
+        WaitFor("MissionPausedDialog");
         EngineLoop.RunSeconds(0.5f);
         Assert.True(BattleHelper.BattleEventManager.Paused);
 
-        StartupTests.Tap(Exit);
-        StartupTests.RunUntil(() => Application.loadedLevelName == GameConstants.SCENE_MAIN && ScreenText.Find("0000_ev1010") != null);
+        Tap(Exit);
+        RunUntil(() => Application.loadedLevelName == GameConstants.SCENE_MAIN && ScreenText.Find("0000_ev1010") != null);
         Assert.Equal(0, GameManager.Player.MissionManager().FindOperation("ev1010").Mastery);
     }
 
@@ -155,19 +145,19 @@ public class BattleTests
     public void AMissionIsRefusedWithoutEnergyOrWithAnInvalidSquad()
     {
         Player player = OpenWorlds();
-        StartupTests.Tap("StandardChapterPrefab");
+        Tap("StandardChapterPrefab");
         player.EnergyManager().Modify(-19);
-        StartupTests.Tap("easyButton");
-        StartupTests.RunUntil(() => ScreenText.Find("OutOfEnergyDialog") != null);
+        Tap("easyButton");
+        WaitFor("OutOfEnergyDialog");
         Assert.Equal(GameConstants.SCENE_MAIN, Application.loadedLevelName);
         Assert.Equal(1, player.EnergyManager().CurrentEnergy);
 
         // Closed, the dialog brings the operations back; an empty squad is refused before the energy is looked at.
-        StartupTests.Tap(Exit);
+        Tap(Exit);
         player.EnergyManager().Modify(19);
         player.SquadManager().GetMainSquad().Clear();
-        StartupTests.Tap("easyButton");
-        StartupTests.RunUntil(() => ScreenText.Find("InvalidMissionSquadDialog") != null);
+        Tap("easyButton");
+        WaitFor("InvalidMissionSquadDialog");
         Assert.Equal(GameConstants.SCENE_MAIN, Application.loadedLevelName);
         Assert.Equal(20, player.EnergyManager().CurrentEnergy);
     }
@@ -225,8 +215,8 @@ public class BattleTests
 
         // The ranger's turn ends with its strike; the first raider answers, then the medic waits for an order.
         Assert.True(ScreenText.Tap(enemies[0].GetComponent<DollLink>().PaperDollInstance));
-        StartupTests.RunUntil(() => BM.ActingCard == enemies[0]);
-        StartupTests.RunUntil(PlayerToAct);
+        RunUntil(() => BM.ActingCard == enemies[0]);
+        RunUntil(PlayerToAct);
         Assert.Same(players[1], BM.ActingCard);
         Assert.Equal(1, shield.durationRemaining);
     }

@@ -1,6 +1,7 @@
 using Cytera.Valrevex.Common;
 using UnityEngine;
 using Xunit;
+using static Cytera.Tests.StartupTests;
 
 namespace Cytera.Tests;
 
@@ -19,15 +20,7 @@ public class CrewTests
     /// <summary>The game started on a device that answered the age gate, through the start screen to the crew.</summary>
     private static Player OpenCrew(IConfigFile preset = null, bool newDevice = true)
     {
-        StartupTests.StartGame(30, preset, newDevice);
-        StartupTests.RunUntil(() => GameManager.Instance != null && GameManager.IsInitialized);
-        StartupTests.Tap("StartScreen");
-        StartupTests.RunUntil(() => Application.loadedLevelName != GameConstants.SCENE_SPLASH);
-        // A new player sees the opening crawl first; back skips it.
-        if (Application.loadedLevelName == GameConstants.SCENE_CRAWL)
-        {
-            Input.SetKeyDown(KeyCode.Escape);
-        }
+        ToMain(30, preset, newDevice);
         Click("b_Crew");
         return GameManager.Player;
     }
@@ -35,7 +28,7 @@ public class CrewTests
     /// <summary>A tap, then a second for the screen to follow.</summary>
     private static void Click(string name)
     {
-        StartupTests.Tap(name);
+        Tap(name);
         EngineLoop.RunSeconds(1f);
     }
 
@@ -49,14 +42,8 @@ public class CrewTests
     private static void Sold(SceneContext.SceneContextId back)
     {
         Click("SellItemButtonWidget/Container/OriginPrefab(Clone)/_Button");
-        StartupTests.RunUntil(() => SceneContextManager.CurrentContent.ContextId == back);
+        RunUntil(() => SceneContextManager.CurrentContent.ContextId == back);
         EngineLoop.RunSeconds(1f);
-    }
-
-    private static T Showing<T>() where T : BaseGameDialog
-    {
-        T dialog = GameManager.DialogManager.DialogParent.GetComponentInChildren<T>();
-        return dialog != null && dialog.Showing ? dialog : null;
     }
 
     private static int[] Squad(Player player)
@@ -87,7 +74,7 @@ public class CrewTests
         Player player = OpenCrew(new ConfigRobby());
         Drag("00000000_reserve/crewCard", "00000003");
         Assert.Equal(new[] { 0, 1, 2, -1 }, Squad(player));
-        StartupTests.RunUntil(() => ScreenText.Read().Contains("Ranger is already in your crew."));
+        RunUntil(() => ScreenText.Read().Contains("Ranger is already in your crew."));
     }
 
     [Fact]

@@ -1,7 +1,4 @@
 using System;
-using System.Collections;
-using System.IO;
-using System.Reflection;
 using Cytera.Core;
 using UnityEngine;
 using Xunit;
@@ -14,28 +11,14 @@ using Assert = Xunit.Assert;
 /// <summary>The world and player data as the start-up chain loads them offline, and the player's progress kept between runs.</summary>
 public class DataTests
 {
-    /// <summary>Each test starts with no saved game.</summary>
-    public DataTests()
-    {
-        string dir = Path.Combine(Path.GetTempPath(), "cytera-data-tests");
-        if (Directory.Exists(dir))
-        {
-            Directory.Delete(dir, true);
-        }
-        EngineLoop.PersistentDataPath = dir;
-    }
-
     /// <summary>
-    /// A new run as far as the start-up chain: a clean engine and settings, the GameManager's object awoken with the
-    /// preset (its Start, which runs the chain, held back) and the offline persistence service registered as
-    /// SetupServicesInitAction registers it. Saved PlayerPrefs stay, as on a device.
+    /// A new run as far as the start-up chain: a new process, the GameManager's object awoken with the preset (its Start,
+    /// which runs the chain, held back) and the offline persistence service registered as SetupServicesInitAction
+    /// registers it. Not on a new device, the saved PlayerPrefs stay.
     /// </summary>
-    private static IPersistenceService NewRun(IConfigFile preset)
+    private static IPersistenceService NewRun(IConfigFile preset, bool newDevice = true)
     {
-        EngineLoop.Reset();
-        // Configure keeps its values for the life of the process; a new run starts with none.
-        typeof(Configure).GetField("_values", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, new Hashtable());
-        NetworkUtils.Instance.ClearPlayerData();
+        StartupTests.NewProcess(newDevice);
         IConfigFile previous = GameManager.ConfigPreset;
         GameManager.ConfigPreset = preset;
         EngineLoop.CreateSceneRoot("GameManager", typeof(GameManager)).GetComponent<GameManager>().enabled = false;
@@ -118,7 +101,7 @@ public class DataTests
         GameManager.TransactionManager.FlushAll();
         Assert.Equal(new[] { 190, 45 }, new[] { player.CurrencyManager().HardMoney, player.InventoryManager().SoftCardLimit });
 
-        Player restarted = LoadGame(NewRun(new ConfigRobby()));
+        Player restarted = LoadGame(NewRun(new ConfigRobby(), false));
         Assert.Equal(new[] { 190, 45 }, new[] { restarted.CurrencyManager().HardMoney, restarted.InventoryManager().SoftCardLimit });
     }
 }

@@ -1,6 +1,5 @@
 using System.Collections;
 using System.Collections.Generic;
-using Cytera.Core;
 using UnityEngine;
 using Xunit;
 
@@ -21,38 +20,26 @@ public class EngineTests
         log.Add("end");
     }
 
-    /// <summary>The coroutine service on ServicesNode, as SetupServicesInitAction adds it.</summary>
-    private static ICoroutineService NewCoroutineService(out GameObject node)
+    /// <summary>The coroutine service on ServicesNode, as SetupServicesInitAction adds it, and one whose object goes.</summary>
+    [Fact]
+    public void ProcessWorkWaitsOnWaitForSecondsAcrossFramesAndStopsWhenItsObjectIsDestroyed()
     {
         EngineLoop.Reset();
-        node = new GameObject("ServicesNode");
-        return node.AddComponent<CoroutineManager>();
-    }
-
-    [Fact]
-    public void ProcessWorkWaitsOnWaitForSecondsAcrossFrames()
-    {
         List<string> log = new List<string>();
-        NewCoroutineService(out _).ProcessWork(Work(log));
+        List<string> stopped = new List<string>();
+        new GameObject("ServicesNode").AddComponent<CoroutineManager>().ProcessWork(Work(log));
+        GameObject other = new GameObject("Other");
+        other.AddComponent<CoroutineManager>().ProcessWork(Work(stopped));
         Assert.Equal(new[] { "start" }, log);
 
+        Object.Destroy(other);
         EngineLoop.RunSeconds(0.4f);
         Assert.Equal(new[] { "start" }, log);
         EngineLoop.RunSeconds(0.2f);
         Assert.Equal(new[] { "start", "waited" }, log);
         EngineLoop.RunSeconds(1f);
         Assert.Equal(new[] { "start", "waited", "end" }, log);
-    }
-
-    [Fact]
-    public void ProcessWorkStopsWhenItsObjectIsDestroyed()
-    {
-        List<string> log = new List<string>();
-        NewCoroutineService(out GameObject node).ProcessWork(Work(log));
-
-        Object.Destroy(node);
-        EngineLoop.RunSeconds(2f);
-        Assert.Equal(new[] { "start" }, log);
+        Assert.Equal(new[] { "start" }, stopped);
     }
 
     [Fact]

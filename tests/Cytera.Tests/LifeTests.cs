@@ -1,14 +1,13 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using System.Net;
-using System.Net.Sockets;
 using System.Reflection;
 using Cytera.Core;
 using Cytera.Valrevex.Common;
 using UnityEngine;
 using Xunit;
+using static Cytera.Tests.StartupTests;
 
 namespace Cytera.Tests;
 
@@ -18,66 +17,27 @@ using Assert = Xunit.Assert;
 /// The game's life cycle and its menus: settings, onboarding quests, messages of the day, reminders, analytics, suspend
 /// and resume, restart and errors.
 /// </summary>
-public class LifeTests : IDisposable
+public class LifeTests
 {
-    /// <summary>The settings a test gives stay with it.</summary>
-    public void Dispose()
-    {
-        Settings.Values.Clear();
-    }
-
-    /// <summary>
-    /// A device that answered the age gate, the settings given over the preset as the start's --set gives them, the
-    /// start-up chain completed, then the start screen tapped and the opening crawl (a new player's) skipped: the world
-    /// select.
-    /// </summary>
+    /// <summary>The main menus (ToMain with the settings given over the preset) at the world select.</summary>
     private static void ToWorldSelect(IConfigFile preset = null, bool newDevice = true, params (string Key, object Value)[] settings)
     {
-        Settings.Values.Clear();
-        foreach ((string key, object value) in settings)
-        {
-            Settings.Values[key] = value;
-        }
-        StartupTests.StartGame(30, new Settings(preset ?? new ConfigLocal()), newDevice);
-        StartupTests.RunUntil(() => GameManager.Instance != null && GameManager.IsInitialized);
-        StartupTests.Tap("StartScreen");
-        StartupTests.RunUntil(() => Application.loadedLevelName == GameConstants.SCENE_CRAWL || Application.loadedLevelName == GameConstants.SCENE_MAIN);
-        if (Application.loadedLevelName == GameConstants.SCENE_CRAWL)
-        {
-            Input.SetKeyDown(KeyCode.Escape);
-        }
-        StartupTests.RunUntil(() => SceneContextManager.CurrentContent?.ContextId == SceneContext.SceneContextId.WorldChooser);
+        ToMain(30, preset, newDevice, settings);
+        RunUntil(() => SceneContextManager.CurrentContent?.ContextId == SceneContext.SceneContextId.WorldChooser);
         EngineLoop.RunSeconds(1f);
     }
 
     private static void OpenSettings()
     {
-        StartupTests.Tap("b_Other");
-        StartupTests.RunUntil(() => SceneContextManager.CurrentContent.ContextId == SceneContext.SceneContextId.Settings);
+        Tap("b_Other");
+        RunUntil(() => SceneContextManager.CurrentContent.ContextId == SceneContext.SceneContextId.Settings);
         EngineLoop.RunSeconds(0.5f);
     }
 
     /// <summary>The start screen again, after the restart chain.</summary>
     private static void RunUntilRestarted()
     {
-        StartupTests.RunUntil(() => Application.loadedLevelName == GameConstants.SCENE_RESTART && ScreenText.Find("StartScreen") != null);
-    }
-
-    /// <summary>What the game logs while the action runs.</summary>
-    private static string Logged(Action action)
-    {
-        TextWriter error = Console.Error;
-        StringWriter log = new StringWriter();
-        Console.SetError(log);
-        try
-        {
-            action();
-        }
-        finally
-        {
-            Console.SetError(error);
-        }
-        return log.ToString();
+        RunUntil(() => Application.loadedLevelName == GameConstants.SCENE_RESTART && ScreenText.Find("StartScreen") != null);
     }
 
     [Fact]
@@ -85,7 +45,7 @@ public class LifeTests : IDisposable
     {
         ToWorldSelect();
         OpenSettings();
-        StartupTests.Tap("soundSlider");
+        Tap("soundSlider");
         Assert.Equal(0.5f, PlayerPrefs.GetFloat("PLAYER_SETTINGS_SOUND_VOLUME"));
         EngineLoop.Quit();
 
@@ -100,15 +60,15 @@ public class LifeTests : IDisposable
     {
         ToWorldSelect(settings: ("DEVELOPERS_TOOLS", true));
         OpenSettings();
-        StartupTests.Tap("Language");
-        StartupTests.Tap("OK");
+        Tap("Language");
+        Tap("OK");
         EngineLoop.RunSeconds(1f);
         Assert.Equal(SceneContext.SceneContextId.Settings, SceneContextManager.CurrentContent.ContextId);
 
         try
         {
-            StartupTests.Tap("Language-fr_FR");
-            StartupTests.Tap("OK");
+            Tap("Language-fr_FR");
+            Tap("OK");
             RunUntilRestarted();
             Assert.Equal(LocaleData.CULTURE_FRENCH, LocaleData.GetLocaleString());
         }
@@ -125,11 +85,11 @@ public class LifeTests : IDisposable
         OpenSettings();
         string log = Logged(() =>
         {
-            StartupTests.Tap("Help");
-            StartupTests.Tap("No");
-            StartupTests.Tap("About");
-            StartupTests.Tap("supportLink");
-            StartupTests.Tap("Yes");
+            Tap("Help");
+            Tap("No");
+            Tap("About");
+            Tap("supportLink");
+            Tap("Yes");
         });
         Assert.Equal(new[] { "Application.OpenURL https://example.com/support" },
             log.Split('\n').Where(line => line.StartsWith("Application.OpenURL")));
@@ -140,17 +100,17 @@ public class LifeTests : IDisposable
     {
         ToWorldSelect();
         GameObject blocker = GameManager.GlassPaneManager.GetComponentInChildren<GlassPane>().blocker;
-        StartupTests.RunUntil(() => ScreenText.Find("hoistRoot/ButtonHandler") != null);
+        WaitFor("hoistRoot/ButtonHandler");
         Assert.True(blocker.activeSelf);
         // A tap on the glass instead of the widget only gets the quest's hint.
-        StartupTests.Tap("blocker");
-        StartupTests.RunUntil(() => ScreenText.Find("Tap the location.") != null);
+        Tap("blocker");
+        WaitFor("Tap the location.");
         Assert.False(GameManager.Player.QuestManager().IsQuestComplete("first_world_view"));
 
-        StartupTests.Tap("hoistRoot/ButtonHandler");
-        StartupTests.RunUntil(() => GameManager.Player.QuestManager().IsQuestComplete("first_world_view"));
+        Tap("hoistRoot/ButtonHandler");
+        RunUntil(() => GameManager.Player.QuestManager().IsQuestComplete("first_world_view"));
         // The next quest takes over on the mission screen that the tap opened.
-        StartupTests.RunUntil(() => ScreenText.Find("hoistRoot/easyButton") != null);
+        WaitFor("hoistRoot/easyButton");
         Assert.Equal(SceneContext.SceneContextId.MissionLauncher, SceneContextManager.CurrentContent.ContextId);
     }
 
@@ -168,12 +128,12 @@ public class LifeTests : IDisposable
     public void AMessageOfTheDayShowsOnceAndItsCallToActionOpensTheStore()
     {
         ToWorldSelect(new ConfigRobby());
-        StartupTests.Tap("Go to store");
-        StartupTests.RunUntil(() => SceneContextManager.CurrentContent.ContextId == SceneContext.SceneContextId.Shop);
+        Tap("Go to store");
+        RunUntil(() => SceneContextManager.CurrentContent.ContextId == SceneContext.SceneContextId.Shop);
         Assert.Equal(1, GameManager.Player.MOTDManager().NumberOfTimesExecuted("motd_crates"));
 
         GameManager.EventManager.QueueEvent(new ChangeUIStateEvent(new MissionWorldSelectContext()));
-        StartupTests.RunUntil(() => SceneContextManager.CurrentContent.ContextId == SceneContext.SceneContextId.WorldChooser);
+        RunUntil(() => SceneContextManager.CurrentContent.ContextId == SceneContext.SceneContextId.WorldChooser);
         EngineLoop.RunSeconds(1f);
         Assert.Null(ScreenText.Find("Go to store"));
     }
@@ -206,6 +166,7 @@ public class LifeTests : IDisposable
         Assert.InRange(device.Scheduled.Single(n => n.Value == "Your energy is full again!").Key, full / 1000 - 60, full / 1000 + 60);
         Assert.DoesNotContain("Your shield is down. Your base can be attacked!", messages);
 
+        // Within the suspend limit the game carries on where it was.
         EngineLoop.Pause(false);
         Assert.Empty(device.Scheduled);
         EngineLoop.RunSeconds(1f);
@@ -223,29 +184,21 @@ public class LifeTests : IDisposable
         RunUntilRestarted();
         Assert.NotSame(before, GameManager.Player);
         Assert.Equal(500, GameManager.Player.CurrencyManager().SoftMoney);
-
-        // Within the limit the game carries on where it was.
-        ToWorldSelect(null, true, ("RESTART_FROM_SUSPEND_SECS", 3600));
-        EngineLoop.Pause(true);
-        EngineLoop.RunSeconds(2f);
-        EngineLoop.Pause(false);
-        EngineLoop.RunSeconds(2f);
-        Assert.Equal(GameConstants.SCENE_MAIN, Application.loadedLevelName);
     }
 
     [Fact]
     public void ARestartThatClearsTheCachesForgetsTheMessagesOfTheDaySeen()
     {
         ToWorldSelect(new ConfigRobby());
-        StartupTests.RunUntil(() => ScreenText.Find("Go to store") != null);
+        WaitFor("Go to store");
         Assert.True(PlayerPrefs.HasKey("MOTD_SEEN_DATA"));
         GameManager.DialogManager.CloseAll();
 
         GameManager.EventManager.QueueEvent(new ChangeUIStateEvent(new RestartSceneContext(true, false)));
         RunUntilRestarted();
         Assert.False(PlayerPrefs.HasKey("MOTD_SEEN_DATA"));
-        StartupTests.Tap("StartScreen");
-        StartupTests.RunUntil(() => ScreenText.Find("Go to store") != null);
+        Tap("StartScreen");
+        WaitFor("Go to store");
     }
 
     [Fact]
@@ -264,44 +217,7 @@ public class LifeTests : IDisposable
     }
 
     [Fact]
-    public void AnUnrecoverableErrorShowsTheErrorDialogWhoseButtonRestartsTheGame()
-    {
-        ToWorldSelect();
-        GameManager.EventManager.QueueEvent(new UnrecoverableErrorEvent("Something broke.", "detail: the test broke it"));
-        StartupTests.RunUntil(() => ScreenText.Find("SystemErrorDialog") != null);
-        Assert.Contains("detail: the test broke it", ScreenText.Read());
-
-        StartupTests.Tap("SystemErrorDialog/ConstructedSingleButtonDialog(Clone)/SingleButtonWidget/Container/OriginPrefab(Clone)/_Button");
-        RunUntilRestarted();
-    }
-
-    [Fact]
-    public void WithoutAConnectionTheStartWaitsOnTheNoConnectionDialogUntilTheTestAddressAnswers()
-    {
-        TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
-        probe.Start();
-        string address = "http://127.0.0.1:" + ((IPEndPoint)probe.LocalEndpoint).Port + "/";
-        probe.Stop();
-        Settings.Values.Clear();
-        Settings.Values[ConfigConstants.FORCE_CONNECTION_TEST] = true;
-        Settings.Values[ConfigConstants.CONNECTION_TEST_ADDRESS] = address;
-        StartupTests.StartGame(30, new Settings(new ConfigLocal()));
-        StartupTests.RunUntil(() => ScreenText.Read().Contains("No connection to the game server."));
-        EngineLoop.RunSeconds(5f);
-        Assert.False(GameManager.IsInitialized);
-
-        using (HttpListener server = new HttpListener())
-        {
-            server.Prefixes.Add(address);
-            server.Start();
-            server.BeginGetContext(result => server.EndGetContext(result).Response.Close(), null);
-            StartupTests.RunUntil(() => GameManager.IsInitialized);
-        }
-        StartupTests.RunUntil(() => !ScreenText.Read().Contains("No connection to the game server."));
-    }
-
-    [Fact]
-    public void EachErrorEventShowsItsOwnDialog()
+    public void EachErrorEventShowsItsOwnDialogAndTheUnrecoverableErrorsButtonRestartsTheGame()
     {
         ToWorldSelect();
         foreach ((AbstractClientErrorEvent error, Type dialog) in new (AbstractClientErrorEvent, Type)[]
@@ -313,9 +229,34 @@ public class LifeTests : IDisposable
         })
         {
             GameManager.EventManager.QueueEvent(error);
-            StartupTests.RunUntil(() => UnityEngine.Object.FindObjectsOfType(dialog).Length > 0);
+            RunUntil(() => UnityEngine.Object.FindObjectsOfType(dialog).Length > 0);
             GameManager.DialogManager.CloseAll();
             EngineLoop.RunSeconds(0.5f);
         }
+
+        GameManager.EventManager.QueueEvent(new UnrecoverableErrorEvent("Something broke.", "detail: the test broke it"));
+        RunUntil(() => ScreenText.Read().Contains("detail: the test broke it"));
+
+        Tap("SystemErrorDialog/ConstructedSingleButtonDialog(Clone)/SingleButtonWidget/Container/OriginPrefab(Clone)/_Button");
+        RunUntilRestarted();
+    }
+
+    [Fact]
+    public void WithoutAConnectionTheStartWaitsOnTheNoConnectionDialogUntilTheTestAddressAnswers()
+    {
+        string address = "http://127.0.0.1:" + FreePort() + "/";
+        StartGame(30, null, true, (ConfigConstants.FORCE_CONNECTION_TEST, true), (ConfigConstants.CONNECTION_TEST_ADDRESS, address));
+        RunUntil(() => ScreenText.Read().Contains("No connection to the game server."));
+        EngineLoop.RunSeconds(5f);
+        Assert.False(GameManager.IsInitialized);
+
+        using (HttpListener server = new HttpListener())
+        {
+            server.Prefixes.Add(address);
+            server.Start();
+            server.BeginGetContext(result => server.EndGetContext(result).Response.Close(), null);
+            RunUntil(() => GameManager.IsInitialized);
+        }
+        RunUntil(() => !ScreenText.Read().Contains("No connection to the game server."));
     }
 }

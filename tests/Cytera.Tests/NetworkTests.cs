@@ -2,14 +2,12 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Net;
 using System.Net.Http;
-using System.Net.Sockets;
-using System.Reflection;
 using Cytera.Core;
 using GameServerStandIn;
 using UnityEngine;
 using Xunit;
+using static Cytera.Tests.StartupTests;
 
 namespace Cytera.Tests;
 
@@ -23,28 +21,20 @@ public class NetworkTests : IDisposable
 
     public NetworkTests()
     {
-        TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
-        probe.Start();
-        int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-        probe.Stop();
-        _server = new GameServer(port, Path.Combine(AppContext.BaseDirectory, "GameData"));
+        _server = new GameServer(FreePort(), Path.Combine(AppContext.BaseDirectory, "GameData"));
         _server.Start();
     }
 
     public void Dispose()
     {
         _server.Dispose();
-        Settings.Values.Remove(ConfigConstants.SERVER_ADDRESS);
-        Settings.Values.Remove(ConfigConstants.CONNECTION_TEST_ADDRESS);
     }
 
     /// <summary>A new device starts the networked dev preset pointed at the stand-in, as the start's --server does.</summary>
     private void StartOnline()
     {
-        typeof(NetworkUtils).GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
-        Settings.Values[ConfigConstants.SERVER_ADDRESS] = Settings.Values[ConfigConstants.CONNECTION_TEST_ADDRESS] = _server.Address;
-        StartupTests.StartGame(30, new Settings(new ConfigDevBuild()));
-        StartupTests.RunUntil(() => GameManager.Instance != null && GameManager.IsInitialized);
+        Started(30, new ConfigDevBuild(), true, (ConfigConstants.SERVER_ADDRESS, _server.Address),
+            (ConfigConstants.CONNECTION_TEST_ADDRESS, _server.Address));
     }
 
     /// <summary>What another device sends: a form post to an endpoint; the reply's body.</summary>
@@ -63,7 +53,7 @@ public class NetworkTests : IDisposable
     {
         GameManager.TransactionManager.QueueTransaction(transaction);
         GameManager.TransactionManager.FlushAll();
-        StartupTests.RunUntil(() => GameManager.TransactionManager.ServerQueueCount() == 0);
+        RunUntil(() => GameManager.TransactionManager.ServerQueueCount() == 0);
     }
 
     [Fact]
@@ -107,9 +97,9 @@ public class NetworkTests : IDisposable
         List<string> results = new List<string>();
 
         persistence.RenameUser("Not A-Z", delegate { results.Add("renamed"); }, error => results.Add("refused"));
-        StartupTests.RunUntil(() => results.Count == 1);
+        RunUntil(() => results.Count == 1);
         persistence.RenameUser("Vex", delegate { results.Add("renamed"); }, error => results.Add("refused"));
-        StartupTests.RunUntil(() => results.Count == 2);
+        RunUntil(() => results.Count == 2);
 
         Assert.Equal(new[] { "refused", "renamed" }, results);
         Assert.Equal("Vex", NetworkUtils.Instance.UserName);
@@ -124,9 +114,9 @@ public class NetworkTests : IDisposable
 
         GameManager.TransactionManager.QueueTransaction(new SellCardTransaction(GameManager.Player.InventoryManager().GetCards()[0]));
         GameManager.TransactionManager.FlushAll();
-        StartupTests.RunUntil(() => UnityEngine.Object.FindObjectsOfType(typeof(MultipleDeviceDialog)).Length > 0);
+        RunUntil(() => UnityEngine.Object.FindObjectsOfType(typeof(MultipleDeviceDialog)).Length > 0);
 
         _server.Dispose();
-        StartupTests.RunUntil(() => UnityEngine.Object.FindObjectsOfType(typeof(NoConnectionDialog)).Length > 0);
+        RunUntil(() => UnityEngine.Object.FindObjectsOfType(typeof(NoConnectionDialog)).Length > 0);
     }
 }

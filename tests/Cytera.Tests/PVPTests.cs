@@ -3,6 +3,7 @@ using Cytera.Core;
 using Cytera.Valrevex.Common;
 using UnityEngine;
 using Xunit;
+using static Cytera.Tests.StartupTests;
 
 namespace Cytera.Tests;
 
@@ -27,25 +28,19 @@ public class PVPTests
     /// The game started with the advanced player's preset and the features turned on, through the start screen to the
     /// arena; the dialogs that greet the player there are closed.
     /// </summary>
-    private static PVPManager OpenArena(params string[] features)
+    private static PVPManager OpenArena(params (string Key, object Value)[] features)
     {
-        StartupTests.StartGame(30, new ConfigRobby());
-        StartupTests.RunUntil(() => GameManager.Instance != null && GameManager.IsInitialized);
-        foreach (string feature in features)
-        {
-            Configure.Set(feature, true);
-        }
-        StartupTests.Tap("StartScreen");
+        ToMain(30, new ConfigRobby(), true, features);
         // The message of the day greets the player; back closes it.
-        StartupTests.RunUntil(() => GameManager.DialogManager.IsDialogShowing());
+        RunUntil(() => GameManager.DialogManager.IsDialogShowing());
         Input.SetKeyDown(KeyCode.Escape);
-        StartupTests.RunUntil(() => !GameManager.DialogManager.IsDialogShowing());
-        StartupTests.Tap("b_Arena");
-        StartupTests.RunUntil(() => PVPSceneManager.Instance != null && PVPSceneManager.Instance.PVPMainFrame.gameObject.activeInHierarchy);
+        RunUntil(() => !GameManager.DialogManager.IsDialogShowing());
+        Tap("b_Arena");
+        RunUntil(() => PVPSceneManager.Instance != null && PVPSceneManager.Instance.PVPMainFrame.gameObject.activeInHierarchy);
         // The attacks since the last visit, then the league's rewards (once a day).
-        StartupTests.Tap("PVPRecentHistoryDialog(Clone)/SingleButtonWidget/Container/OriginPrefab(Clone)/_Button");
-        StartupTests.Tap("LeaguesRewardDialog(Clone)/SingleButtonWidget/Container/OriginPrefab(Clone)/_Button");
-        StartupTests.RunUntil(() => !GameManager.DialogManager.IsDialogShowing());
+        Tap("PVPRecentHistoryDialog(Clone)/SingleButtonWidget/Container/OriginPrefab(Clone)/_Button");
+        Tap("LeaguesRewardDialog(Clone)/SingleButtonWidget/Container/OriginPrefab(Clone)/_Button");
+        RunUntil(() => !GameManager.DialogManager.IsDialogShowing());
         return GameManager.Player.PVPManager();
     }
 
@@ -56,19 +51,14 @@ public class PVPTests
 
     private static void TapButton(string widget)
     {
-        StartupTests.Tap(widget + "/Container/OriginPrefab(Clone)/_Button");
-    }
-
-    private static void WaitFor(string name)
-    {
-        StartupTests.RunUntil(() => ScreenText.Find(name) != null);
+        Tap(widget + "/Container/OriginPrefab(Clone)/_Button");
     }
 
     /// <summary>The introduced opponent's squad comes on, then every card of the army goes down.</summary>
     private static void Defeat(ArmyType army)
     {
         TapButton("PVPOpponentIntroduceDialog(Clone)/SingleButtonWidget");
-        StartupTests.RunUntil(() => ScreenText.Find("Viz_NPC_Card0") != null
+        RunUntil(() => ScreenText.Find("Viz_NPC_Card0") != null
             && SquadUtils.GetLivingCount(BattleManager.Instance.GetCurrentSquadFor(ArmyType.NPC)) > 0);
         foreach (GameObject card in SquadUtils.GetLivingMembers(BattleManager.Instance.GetCurrentSquadFor(army)))
         {
@@ -106,12 +96,8 @@ public class PVPTests
     public void ArenaBelowTheMinimumLevelRefusesToFight()
     {
         // A new player (level 1) from the opening crawl to the arena.
-        StartupTests.StartGame(30);
-        StartupTests.RunUntil(() => GameManager.Instance != null && GameManager.IsInitialized);
-        StartupTests.Tap("StartScreen");
-        StartupTests.RunUntil(() => Application.loadedLevelName == GameConstants.SCENE_CRAWL);
-        Input.SetKeyDown(KeyCode.Escape);
-        StartupTests.Tap("b_Arena");
+        ToMain();
+        Tap("b_Arena");
         TapButton("BattleButton");
         EngineLoop.RunSeconds(3f);
 
@@ -138,7 +124,7 @@ public class PVPTests
 
         // Back to the arena from the battle, whose context has the arena's id.
         TapButton("PVPArenaBattleLostDialog(Clone)/LeftButtonWidget");
-        StartupTests.RunUntil(() => Application.loadedLevelName == GameConstants.SCENE_MAIN && ScreenText.Find("BattleButton") != null);
+        RunUntil(() => Application.loadedLevelName == GameConstants.SCENE_MAIN && ScreenText.Find("BattleButton") != null);
         Assert.Equal("25/30", Text("energyLabel"));
     }
 
@@ -148,7 +134,7 @@ public class PVPTests
         PVPManager pvp = OpenArena();
         int bounties = GameManager.Player.CurrencyManager().PvpMoney;
         TapButton("RevengeAdapter");
-        StartupTests.Tap("00000000_PVPOpponentViewTemplate/pvpCard");
+        Tap("00000000_PVPOpponentViewTemplate/pvpCard");
         WaitFor("PVPRevengePlayerLostDialog(Clone)");
         Assert.Equal("Vex", Text("PVPRevengePlayerLostDialog(Clone)/OpponentUsername"));
         TapButton("PVPRevengePlayerLostDialog(Clone)/RightButtonWidget");
@@ -171,7 +157,7 @@ public class PVPTests
 
         // A newer history timestamp drops the history until it is fetched again, and the open drawer follows.
         pvp.ProcessCommandData(SimpleJSON.JSON.Parse("{\"status\": {\"battleHistoryLastTimestamp\": 1400000200000, \"elo\": 500}}"));
-        StartupTests.RunUntil(() => ScreenText.Find("00000000_PVPOpponentViewTemplate/pvpCard") == null);
+        RunUntil(() => ScreenText.Find("00000000_PVPOpponentViewTemplate/pvpCard") == null);
         Assert.Empty(pvp.GetHistory());
     }
 
@@ -180,7 +166,7 @@ public class PVPTests
     {
         PVPManager pvp = OpenArena();
         TapButton("ShieldButtonAdapter");
-        StartupTests.Tap("00_PurchaseItemFrame(Clone)");
+        Tap("00_PurchaseItemFrame(Clone)");
         TapButton("BuyButtonWidget");
         WaitFor("ShieldCountdownLabel");
         Assert.Equal("Shield on", Text("ShieldStateLabel"));
@@ -188,10 +174,10 @@ public class PVPTests
         Assert.InRange(pvp.ShieldsRemaining(), 86390, 86400);
 
         TapButton("ShieldButtonAdapter");
-        StartupTests.Tap("00_PurchaseItemFrame(Clone)");
+        Tap("00_PurchaseItemFrame(Clone)");
         TapButton("BuyButtonWidget");
         WaitFor("ShieldsReplaceWarningDialog");
-        StartupTests.Tap("No");
+        Tap("No");
         Assert.Equal(185, GameManager.Player.CurrencyManager().HardMoney);
     }
 
@@ -216,11 +202,11 @@ public class PVPTests
         OpenArena();
         PVPSceneManager scene = PVPSceneManager.Instance;
         GameManager.EventManager.QueueEvent(new ChangeUIStateEvent(new PVPCrateOpenState(new List<IRewardablePlayerChange>())));
-        StartupTests.RunUntil(() => scene.crateOpenContainer.activeSelf);
+        RunUntil(() => scene.crateOpenContainer.activeSelf);
         Assert.False(scene.PVPMainFrame.gameObject.activeSelf);
 
         Input.SetKeyDown(KeyCode.Escape);
-        StartupTests.RunUntil(() => scene.PVPMainFrame.gameObject.activeSelf);
+        RunUntil(() => scene.PVPMainFrame.gameObject.activeSelf);
         Assert.False(scene.crateOpenContainer.activeSelf);
     }
 
@@ -236,9 +222,9 @@ public class PVPTests
 
         Assert.Equal("Silver", Text("LeagueUpgradeDialog(Clone)/leagueLabelBig"));
         Assert.Equal("silver1", pvp.GetCurrentLeagueId());
-        StartupTests.RunUntil(() => persistence.Sent.Exists(t => t is ConfirmMessagesTransation));
+        RunUntil(() => persistence.Sent.Exists(t => t is ConfirmMessagesTransation));
         Input.SetKeyDown(KeyCode.Escape);
-        StartupTests.RunUntil(() => !GameManager.DialogManager.IsDialogShowing());
+        RunUntil(() => !GameManager.DialogManager.IsDialogShowing());
 
         GameManager.EventManager.QueueEvent(new ChangeUIStateEvent(new PVPMainState(), true));
         EngineLoop.RunSeconds(2f);
@@ -260,7 +246,7 @@ public class PVPTests
     [Fact]
     public void LeaderboardFailsOfflineWithItsErrorDialog()
     {
-        OpenArena(ConfigConstants.FEATURE_ENABLE_LEADERBOARDS);
+        OpenArena((ConfigConstants.FEATURE_ENABLE_LEADERBOARDS, true));
         TapButton("LeagueButton");
         WaitFor("LeaderboardErrorDialog");
         EngineLoop.RunSeconds(0.5f);
@@ -270,7 +256,7 @@ public class PVPTests
     [Fact]
     public void RenamingRefusesAnEmptyNameAndTakesAGoodOneOnce()
     {
-        OpenArena(ConfigConstants.FEATURE_ENABLE_RENAME_USER);
+        OpenArena((ConfigConstants.FEATURE_ENABLE_RENAME_USER, true));
         TapButton("ChangeNameButton");
         WaitFor("RenameUserDialog(Clone)");
         TapButton("RenameUserDialog(Clone)/AcceptButtonWidget");
@@ -279,7 +265,7 @@ public class PVPTests
 
         ScreenText.Find("RenameUserDialog(Clone)/NameInput").GetComponent<UIInput>().value = "Rook";
         TapButton("RenameUserDialog(Clone)/AcceptButtonWidget");
-        StartupTests.RunUntil(() => ScreenText.Find("RenameUserDialog(Clone)") == null);
+        RunUntil(() => ScreenText.Find("RenameUserDialog(Clone)") == null);
         EngineLoop.RunSeconds(0.5f);
         Assert.Equal("Rook", Text("UserName"));
         Assert.Null(ScreenText.Find("ChangeNameButton"));

@@ -1,9 +1,8 @@
-using System;
-using System.IO;
 using Cytera.Core;
 using SharpUnit;
 using UnityEngine;
 using Xunit;
+using static Cytera.Tests.StartupTests;
 
 namespace Cytera.Tests;
 
@@ -15,25 +14,10 @@ using Assert = Xunit.Assert;
 /// </summary>
 public class PlatformTests
 {
-    /// <summary>
-    /// A device that answered the age gate with that age, the settings given over the preset as the start's --set gives
-    /// them, the start-up chain completed.
-    /// </summary>
-    private static void StartGame(int age, params (string Key, object Value)[] settings)
-    {
-        Settings.Values.Clear();
-        foreach ((string key, object value) in settings)
-        {
-            Settings.Values[key] = value;
-        }
-        StartupTests.StartGame(age, new Settings(new ConfigLocal()));
-        StartupTests.RunUntil(() => GameManager.Instance != null && GameManager.IsInitialized);
-    }
-
     private static void OpenSettings()
     {
         GameManager.EventManager.QueueEvent(new ChangeUIStateEvent(new SettingsState()));
-        StartupTests.RunUntil(() => SettingsSceneManager.Instance != null && SettingsSceneManager.Instance.SceneContainer.activeSelf);
+        RunUntil(() => SettingsSceneManager.Instance != null && SettingsSceneManager.Instance.SceneContainer.activeSelf);
         EngineLoop.RunSeconds(0.5f);
     }
 
@@ -47,7 +31,7 @@ public class PlatformTests
     [Fact]
     public void PlatformServiceGivesTheClientVersionAndAnswersNativeDialogs()
     {
-        StartGame(30);
+        Started();
         IPlatformService platform = ServiceLocator.GetService<IPlatformService>();
         Assert.IsType<PlatformService>(platform);
         Assert.Equal(platform.GetVersion(), NetworkUtils.Instance.ClientVersion);
@@ -61,10 +45,10 @@ public class PlatformTests
     [Fact]
     public void FacebookLoginThroughTheSimulatePlatformChangesTheSettingsButton()
     {
-        StartGame(30, ("FACEBOOK", true));
+        Started(30, null, true, ("FACEBOOK", true));
         OpenSettings();
-        StartupTests.Tap("facebookButton/Container/OriginPrefab(Clone)/_Button");
-        StartupTests.RunUntil(() => ScreenText.Find("Facebook: connected") != null);
+        Tap("facebookButton/Container/OriginPrefab(Clone)/_Button");
+        WaitFor("Facebook: connected");
 
         IFacebookService facebook = ServiceLocator.GetService<IFacebookService>();
         Assert.Equal("100000000000001", facebook.GetId());
@@ -72,27 +56,27 @@ public class PlatformTests
         Assert.NotNull(ScreenText.Find("LinkExternalNetworkErrorDialog"));
 
         facebook.Logout();
-        StartupTests.RunUntil(() => ScreenText.Find("Facebook") != null);
+        WaitFor("Facebook");
         Assert.False(facebook.IsLoggedIn());
     }
 
     [Fact]
     public void AChildGetsNoFacebookAndNoAdsAndAdsWaitForTheKillSwitch()
     {
-        StartGame(10, ("FACEBOOK", true), ("BURSTLY", true), ("KILLSWITCH_BURSTLY", 0));
+        Started(10, null, true, ("FACEBOOK", true), ("BURSTLY", true), ("KILLSWITCH_BURSTLY", 0));
         Assert.False(ServiceLocator.Exist<IFacebookService>());
         Assert.False(ServiceLocator.Exist<IBurstlyService>());
         OpenSettings();
         Assert.Null(ScreenText.Find("facebookButton"));
 
-        StartGame(30, ("BURSTLY", true));
+        Started(30, null, true, ("BURSTLY", true));
         Assert.False(ServiceLocator.Exist<IBurstlyService>());
     }
 
     [Fact]
     public void GameServicesStartSignedOutAndTheSignInCallbackShowsTheirButtons()
     {
-        StartGame(30, ("GAME_CENTER", true));
+        Started(30, null, true, ("GAME_CENTER", true));
         IGameCenterService games = ServiceLocator.GetService<IGameCenterService>();
         Assert.IsType<GameCenterService>(games);
         Assert.False(games.IsUserAuthenticated());
@@ -107,7 +91,7 @@ public class PlatformTests
     public void AdsStartInTheChainAndOneInterstitialShowsAtATime()
     {
         int interstitials = 0;
-        StartGame(30, ("BURSTLY", true), ("KILLSWITCH_BURSTLY", 0), ("BURSTLY_PREGAME_INTERSTITIAL_ZONE_ID", "pregame"), ("TAPJOY", true));
+        Started(30, null, true, ("BURSTLY", true), ("KILLSWITCH_BURSTLY", 0), ("BURSTLY_PREGAME_INTERSTITIAL_ZONE_ID", "pregame"), ("TAPJOY", true));
         GameManager.AddListener<BurstlyInterstitialEvent>(evt => { interstitials++; return false; });
         IBurstlyService ads = ServiceLocator.GetService<IBurstlyService>();
         Assert.IsType<BurstlyService>(ads);
@@ -131,7 +115,7 @@ public class PlatformTests
     [Fact]
     public void TheThirdMemoryWarningOpensItsDialogUnpluggedHeadphonesMuteAndThePushTokenIsKept()
     {
-        StartGame(30);
+        Started();
         // The dialog waits for the world data's time since the start.
         EngineLoop.RunSeconds(GameManager.DataManager.GetPropAsFloat("MemoryWarningDialogWaitTime"));
         Native("MemoryWarningCallback", "low");
@@ -151,10 +135,10 @@ public class PlatformTests
     [Fact]
     public void CheatsChangeThePlayersDataAndBuy1EndsUnpaid()
     {
-        StartGame(30, ("DEVELOPERS_TOOLS", true));
+        Started(30, null, true, ("DEVELOPERS_TOOLS", true));
         OpenSettings();
-        StartupTests.Tap("playerProfileButton/Container/OriginPrefab(Clone)/_Button");
-        StartupTests.RunUntil(() => CheatsSceneManager.Instance != null && CheatsSceneManager.Instance.SceneContainer.activeSelf);
+        Tap("playerProfileButton/Container/OriginPrefab(Clone)/_Button");
+        RunUntil(() => CheatsSceneManager.Instance != null && CheatsSceneManager.Instance.SceneContainer.activeSelf);
         Player player = GameManager.Player;
         CurrencyManager money = player.CurrencyManager();
         int level = player.Level;
@@ -199,19 +183,12 @@ public class PlatformTests
     public void TheInGameTestRunnerRunsTheTestCasesAndReportsTheirFailures()
     {
         EngineLoop.Reset();
-        StringWriter log = new StringWriter();
-        TextWriter stderr = Console.Error;
-        Console.SetError(log);
-        try
+        string log = Logged(() =>
         {
             EngineLoop.CreateSceneRoot("TestRunner", typeof(Unity3D_TestRunner));
             EngineLoop.Frame();
-        }
-        finally
-        {
-            Console.SetError(stderr);
-        }
-        Assert.Contains("the expected failure", log.ToString());
-        Assert.Contains("2 run, 1 failed", log.ToString());
+        });
+        Assert.Contains("the expected failure", log);
+        Assert.Contains("2 run, 1 failed", log);
     }
 }

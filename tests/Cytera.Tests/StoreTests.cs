@@ -3,6 +3,7 @@ using Cytera.Core;
 using Cytera.Valrevex.Common;
 using UnityEngine;
 using Xunit;
+using static Cytera.Tests.StartupTests;
 
 namespace Cytera.Tests;
 
@@ -16,19 +17,9 @@ public class StoreTests
     /// <summary>The game started on a device that answered the age gate, through the start screen to the main screen.</summary>
     private static Player OpenMain(int age = 30)
     {
-        StartupTests.StartGame(age);
-        StartupTests.RunUntil(() => GameManager.Instance != null && GameManager.IsInitialized);
-        StartupTests.Tap("StartScreen");
-        StartupTests.RunUntil(() => Application.loadedLevelName == GameConstants.SCENE_CRAWL);
-        Input.SetKeyDown(KeyCode.Escape);
-        StartupTests.RunUntil(() => HudTop.Instance != null && ScreenText.Find("b_Crates") != null);
+        ToMain(age);
+        RunUntil(() => HudTop.Instance != null && ScreenText.Find("b_Crates") != null);
         return GameManager.Player;
-    }
-
-    private static T Showing<T>() where T : BaseGameDialog
-    {
-        T dialog = GameManager.DialogManager.DialogParent.GetComponentInChildren<T>();
-        return dialog != null && dialog.Showing ? dialog : null;
     }
 
     [Fact]
@@ -38,14 +29,14 @@ public class StoreTests
         int cards = player.InventoryManager().GetCurrentCardCount;
         int parts = player.InventoryManager().Parts().GetCurrentCount();
 
-        StartupTests.Tap("b_Crates");
-        StartupTests.Tap("00_PurchaseItemFrame");
-        StartupTests.Tap(Buy);
+        Tap("b_Crates");
+        Tap("00_PurchaseItemFrame");
+        Tap(Buy);
         // The crate slides in and opens on its two rewards, a card and parts; then Done goes back to the store.
-        StartupTests.Tap("_NextButtonAdapter/Container/OriginPrefab(Clone)/_Button");
+        Tap("_NextButtonAdapter/Container/OriginPrefab(Clone)/_Button");
         Assert.Contains("/left/nub/_RewardCardContainerLeft(Clone)/Rewnub_", ScreenText.Read());
         Assert.Contains("/right/nub/_RewardCardContainerRight(Clone)/Rewnub_Scrap", ScreenText.Read());
-        StartupTests.RunUntil(() => SceneContextManager.CurrentContent.ContextId == SceneContext.SceneContextId.Shop);
+        RunUntil(() => SceneContextManager.CurrentContent.ContextId == SceneContext.SceneContextId.Shop);
 
         Assert.Equal(400, player.CurrencyManager().SoftMoney);
         Assert.Equal(cards + 1, player.InventoryManager().GetCurrentCardCount);
@@ -58,16 +49,16 @@ public class StoreTests
     {
         Player player = OpenMain();
         player.CurrencyManager().ModifyCurrency(CurrencyType.HardMoney, -20);
-        StartupTests.Tap("b_Crates");
-        StartupTests.Tap("01_PurchaseItemFrame");
+        Tap("b_Crates");
+        Tap("01_PurchaseItemFrame");
 
         for (int attempt = 0; attempt < 2; attempt++)
         {
-            StartupTests.Tap(Buy);
+            Tap(Buy);
             // It offers the gems that cover the shortfall.
-            StartupTests.RunUntil(() => Showing<OutOfHardMoneyDialog>() != null && ScreenText.Read().Contains("Buy 50 gems for 0.99?"));
-            StartupTests.Tap("CloseButtonAdapter/Container/OriginPrefab(Clone)");
-            StartupTests.RunUntil(() => Showing<OutOfHardMoneyDialog>() == null);
+            RunUntil(() => Showing<OutOfHardMoneyDialog>() != null && ScreenText.Read().Contains("Buy 50 gems for 0.99?"));
+            Tap("CloseButtonAdapter/Container/OriginPrefab(Clone)");
+            RunUntil(() => Showing<OutOfHardMoneyDialog>() == null);
         }
         Assert.Equal(5, player.CurrencyManager().HardMoney);
     }
@@ -79,12 +70,12 @@ public class StoreTests
         int cleared = 0;
 
         Assert.False(player.CurrencyManager().CheckCurrency(CurrencyType.SoftMoney, -501, true, () => cleared++));
-        StartupTests.Tap("OK");
+        Tap("OK");
         Assert.False(player.CurrencyManager().CheckCurrency(CurrencyType.PvpMoney, -1, true, () => cleared++));
-        StartupTests.RunUntil(() => Showing<OutOfPVPMoneyDialog>() != null);
-        StartupTests.Tap("OK");
+        RunUntil(() => Showing<OutOfPVPMoneyDialog>() != null);
+        Tap("OK");
         Assert.False(player.EnergyManager().CheckEnergy(-21, true, () => cleared++));
-        StartupTests.Tap("Wait");
+        Tap("Wait");
         Assert.True(player.CurrencyManager().CheckCurrency(CurrencyType.SoftMoney, -500, true, () => cleared++));
 
         EngineLoop.RunSeconds(1f);
@@ -96,16 +87,16 @@ public class StoreTests
     public void AnInAppPurchaseEndsUnpaidAndOnlyTheBillingsOwnAnswerCreditsTheGems()
     {
         Player player = OpenMain(10);
-        StartupTests.Tap("Gems");
-        StartupTests.RunUntil(() => ScreenText.Find("00_PurchaseItemFrame") != null);
+        Tap("Gems");
+        WaitFor("00_PurchaseItemFrame");
         // A child's device asks the purchase disclaimer first; the device's dialog answers yes.
         Assert.True(GameManager.AgeGateManager.IsIapGateAllowed());
         ((PlatformService)ServiceLocator.GetService<IPlatformService>()).NativeDialogCallback("1");
         Assert.False(GameManager.AgeGateManager.IsIapGateAllowed());
 
-        StartupTests.Tap("00_PurchaseItemFrame");
-        StartupTests.Tap(Buy);
-        StartupTests.RunUntil(() => Showing<NoInAppShopDialog>() != null);
+        Tap("00_PurchaseItemFrame");
+        Tap(Buy);
+        RunUntil(() => Showing<NoInAppShopDialog>() != null);
         Assert.Equal(25, player.CurrencyManager().HardMoney);
 
         // The billing pays: it lists the product, then reports the purchase.
@@ -113,7 +104,7 @@ public class StoreTests
         shop.productListReceivedEvent(new List<InAppProduct> { new InAppProduct { productIdentifier = "gems_small", formattedPrice = "$0.99" } });
         shop.purchaseSuccessful(new InAppTransaction("gems_small", "order-1", "receipt", 1));
         Assert.Equal(80, player.CurrencyManager().HardMoney);
-        StartupTests.RunUntil(() => HudTop.Instance.gemsLabel.text == "80");
+        RunUntil(() => HudTop.Instance.gemsLabel.text == "80");
     }
 
     [Fact]
@@ -129,9 +120,9 @@ public class StoreTests
         Assert.Equal("19/20", HudTop.Instance.energyLabel.text);
 
         // The rest is bought with gems from the energy button.
-        StartupTests.Tap("Energy");
-        StartupTests.Tap("Refill");
-        StartupTests.RunUntil(() => Showing<OutOfEnergyDialog>() == null);
+        Tap("Energy");
+        Tap("Refill");
+        RunUntil(() => Showing<OutOfEnergyDialog>() == null);
         Assert.Equal(20, player.EnergyManager().CurrentEnergy);
         Assert.Equal(15, player.CurrencyManager().HardMoney);
 

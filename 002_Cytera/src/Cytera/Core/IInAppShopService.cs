@@ -1,5 +1,3 @@
-using System.Collections.Generic;
-
 namespace Cytera.Core
 {
     /// <summary>
@@ -9,22 +7,11 @@ namespace Cytera.Core
     {
         void Update();
 
-        void loginDialogShow();
-
-        // Store Setup
         void InitInAppContent();
 
-        // Product Details
         void Purchase(string productId);
 
-        bool CanMakePayments();
-
-        // Transactions
-        void AddTransactionToConfirm(InAppTransaction inAppTransaction);
-
         void FinishPendingTransaction(string transactionIdentifier);
-
-        List<InAppProduct> GetPossibleInAppProductList();
 
         InAppProduct GetInAppProduct(string itemId);
     }

@@ -13,15 +13,11 @@ namespace Cytera.Core
         string GetRegion();
         string GetLocale();
         string GetPreferredLanguage();
-        void RegisterUrbanAirship();
-        string GetUAToken();
         bool IsAmazonClient();
         bool IsRestrictedAccount();
-        bool IsNotificationEnabled();
         void SetToSafe(string key, string value);
         string GetFromSafe(string key);
         void DeleteFromSafe(string key);
-        void SendEmail(string mailRecipient, string mailSubject, string mailBody);
         void ShowNativeDialog(string title, string body, string leftButton, string rightButton, Action<bool> dialogDelegate);
         void NativeDialogCallback(string message);
     }

@@ -8,9 +8,13 @@ namespace Cytera.Networking.Utilities
     {
         public SuccessCallback OnSuccessCallback;
 
-        public CommandLinkExternalNetwork(string key, string value)
+        public CommandLinkExternalNetwork(string key, string value) : this(NetworkConstants.API_LINK_EXTERNAL_NETWORK, key, value)
         {
-            _url = NetworkUtils.Instance.GetFullURL(NetworkConstants.API_LINK_EXTERNAL_NETWORK);
+        }
+
+        protected CommandLinkExternalNetwork(string api, string key, string value)
+        {
+            _url = NetworkUtils.Instance.GetFullURL(api);
             _params["uid"] = NetworkUtils.Instance.UserId;
             _params["network"] = key;
             _params["id"] = value;
