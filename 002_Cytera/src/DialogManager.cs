@@ -21,6 +21,7 @@ public class DialogManager
     {
         GameManager.AddListener<CurrencyRequiredEvent>(HandleCurrencyRequired);
         GameManager.AddListener<EnergyRequiredEvent>(HandleEnergyRequired);
+        GameManager.AddListener<SceneChangeEvent>(HandleSceneChange);
     }
 
     /// <summary>
@@ -181,6 +182,23 @@ public class DialogManager
                 break;
         }
         dialog.OnComplete = evt.OnComplete;
+        return false;
+    }
+
+    /// <summary>
+    /// A dialog belongs to the scene it was opened over: when another scene loads, the showing ones are hidden and the
+    /// next waiting one shows.
+    /// </summary>
+    private bool HandleSceneChange(SceneChangeEvent evt)
+    {
+        foreach (BaseGameDialog dialog in _dialogs)
+        {
+            if (dialog.Showing)
+            {
+                dialog.Hide();
+            }
+        }
+        ShowNext();
         return false;
     }
 

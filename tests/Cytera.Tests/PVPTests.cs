@@ -122,10 +122,18 @@ public class PVPTests
         Assert.True(int.Parse(Text("PVPArenaBattleLostDialog(Clone)/TrophyCountLabel")) < 0);
         Assert.Equal(bounties, GameManager.Player.CurrencyManager().PvpMoney);
 
+        // Fought again from the lost dialog: a fresh battle with a new opponent, the dialog gone.
+        TapButton("PVPArenaBattleLostDialog(Clone)/RightButtonWidget");
+        WaitFor("PVPOpponentIntroduceDialog(Clone)");
+        Assert.Null(ScreenText.Find("PVPArenaBattleLostDialog(Clone)"));
+        Assert.Equal(3, SquadUtils.GetLivingCount(BattleManager.Instance.GetCurrentSquadFor(ArmyType.PLAYER)));
+        Defeat(ArmyType.PLAYER);
+        WaitFor("PVPArenaBattleLostDialog(Clone)");
+
         // Back to the arena from the battle, whose context has the arena's id.
         TapButton("PVPArenaBattleLostDialog(Clone)/LeftButtonWidget");
         RunUntil(() => Application.loadedLevelName == GameConstants.SCENE_MAIN && ScreenText.Find("BattleButton") != null);
-        Assert.Equal("25/30", Text("energyLabel"));
+        Assert.Equal("20/30", Text("energyLabel"));
     }
 
     [Fact]
@@ -139,6 +147,9 @@ public class PVPTests
         Assert.Equal("Vex", Text("PVPRevengePlayerLostDialog(Clone)/OpponentUsername"));
         TapButton("PVPRevengePlayerLostDialog(Clone)/RightButtonWidget");
         WaitFor("PVPOpponentIntroduceDialog(Clone)");
+        // The drawer and the revenge dialog stay behind with the arena's scene.
+        Assert.Null(ScreenText.Find("PVPRevengeDrawerDialog(Clone)"));
+        Assert.Null(ScreenText.Find("PVPRevengePlayerLostDialog(Clone)"));
         Defeat(ArmyType.NPC);
         WaitFor("PVPArenaBattleWonDialog(Clone)");
 

@@ -162,7 +162,8 @@ namespace Cytera.Valrevex.Common
             CrittercismHelper.LogBreadcrumb(string.Format("Context {0} {1}", next.ContextId, next.BreadcrumbParam()));
 
             string sceneName = next.SceneName;
-            bool loadScene = sceneName != GameConstants.SCENE_ANY && sceneName != Application.loadedLevelName;
+            // A battle starts in a freshly loaded battle scene, also when it is fought again from the battle's own dialog.
+            bool loadScene = sceneName != GameConstants.SCENE_ANY && (sceneName != Application.loadedLevelName || next is BaseBattleContext);
             if (sceneName != GameConstants.SCENE_ANY)
             {
                 // Set before loading, since the new scene's objects ask for it as they start.
