@@ -11,7 +11,7 @@ using UnityEngine;
 /// </summary>
 public static class Program
 {
-    private const string Help = "commands: screen | click NAME | drag FROM TO | type TEXT | back | wait SECONDS | pause | resume | quit";
+    private const string Help = "commands: screen | click NAME | hold NAME | drag FROM TO | type TEXT | back | wait SECONDS | pause | resume | quit";
 
     public static int Main(string[] args)
     {
@@ -74,6 +74,13 @@ public static class Program
                     if (target == null || !ScreenText.Tap(target))
                     {
                         Console.WriteLine("nothing to click named " + arg);
+                        continue;
+                    }
+                    break;
+                case "hold":
+                    if (!UICamera.Hold(ScreenText.Find(arg), () => EngineLoop.RunSeconds(1f)))
+                    {
+                        Console.WriteLine("nothing to hold named " + arg);
                         continue;
                     }
                     break;

@@ -471,6 +471,8 @@ public static class SceneTable
         team.keepButtonWidgetAdapter.OriginPrefab.gameObject.AddComponent<UIPanel>();
         crew.helperChoosePrefab.helperCardPrefab = EngineLoop.CreatePrefab("helperCard", typeof(HelperCardController),
             typeof(CardClickReporter), typeof(BoxCollider));
+        // A helper held shows its preview.
+        crew.helperChoosePrefab.helperCardPrefab.GetComponent<CardClickReporter>()._HandleHold = true;
     }
 
     /// <summary>
@@ -503,8 +505,10 @@ public static class SceneTable
         // A card's detail: a scroller of all the player's cards.
         Scroller<CardDataProvider, CardDetailViewTemplate>(crew.detailFramePrefab.scroller, "cardDetail").bounds.enabled = false;
 
-        // A part shows its name and count and takes taps.
+        // A part shows its name and count and takes taps. A card or part held shows its detail where the screen listens
+        // for holds (training).
         GameObject part = EngineLoop.CreatePrefab("partCard", typeof(PartsController), typeof(CardClickReporter), typeof(BoxCollider));
+        card.GetComponent<CardClickReporter>()._HandleHold = part.GetComponent<CardClickReporter>()._HandleHold = true;
 
         // Training: the materials' slots and the consumables beside them, in a scrolling panel; the frame's XP effect
         // sweeps a panel.

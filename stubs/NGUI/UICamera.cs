@@ -60,6 +60,24 @@ public class UICamera : MonoBehaviour
     }
 
     /// <summary>
+    /// A touch held on the object while the given frames run, then let go: OnPress(true), the frames, OnPress(false) and
+    /// OnClick, as Click sends them. False, and nothing sent, when it can't be hit.
+    /// </summary>
+    public static bool Hold(GameObject go, System.Action whileHeld)
+    {
+        if (!CanHit(go))
+        {
+            return false;
+        }
+        currentCamera = mainCamera;
+        go.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
+        whileHeld();
+        go.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);
+        go.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+        return true;
+    }
+
+    /// <summary>
     /// A touch that presses the first object, drags to the second and lets go there, as a touch delivers it:
     /// OnPress(true), OnDragStart, OnDrag(delta), OnDragOut to the first; OnDragOver and OnDrop, with the dragged
     /// object, to the second; then OnDragEnd and OnPress(false) to the first. No click follows a drag. False, and

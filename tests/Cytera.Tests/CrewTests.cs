@@ -99,6 +99,19 @@ public class CrewTests
     }
 
     [Fact]
+    public void APartHeldInTrainingShowsItsDetailAndIsNotChosen()
+    {
+        OpenCrew(new ConfigRobby());
+        Click("00000001_crewCard");
+        Click(Train);
+        Assert.True(UICamera.Hold(ScreenText.Find("2_part_Scrap"), () => EngineLoop.RunSeconds(1f)));
+        EngineLoop.RunSeconds(1f);
+
+        Assert.Equal("Scrap", ScreenText.Find("detailCardFrame").GetComponentInChildren<PartsDetailController>().model.GetName());
+        Assert.Equal("0", CrewSceneManager.Instance.TrainingFrame.trainingXPAmounts.text);
+    }
+
+    [Fact]
     public void EvolvingTheMaxedRangerUsesItsCoresAndCreditsForTheNextTier()
     {
         Player player = OpenCrew(new ConfigRobby());
