@@ -340,6 +340,8 @@ public static class SceneTable
         arrows._LeftArrowTemplate = EngineLoop.CreatePrefab("LeftArrow", typeof(UISprite)).GetComponent<UISprite>();
         // The offer wall's tab sits in its container; the shipped items' plain frame has no special-offer or sale overlay.
         front.TapjoyButtonWidget.transform.parent = front.TapjoyButtonContainer.transform;
+        // A highlighted tile (the offer wall's, a starter pack) is framed by a coloured copy of the highlight.
+        front.HighlightFrameOrigin.AddComponent<UISprite>();
         PurchaseItemFrame item = Resources.Load<PurchaseItemFrame>("Store/PurchaseItemFrame");
         if (item.specialFrame != null)
         {

@@ -45,6 +45,17 @@ public class StoreTests
     }
 
     [Fact]
+    public void WithOffersOnTheStoreLeadsWithTheOfferTileBeforeTheItems()
+    {
+        ToMain(30, null, true, ("TAPJOY", true));
+        RunUntil(() => ScreenText.Find("b_Crates") != null);
+        Tap("b_Crates");
+        WaitFor("00_PurchaseItemTapjoyFrame(Clone)");
+        Assert.Contains("/00_PurchaseItemTapjoyFrame(Clone): Free", ScreenText.Read());
+        Assert.NotNull(ScreenText.Find("01_PurchaseItemFrame(Clone)"));
+    }
+
+    [Fact]
     public void BuyingWithoutEnoughOpensTheOutOfMoneyDialogAndClosingItLetsThePlayerTryAgain()
     {
         Player player = OpenMain();
