@@ -223,12 +223,12 @@ public class GameManager : MonoBehaviour
 
     /// <summary>
     /// Restarts the game through the restart scene, keeping the caches; with reauthenticate the
-    /// player signs in again. Ignored while the game is starting or already restarting.
+    /// player signs in again, also after an error in the start-up chain. Ignored while already restarting.
     /// </summary>
     public void TryRestart(bool reauthenticate = true)
     {
         SceneContext current = SceneContextManager.CurrentContent;
-        if (!_initialized || (current != null && current.ContextId == SceneContext.SceneContextId.Restart))
+        if (current != null && current.ContextId == SceneContext.SceneContextId.Restart)
         {
             return;
         }

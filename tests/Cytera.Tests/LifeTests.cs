@@ -242,6 +242,16 @@ public class LifeTests
     }
 
     [Fact]
+    public void AnErrorDuringTheStartRestartsTheGameFromItsDialog()
+    {
+        // Offline without the local player file, the player's data is missing.
+        StartGame(30, null, true, (ConfigConstants.ALLOW_LOCAL_PLAYER_JSON, false));
+        RunUntil(() => Showing<SystemErrorDialog>() != null);
+        Tap("SystemErrorDialog/ConstructedSingleButtonDialog(Clone)/SingleButtonWidget/Container/OriginPrefab(Clone)/_Button");
+        RunUntil(() => Application.loadedLevelName == GameConstants.SCENE_RESTART);
+    }
+
+    [Fact]
     public void WithoutAConnectionTheStartWaitsOnTheNoConnectionDialogUntilTheTestAddressAnswers()
     {
         string address = "http://127.0.0.1:" + FreePort() + "/";
