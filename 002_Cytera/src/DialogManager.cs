@@ -3,8 +3,8 @@ using UnityEngine;
 
 /// <summary>
 /// Creates, shows and reuses the game's dialogs. Each dialog is a component on its own object
-/// under DialogParent; a closed dialog is kept and, with its state cleared, serves the next request
-/// for its type. ForceDialog shows a dialog at once, over any other; QueueDialog shows it once no
+/// under DialogParent; a closed dialog is destroyed, while one that CloseAll hid is kept and, with its
+/// state cleared, serves the next request for its type. ForceDialog shows a dialog at once, over any other; QueueDialog shows it once no
 /// dialog is showing. Both return the dialog before its Start runs, so callers can fill it.
 /// </summary>
 public class DialogManager
@@ -98,10 +98,20 @@ public class DialogManager
         return dialog;
     }
 
+    /// <summary>
+    /// A closed dialog is done with: the next request for its type gets a new one, whose Start runs again.
+    /// </summary>
     public void Close(BaseGameDialog dialog)
     {
-        dialog.Hide();
+        Remove(dialog);
         ShowNext();
+    }
+
+    private void Remove(BaseGameDialog dialog)
+    {
+        dialog.Hide();
+        _dialogs.Remove(dialog);
+        Object.Destroy(dialog.gameObject);
     }
 
     /// <summary>
@@ -186,18 +196,12 @@ public class DialogManager
     }
 
     /// <summary>
-    /// A dialog belongs to the scene it was opened over: when another scene loads, the showing ones are hidden and the
+    /// A dialog belongs to the scene it was opened over: when another scene loads, the showing ones are closed and the
     /// next waiting one shows.
     /// </summary>
     private bool HandleSceneChange(SceneChangeEvent evt)
     {
-        foreach (BaseGameDialog dialog in _dialogs)
-        {
-            if (dialog.Showing)
-            {
-                dialog.Hide();
-            }
-        }
+        _dialogs.FindAll(d => d.Showing).ForEach(Remove);
         ShowNext();
         return false;
     }

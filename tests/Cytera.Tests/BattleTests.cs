@@ -131,10 +131,19 @@ public class BattleTests
     public void BackPausesTheBattleAndItsExitLeavesForTheOperations()
     {
         LaunchFirstMission();
-        Input.SetKeyDown(KeyCode.Escape);
-        WaitFor("MissionPausedDialog");
-        EngineLoop.RunSeconds(0.5f);
-        Assert.True(BattleHelper.BattleEventManager.Paused);
+        // Paused, resumed, then paused again: each pause is a dialog of its own.
+        for (int pause = 0; pause < 2; pause++)
+        {
+            Input.SetKeyDown(KeyCode.Escape);
+            WaitFor("MissionPausedDialog");
+            EngineLoop.RunSeconds(0.5f);
+            Assert.True(BattleHelper.BattleEventManager.Paused);
+            if (pause == 0)
+            {
+                Tap("MissionPausedDialog(Clone)/RightButtonWidget/Container/OriginPrefab(Clone)/_Button");
+                RunUntil(() => !BattleHelper.BattleEventManager.Paused);
+            }
+        }
 
         Tap(Exit);
         RunUntil(() => Application.loadedLevelName == GameConstants.SCENE_MAIN && ScreenText.Find("0000_ev1010") != null);
