@@ -268,7 +268,7 @@ public static class SceneTable
             Crew(go);
             MissionLaunch(go.GetComponent<CrewSceneManager>());
         });
-        ScreenGroup(typeof(StoreSceneManager), Store);
+        FrameGroup(typeof(StoreSceneManager), Store);
         ScreenGroup(typeof(FriendSceneManager), null);
         ScreenGroup(typeof(CheatsSceneManager), Cheats);
         FrameGroup(typeof(LeaderboardSceneManager), Leaderboard);
@@ -554,6 +554,9 @@ public static class SceneTable
         CrewEvolveConfirmFrame confirm = crew.evolveConfirmFramePrefab = EngineLoop.CreatePrefab("evolveConfirmFrame",
             typeof(CrewEvolveConfirmFrame), typeof(UICutscenePlayer), typeof(VisibilityListSwitch)).GetComponent<CrewEvolveConfirmFrame>();
         confirm.gameObject.AddComponent<UIPanel>();
+        // Once the card is promoted its cost and its cancel and evolve buttons go, leaving continue.
+        confirm.GetComponent<VisibilityListSwitch>()._List.AddRange(new[] { confirm.CancelButtonWidget.gameObject,
+            confirm.EvolveButtonWidget.gameObject, confirm.CostWidget.gameObject });
         foreach (CardInstanceWidgetAdapter adapter in new[] { evolve.subjectCardWidget, evolve.targetCardWidget, confirm.sourceCardAdapter,
             confirm.targetCardAdapter, interstitial.EvolveFromCardWidget, interstitial.EvolveToCardWidget })
         {

@@ -119,6 +119,8 @@ public class CrewTests
         Click(Train);
         Click("_EvolveButton/Container/OriginPrefab(Clone)/_Button");
         Click("EvolveButtonWidget/Container/OriginPrefab(Clone)/_Button");
+        // Once promoted, only continue is left.
+        Assert.Null(ScreenText.Find("CancelButtonWidget/Container/OriginPrefab(Clone)/_Button"));
         Click("ContinueButtonWidget/Container/OriginPrefab(Clone)/_Button");
 
         PlayerCardInstance ranger = player.InventoryManager().GetCardById(0);

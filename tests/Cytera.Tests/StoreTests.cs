@@ -45,6 +45,21 @@ public class StoreTests
     }
 
     [Fact]
+    public void TheCratesButtonSwitchesFromTheGemStoreAndBackLeavesTheStoreBehind()
+    {
+        OpenMain();
+        Tap("Gems");
+        WaitFor("00_PurchaseItemFrame(Clone)");
+        Tap("b_Crates");
+        RunUntil(() => ScreenText.Read().Contains("00_PurchaseItemFrame(Clone): 100 | Supply Crate"));
+
+        Input.SetKeyDown(KeyCode.Escape);
+        RunUntil(() => SceneContextManager.CurrentContent.ContextId == SceneContext.SceneContextId.WorldChooser);
+        EngineLoop.RunSeconds(1f);
+        Assert.Null(ScreenText.Find("storefrontPrefab(Clone)"));
+    }
+
+    [Fact]
     public void WithOffersOnTheStoreLeadsWithTheOfferTileBeforeTheItems()
     {
         ToMain(30, null, true, ("TAPJOY", true));

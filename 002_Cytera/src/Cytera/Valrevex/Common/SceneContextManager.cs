@@ -128,8 +128,9 @@ namespace Cytera.Valrevex.Common
         private IEnumerator ChangeContext(SceneContext next, bool force, bool goingBack)
         {
             // Without force, asking for the context the game is in changes nothing. A context of that id in
-            // another scene (the arena after its battle) is not the one the game is in.
+            // another scene (the arena after its battle), or for another subject (another store), is not the one the game is in.
             if (!force && _currentContext != null && _currentContext.ContextId == next.ContextId
+                && _currentContext.BreadcrumbParam() == next.BreadcrumbParam()
                 && (next.SceneName == GameConstants.SCENE_ANY || next.SceneName == Application.loadedLevelName))
             {
                 ChangeNext();
