@@ -36,6 +36,9 @@ public class StoreTests
         Tap("_NextButtonAdapter/Container/OriginPrefab(Clone)/_Button");
         Assert.Contains("/left/nub/_RewardCardContainerLeft(Clone)/Rewnub_", ScreenText.Read());
         Assert.Contains("/right/nub/_RewardCardContainerRight(Clone)/Rewnub_Scrap", ScreenText.Read());
+        // A tapped reward shows in detail.
+        Assert.True(ScreenText.Tap(ScreenText.Find("_RewardCardContainerLeft(Clone)").transform.GetChild(0).gameObject));
+        RunUntil(() => ScreenText.Find("HighlightedReward").GetComponentInChildren<DetailCardController>() != null);
         RunUntil(() => SceneContextManager.CurrentContent.ContextId == SceneContext.SceneContextId.Shop);
 
         Assert.Equal(400, player.CurrencyManager().SoftMoney);
