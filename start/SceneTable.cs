@@ -120,7 +120,12 @@ public static class SceneTable
     private static void Dolls(PaperDollManager dolls)
     {
         dolls.dollPrefab = EngineLoop.CreatePrefab("dollPrefab", typeof(BoxCollider), typeof(PaperDollHandler),
-            typeof(OvertapHandler), typeof(Animator)).transform;
+            typeof(OvertapHandler), typeof(Animator), typeof(Animation)).transform;
+        // At no health the figure plays its death, whose event ends its part in the battle.
+        AnimationClip death = new AnimationClip { name = "health<1" };
+        death.AddEvent(new AnimationEvent { functionName = "OnDeathAnim" });
+        dolls.dollPrefab.GetComponent<Animation>().clip = death;
+        dolls.dollPrefab.GetComponent<Animator>().clipState = death.name;
         dolls.characterSelectedPrefab = EngineLoop.CreatePrefab("characterSelectedPrefab").transform;
         At(dolls.characterSelectedPrefab.gameObject, "HCharScaleStates", typeof(Animation));
         At(dolls.characterSelectedPrefab.gameObject, "HCharScaleStates/HighlightedCharacter/HighlightedCharacterProgress",

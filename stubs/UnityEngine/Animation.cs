@@ -264,9 +264,15 @@ namespace UnityEngine
         }
     }
 
-    /// <summary>Holds its settings; there is no state machine for its parameters to drive.</summary>
+    /// <summary>
+    /// Holds its settings; no state machine runs. Its clip state, given as the controller's data would give it, is
+    /// "parameter&lt;value": setting that integer parameter below the value plays the clip of that name on the object's
+    /// Animation, whose events fire as Animation's do.
+    /// </summary>
     public class Animator : Behaviour
     {
+        public string clipState;
+
         public float speed { get; set; } = 1f;
 
         public bool applyRootMotion { get; set; }
@@ -279,6 +285,11 @@ namespace UnityEngine
 
         public void SetInteger(string name, int value)
         {
+            string[] state = clipState?.Split('<');
+            if (state?.Length == 2 && state[0] == name && value < int.Parse(state[1]))
+            {
+                GetComponent<Animation>()?.Play(clipState);
+            }
         }
 
         public void SetFloat(string name, float value)

@@ -81,9 +81,12 @@ public class BattleTests
         Player player = LaunchFirstMission();
         Assert.Equal(18, player.EnergyManager().CurrentEnergy);
         Assert.Equal(2, Living(ArmyType.NPC).Count);
+        List<GameObject> dolls = Living(ArmyType.NPC).ConvertAll(card => card.GetComponent<DollLink>().PaperDollInstance);
 
         Fight(() => MissionCompleteFrame.Instance != null);
         WaitFor("ExperienceGainedAmount");
+        // A figure struck down takes no more taps.
+        Assert.DoesNotContain(dolls, doll => doll.GetComponent<Collider>().enabled);
 
         // The kills' credits and the mission's rewards (50 credits, 30 XP) land in the player's data; the next
         // operation opens and the first counts as mastered on Easy.

@@ -170,6 +170,10 @@ public class PVPTests
         pvp.ProcessCommandData(SimpleJSON.JSON.Parse("{\"status\": {\"battleHistoryLastTimestamp\": 1400000200000, \"elo\": 500}}"));
         RunUntil(() => ScreenText.Find("00000000_PVPOpponentViewTemplate/pvpCard") == null);
         Assert.Empty(pvp.GetHistory());
+
+        // Its tab slides it away.
+        TapButton("PVPRevengeDrawerDialog(Clone)/tabbedButtonWidget");
+        RunUntil(() => !GameManager.DialogManager.IsDialogShowing());
     }
 
     [Fact]
