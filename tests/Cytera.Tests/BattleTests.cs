@@ -82,15 +82,17 @@ public class BattleTests
         Assert.Equal(18, player.EnergyManager().CurrentEnergy);
         Assert.Equal(2, Living(ArmyType.NPC).Count);
         List<GameObject> dolls = Living(ArmyType.NPC).ConvertAll(card => card.GetComponent<DollLink>().PaperDollInstance);
+        int parts = player.InventoryManager().Parts().GetCurrentCount();
 
         Fight(() => MissionCompleteFrame.Instance != null);
         WaitFor("ExperienceGainedAmount");
         // A figure struck down takes no more taps.
         Assert.DoesNotContain(dolls, doll => doll.GetComponent<Collider>().enabled);
 
-        // The kills' credits and the mission's rewards (50 credits, 30 XP) land in the player's data; the next
-        // operation opens and the first counts as mastered on Easy.
+        // The kills' credits, the treasure picked up (a part) and the mission's rewards (50 credits, 30 XP) land in the
+        // player's data; the next operation opens and the first counts as mastered on Easy.
         Assert.Equal(500 + BM.LootManager.Credits + 50, player.CurrencyManager().SoftMoney);
+        Assert.Equal(parts + 1, player.InventoryManager().Parts().GetCurrentCount());
         Assert.Equal(30, player.XP);
         Assert.Equal(1, player.MissionManager().FindOperation("ev1010").Mastery);
         Assert.False(player.MissionManager().FindOperation("ev1011").IsLocked());
