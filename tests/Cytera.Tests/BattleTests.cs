@@ -89,10 +89,10 @@ public class BattleTests
         // A figure struck down takes no more taps.
         Assert.DoesNotContain(dolls, doll => doll.GetComponent<Collider>().enabled);
 
-        // The kills' credits, the treasure picked up (a part) and the mission's rewards (50 credits, 30 XP) land in the
-        // player's data; the next operation opens and the first counts as mastered on Easy.
+        // The kills' credits, the treasure picked up (a part, when one dropped) and the mission's rewards (50 credits,
+        // 30 XP) land in the player's data; the next operation opens and the first counts as mastered on Easy.
         Assert.Equal(500 + BM.LootManager.Credits + 50, player.CurrencyManager().SoftMoney);
-        Assert.Equal(parts + 1, player.InventoryManager().Parts().GetCurrentCount());
+        Assert.Equal(parts + BM.LootManager.Treasures.Count, player.InventoryManager().Parts().GetCurrentCount());
         Assert.Equal(30, player.XP);
         Assert.Equal(1, player.MissionManager().FindOperation("ev1010").Mastery);
         Assert.False(player.MissionManager().FindOperation("ev1011").IsLocked());
