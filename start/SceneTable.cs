@@ -347,6 +347,8 @@ public static class SceneTable
         front.TapjoyButtonWidget.transform.parent = front.TapjoyButtonContainer.transform;
         // A highlighted tile (the offer wall's, a starter pack) is framed by a coloured copy of the highlight.
         front.HighlightFrameOrigin.AddComponent<UISprite>();
+        // The bounty store's count shows in its container.
+        Nest(front.CurrencyContainer, front.CurrencyLabel, front.CurrencyAmount);
         PurchaseItemFrame item = Resources.Load<PurchaseItemFrame>("Store/PurchaseItemFrame");
         if (item.specialFrame != null)
         {
