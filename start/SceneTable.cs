@@ -292,10 +292,11 @@ public static class SceneTable
         }
     }
 
-    /// <summary>The developer tools' league buttons: each sends its cheat, by name, to the tools' manager.</summary>
+    /// <summary>The developer tools' buttons: each sends its cheat, by name, to the tools' manager.</summary>
     private static void Cheats(GameObject go)
     {
-        foreach (string cheat in new[] { "FakePromotionMessage", "FakeDemotionMessage", "FakeSeasonEndMessage" })
+        foreach (string cheat in new[] { "GetRich", "LevelUp", "RefillEnergy", "OnPromoteAllCards", "Buy1", "FakePromotionMessage",
+            "FakeDemotionMessage", "FakeSeasonEndMessage" })
         {
             UIButtonMessage button = new GameObject(cheat, typeof(UIButtonMessage)).GetComponent<UIButtonMessage>();
             button.target = go;
