@@ -3,9 +3,10 @@ using UnityEngine;
 
 /// <summary>
 /// Creates, shows and reuses the game's dialogs. Each dialog is a component on its own object
-/// under DialogParent; a closed dialog is destroyed, while one that CloseAll hid is kept and, with its
-/// state cleared, serves the next request for its type. ForceDialog shows a dialog at once, over any other; QueueDialog shows it once no
-/// dialog is showing. Both return the dialog before its Start runs, so callers can fill it.
+/// under DialogParent; a closed dialog is destroyed, while one that CloseAll hid is kept and, with
+/// its state cleared, serves the next request for its type. ForceDialog shows a dialog at once, over
+/// any other; QueueDialog shows it once no dialog is showing. Both return the dialog before its Start
+/// runs, so callers can fill it.
 /// </summary>
 public class DialogManager
 {

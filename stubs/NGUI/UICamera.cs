@@ -42,21 +42,7 @@ public class UICamera : MonoBehaviour
     /// </summary>
     public static bool Click(GameObject go)
     {
-        if (!CanHit(go))
-        {
-            return false;
-        }
-
-        currentCamera = mainCamera;
-        if (currentCamera != null)
-        {
-            Vector3 viewport = currentCamera.WorldToViewportPoint(go.transform.position);
-            lastTouchPosition = new Vector2(viewport.x * Screen.width, viewport.y * Screen.height);
-        }
-        go.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
-        go.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);
-        go.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
-        return true;
+        return Hold(go, () => { });
     }
 
     /// <summary>
@@ -69,7 +55,13 @@ public class UICamera : MonoBehaviour
         {
             return false;
         }
+
         currentCamera = mainCamera;
+        if (currentCamera != null)
+        {
+            Vector3 viewport = currentCamera.WorldToViewportPoint(go.transform.position);
+            lastTouchPosition = new Vector2(viewport.x * Screen.width, viewport.y * Screen.height);
+        }
         go.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
         whileHeld();
         go.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);
