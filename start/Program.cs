@@ -11,7 +11,7 @@ using UnityEngine;
 /// </summary>
 public static class Program
 {
-    private const string Help = "commands: screen | click NAME | hold NAME | drag FROM TO | type TEXT | back | wait SECONDS | pause | resume | quit";
+    private const string Help = "commands: screen | click NAME [PLACE] | hold NAME | drag FROM TO | type TEXT | back | wait SECONDS | pause | resume | quit";
 
     public static int Main(string[] args)
     {
@@ -70,10 +70,14 @@ public static class Program
                     Console.WriteLine(Show());
                     continue;
                 case "click":
-                    GameObject target = ScreenText.Find(arg);
-                    if (target == null || !ScreenText.Tap(target))
+                    // A number after the name is the place along the widget where the tap lands.
+                    int space = arg.LastIndexOf(' ');
+                    float? place = space > 0 && Number(arg.Substring(space + 1), out float at) ? at : null;
+                    string name = place.HasValue ? arg.Substring(0, space).TrimEnd() : arg;
+                    GameObject target = ScreenText.Find(name);
+                    if (target == null || !ScreenText.Tap(target, place))
                     {
-                        Console.WriteLine("nothing to click named " + arg);
+                        Console.WriteLine("nothing to click named " + name);
                         continue;
                     }
                     break;
@@ -107,7 +111,7 @@ public static class Program
                     break;
                 case "wait":
                     float seconds;
-                    if (!float.TryParse(arg, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out seconds))
+                    if (!Number(arg, out seconds))
                     {
                         Console.WriteLine("wait SECONDS");
                         continue;
@@ -132,6 +136,11 @@ public static class Program
         }
         EngineLoop.Quit();
         return 0;
+    }
+
+    private static bool Number(string text, out float number)
+    {
+        return float.TryParse(text, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out number);
     }
 
     /// <summary>The loaded scene's name, then the screen.</summary>

@@ -43,11 +43,16 @@ public static class SceneTable
             .gameObject.AddComponent<BoxCollider>();
     }
 
-    /// <summary>The scene's UI Root with its camera, and under it an object with the component.</summary>
+    /// <summary>
+    /// The scene's UI Root with its camera (orthographic, one unit above and below its centre, as the root is scaled), and
+    /// under it an object with the component.
+    /// </summary>
     private static void UI(Type component = null, Action<GameObject> setup = null)
     {
         _uiRoot = EngineLoop.CreateSceneRoot("UI Root", typeof(UIRoot));
-        Child(_uiRoot, "Camera", typeof(Camera), typeof(UICamera));
+        Camera camera = Child(_uiRoot, "Camera", typeof(Camera), typeof(UICamera)).GetComponent<Camera>();
+        camera.orthographic = true;
+        camera.orthographicSize = 1f;
         if (component != null)
         {
             Add(component, setup);
@@ -64,9 +69,11 @@ public static class SceneTable
         }, component);
     }
 
-    private static void Child(GameObject parent, string name, params Type[] components)
+    private static GameObject Child(GameObject parent, string name, params Type[] components)
     {
-        new GameObject(name, components).transform.parent = parent.transform;
+        GameObject child = new GameObject(name, components);
+        child.transform.parent = parent.transform;
+        return child;
     }
 
     /// <summary>
@@ -93,8 +100,8 @@ public static class SceneTable
 
     /// <summary>
     /// The portraits are a UI of their own (sized from its root, with its camera). A portrait takes taps; its container
-    /// plays the card's select, ability and death clips; its health bar is a slider; its fly texts are labels that end
-    /// with their clip.
+    /// plays the card's select, ability and death clips when told; its health bar is a slider; its fly texts are labels
+    /// that end with their clip.
     /// </summary>
     private static void Portraits(PortraitManager portraits)
     {
@@ -106,7 +113,9 @@ public static class SceneTable
         card.containerHandler.cardHandler = card;
         card.hpBar.gameObject.AddComponent<UISlider>();
         card.hpBar.gameObject.AddComponent<TweenSlider>();
-        Clips(card.containerHandler.gameObject.AddComponent<Animation>(), "PortraitCardSelect", "PortraitCardUnSelect",
+        Animation container = card.containerHandler.gameObject.AddComponent<Animation>();
+        container.playAutomatically = false;
+        Clips(container, "PortraitCardSelect", "PortraitCardUnSelect",
             "PortraitCardDie", "PortraitCardAbilityOwnerActivated", "PortraitCardAbilityOtherActivated",
             "PortraitCardAbilityOwnerActivatedWithTarget", "PortraitCardAbilityOtherActivatedWithTarget",
             "PortraitCardAbilityTargetSelect", "PortraitCardAbilityTargetUnSelect");
@@ -125,6 +134,7 @@ public static class SceneTable
         AnimationClip death = new AnimationClip { name = "health<1" };
         death.AddEvent(new AnimationEvent { functionName = "OnDeathAnim" });
         dolls.dollPrefab.GetComponent<Animation>().clip = death;
+        dolls.dollPrefab.GetComponent<Animation>().playAutomatically = false;
         dolls.dollPrefab.GetComponent<Animator>().clipState = death.name;
         dolls.characterSelectedPrefab = EngineLoop.CreatePrefab("characterSelectedPrefab").transform;
         At(dolls.characterSelectedPrefab.gameObject, "HCharScaleStates", typeof(Animation));
@@ -140,11 +150,19 @@ public static class SceneTable
         dolls.paperdollFlyingText = FlyingText("paperdollFlyingText");
     }
 
-    /// <summary>A fly text: a label that removes its holder when its clip ends.</summary>
-    private static GameObject FlyingText(string name)
+    /// <summary>
+    /// A fly text: a label whose clip, two seconds long, plays as it appears; at the clip's end (an event that the battle's
+    /// code adds, else the clip's own) its TextFX removes its holder.
+    /// </summary>
+    private static GameObject FlyingText(string name, bool endEvent = false)
     {
         GameObject text = EngineLoop.CreatePrefab(name, typeof(LabelHandle));
-        Clips(text.GetComponent<LabelHandle>().label.gameObject.AddComponent<Animation>(), "FlyText");
+        AnimationClip clip = new AnimationClip { name = "FlyText", length = 2f };
+        if (endEvent)
+        {
+            clip.AddEvent(new AnimationEvent { functionName = "AnimationEnded", time = clip.length });
+        }
+        text.GetComponent<LabelHandle>().label.gameObject.AddComponent<Animation>().clip = clip;
         text.GetComponent<LabelHandle>().label.gameObject.AddComponent<TextFX>();
         return text;
     }
@@ -248,7 +266,19 @@ public static class SceneTable
             Reporters(go.GetComponent<BottomHud>().buttonContainer, AnimatableUIPanel.BottomHud, "b_Events", "b_Crew", "b_Crates",
                 "b_Arena", "b_Other");
         });
-        foreach (Type hud in new[] { typeof(TitleBar), typeof(HintBar), typeof(BackButtonBar), typeof(TopHudEnergySale), typeof(TopHudGemSale) })
+        Add(typeof(TitleBar), go =>
+        {
+            // A title is a label that fades in and takes its colour by tweens on the label's own object.
+            TitleBar bar = go.GetComponent<TitleBar>();
+            UnityEngine.Object.DestroyImmediate(bar.TitleItem.gameObject);
+            TitleItem item = EngineLoop.CreatePrefab("TitleItem", typeof(TitleItem)).GetComponent<TitleItem>();
+            UnityEngine.Object.DestroyImmediate(item.LabelAlphaTween.gameObject);
+            UnityEngine.Object.DestroyImmediate(item.LabelColorTween.gameObject);
+            item.LabelAlphaTween = item.Label.gameObject.AddComponent<TweenAlpha>();
+            item.LabelColorTween = item.Label.gameObject.AddComponent<TweenColor>();
+            bar.TitleItem = item.transform;
+        });
+        foreach (Type hud in new[] { typeof(HintBar), typeof(BackButtonBar), typeof(TopHudEnergySale), typeof(TopHudGemSale) })
         {
             Add(hud);
         }
@@ -260,7 +290,9 @@ public static class SceneTable
             missions.worldGrid.transform.parent = missions.worldDraggablePanel.transform;
             missions.centering = missions.worldGrid.gameObject.AddComponent<UICenterOnChild>();
             missions.navigationDots._ScrollingPanel = missions.worldDraggablePanel.transform;
-            // The bank of worlds names the focused world in the title bar.
+            // The bank of worlds follows the dots' world and names it in the title bar.
+            UnityEngine.Object.DestroyImmediate(missions.navigationDots.FocusHandler.gameObject);
+            missions.navigationDots.FocusHandler = missions.worldBank.transform;
             missions.worldBank.gameObject.AddComponent<MissionWorldLabel>();
             // The operations scroll in a panel whose first child is their grid; its arrows follow that panel.
             MissionOperationController operations = missions.operationContainerPrefab;
@@ -621,7 +653,8 @@ public static class SceneTable
 
     /// <summary>
     /// The scene's speech bubbles and flying texts, each built from its prefab: a bubble types its text into its label,
-    /// the others show theirs through a LabelHandle; the instruction banner pops in with a scale tween.
+    /// the others show theirs through a LabelHandle (the bonus and menu texts fly in and leave); the instruction banner pops
+    /// in with a scale tween.
     /// </summary>
     private static void TextFX()
     {
@@ -630,8 +663,8 @@ public static class SceneTable
             TextFXManager fx = go.GetComponent<TextFXManager>();
             fx.dialogBubblePrefab = EngineLoop.CreatePrefab("DialogBubble", typeof(TextDialogFrame));
             fx.onboardingTextPrefab = EngineLoop.CreatePrefab("OnboardingText", typeof(LabelHandle));
-            fx.bonusTextPrefab = EngineLoop.CreatePrefab("BonusText", typeof(LabelHandle));
-            fx.menuTextPrefab = EngineLoop.CreatePrefab("MenuText", typeof(LabelHandle));
+            fx.bonusTextPrefab = FlyingText("BonusText", true);
+            fx.menuTextPrefab = FlyingText("MenuText", true);
             fx.instructionTextPrefab = EngineLoop.CreatePrefab("InstructionText", typeof(LabelHandle));
             fx.instructionTextPrefab.GetComponent<LabelHandle>().label.gameObject.AddComponent<TweenScale>();
         });

@@ -47,16 +47,27 @@ public static class ScreenText
             ?? all.Select(p => p.Value).FirstOrDefault(go => TakesTaps(go) && Shown(go) == nameOrPath);
     }
 
-    /// <summary>A tap on the object and its parts, as UICamera delivers one; false when it can't be hit.</summary>
-    public static bool Tap(GameObject go)
+    /// <summary>
+    /// A tap on the object and its parts, as UICamera delivers one; false when it can't be hit. Given a place (0 its
+    /// left edge, 1 its right), the touch lands that far along the object's widget (its own, else the first within it).
+    /// </summary>
+    public static bool Tap(GameObject go, float? place = null)
     {
-        if (!UICamera.Click(go))
+        UIWidget widget = place.HasValue ? go.GetComponentInChildren<UIWidget>() : null;
+        Vector3[] corners = widget?.localCorners;
+        return TapAt(go, widget == null ? null
+            : widget.transform.TransformPoint(((corners[0] + corners[1]) * (1f - place.Value) + (corners[2] + corners[3]) * place.Value) * 0.5f));
+    }
+
+    private static bool TapAt(GameObject go, Vector3? at)
+    {
+        if (!UICamera.Click(go, at))
         {
             return false;
         }
         foreach (GameObject part in Parts(go))
         {
-            Tap(part);
+            TapAt(part, at);
         }
         return true;
     }

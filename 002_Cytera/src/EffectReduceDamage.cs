@@ -186,7 +186,7 @@ public class EffectReduceDamage : BaseEffect
         else
         {
             // The percent shows the multiplier itself, so 0.25 reads "25%".
-            result = string.Format("{0}{1}",
+            result = string.Format("{0:G7}{1}",
                 (mAttackMultiplier * GameConstants.ONE_HUNDRED_PERCENT),
                 "%"); 
         }

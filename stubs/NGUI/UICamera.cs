@@ -37,19 +37,20 @@ public class UICamera : MonoBehaviour
 
     /// <summary>
     /// A tap on the object, as a touch on its collider delivers it: OnPress(true), OnPress(false),
-    /// then OnClick, sent to the object's components. An inactive object, or one whose collider is
-    /// disabled, cannot be hit; false is returned and nothing is sent.
+    /// then OnClick, sent to the object's components. The touch is at the world point given, else at
+    /// the object's position. An inactive object, or one whose collider is disabled, cannot be hit;
+    /// false is returned and nothing is sent.
     /// </summary>
-    public static bool Click(GameObject go)
+    public static bool Click(GameObject go, Vector3? at = null)
     {
-        return Hold(go, () => { });
+        return Hold(go, () => { }, at);
     }
 
     /// <summary>
     /// A touch held on the object while the given frames run, then let go: OnPress(true), the frames, OnPress(false) and
     /// OnClick, as Click sends them. False, and nothing sent, when it can't be hit.
     /// </summary>
-    public static bool Hold(GameObject go, System.Action whileHeld)
+    public static bool Hold(GameObject go, System.Action whileHeld, Vector3? at = null)
     {
         if (!CanHit(go))
         {
@@ -59,7 +60,7 @@ public class UICamera : MonoBehaviour
         currentCamera = mainCamera;
         if (currentCamera != null)
         {
-            Vector3 viewport = currentCamera.WorldToViewportPoint(go.transform.position);
+            Vector3 viewport = currentCamera.WorldToViewportPoint(at ?? go.transform.position);
             lastTouchPosition = new Vector2(viewport.x * Screen.width, viewport.y * Screen.height);
         }
         go.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);

@@ -76,7 +76,7 @@ public class UIWidget : UIRect
     /// <summary>
     /// The rect's corners in the widget's own space: bottom-left, top-left, top-right, bottom-right.
     /// </summary>
-    internal Vector3[] localCorners
+    public Vector3[] localCorners
     {
         get
         {

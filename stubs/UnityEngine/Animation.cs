@@ -10,8 +10,8 @@ namespace UnityEngine
     {
         internal readonly List<AnimationEvent> _events = new List<AnimationEvent>();
 
-        /// <summary>Seconds; a blank clip is 0 s long.</summary>
-        public float length { get; }
+        /// <summary>Seconds, as the clip's data gives it; a blank clip is 0 s long.</summary>
+        public float length { get; set; }
 
         public void AddEvent(AnimationEvent evt)
         {
@@ -63,7 +63,8 @@ namespace UnityEngine
 
     /// <summary>
     /// Its states are those of its clip (a blank placeholder gets a blank 0 s clip). Play runs a state for the clip's
-    /// length in game time, advanced after Update; its events are sent to the object's scripts as their time passes.
+    /// length in game time, advanced after Update; its events are sent to the object's scripts as their time passes. Set to
+    /// play automatically, it plays its clip when its object becomes active.
     /// </summary>
     public class Animation : Behaviour, IEnumerable
     {
@@ -103,8 +104,16 @@ namespace UnityEngine
             }
         }
 
-        /// <summary>Held only: nothing starts on its own here.</summary>
+        /// <summary>Plays the clip when its object becomes active.</summary>
         public bool playAutomatically { get; set; } = true;
+
+        internal void Activated()
+        {
+            if (playAutomatically && enabled && !gameObject._isPrefab && gameObject.activeInHierarchy)
+            {
+                Play();
+            }
+        }
 
         public AnimationState this[string name] => States.Find(s => s.name == name);
 

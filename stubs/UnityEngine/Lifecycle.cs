@@ -1,6 +1,7 @@
 // Stand-in for the game engine's script messages: finds Awake, OnEnable, Update... by name and calls them as the engine does.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 
 namespace UnityEngine
@@ -175,10 +176,14 @@ namespace UnityEngine
             }
         }
 
-        /// <summary>Awakes objects in the order of the tree, the parent before its children.</summary>
+        /// <summary>Awakes objects in the order of the tree, the parent before its children; animations set to play automatically play.</summary>
         internal static void Activate(GameObject go)
         {
             AwakeObject(go);
+            foreach (Animation animation in go._components.OfType<Animation>().ToArray())
+            {
+                animation.Activated();
+            }
             foreach (Transform child in go.transform._children.ToArray())
             {
                 if (child.gameObject._activeSelf && go.activeInHierarchy)

@@ -4,7 +4,10 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    /// <summary>A perspective camera (60 degrees high) over the whole Screen; it converts points but renders nothing.</summary>
+    /// <summary>
+    /// A perspective camera (60 degrees high), or an orthographic one (orthographicSize above and below its centre at any
+    /// depth, as a UI camera), over the whole Screen; it converts points but renders nothing.
+    /// </summary>
     public class Camera : Behaviour
     {
         private const float FieldOfView = 60f;
@@ -37,13 +40,17 @@ namespace UnityEngine
 
         public float aspect => (float)Screen.width / Screen.height;
 
+        public bool orthographic { get; set; }
+
+        public float orthographicSize { get; set; } = 5f;
+
         /// <summary>Half the view's height at one unit of depth.</summary>
         private static float HalfHeight => (float)Math.Tan(FieldOfView * 0.5f * Mathf.Deg2Rad);
 
         /// <summary>Viewport (0..1 across the screen, z = depth in front of the camera) to world space.</summary>
         public Vector3 ViewportToWorldPoint(Vector3 position)
         {
-            float h = HalfHeight * position.z;
+            float h = orthographic ? orthographicSize : HalfHeight * position.z;
             Vector3 local = new Vector3((position.x - 0.5f) * 2f * h * aspect, (position.y - 0.5f) * 2f * h, position.z);
             return transform.position + transform.rotation * local;
         }
@@ -51,7 +58,7 @@ namespace UnityEngine
         public Vector3 WorldToViewportPoint(Vector3 position)
         {
             Vector3 local = Quaternion.Inverse(transform.rotation) * (position - transform.position);
-            float h = HalfHeight * local.z;
+            float h = orthographic ? orthographicSize : HalfHeight * local.z;
             if (h == 0f)
             {
                 return new Vector3(0.5f, 0.5f, 0f);

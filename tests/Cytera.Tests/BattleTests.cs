@@ -187,10 +187,11 @@ public class BattleTests
         strike.ExecutePower(medic);
         Assert.Equal(45 - 12, medic.CurrentHP());
 
-        // Guard shields its owner: 30% off each hit for two of its turns.
+        // Guard shields its owner: 30% off each hit for two of its turns, as its fly text tells.
         BasePower guard = BattleFactory.CreatePower(medic, GameManager.DataManager.GetPower("guard"));
         guard.ExecutePower();
         EngineLoop.RunSeconds(1f);
+        Assert.Contains(" Shield 30%\n", ScreenText.Read());
         strike.ExecutePower(medic);
         Assert.Equal(45 - 12 - 8, medic.CurrentHP());
 

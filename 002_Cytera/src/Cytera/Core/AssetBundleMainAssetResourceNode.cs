@@ -22,14 +22,16 @@ namespace Cytera.Core
 		public override IEnumerator GetResource< TType >( ResourceId id, ResourceReady< TType > successCallback, ResourceError errorCallback = null )
 		{
 			if( string.IsNullOrEmpty( assetPath ) ) {
-				// errorCallback is called here without a null check, unlike the checks that
-				// follow.
-				errorCallback( id, "Invalid Asset Path", false, null );
+				if( errorCallback != null ) {
+					errorCallback( id, "Invalid Asset Path", false, null );
+				}
 				yield break;
 			}
 			// Version 0 is rejected because the bundle cache is keyed on assetPath and version.
 			if( version == 0 ) {
-				errorCallback( id, "No versioning for asset bundle", false, null );
+				if( errorCallback != null ) {
+					errorCallback( id, "No versioning for asset bundle", false, null );
+				}
 				yield break;
 			}
 			
