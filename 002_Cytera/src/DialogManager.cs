@@ -76,7 +76,7 @@ public class DialogManager
     }
 
     /// <summary>
-    /// A dialog with the same id that is already waiting is returned instead of a second one.
+    /// A dialog with the same id that is already waiting or showing is returned instead of a second one.
     /// </summary>
     public T QueueDialog<T>(string dialogId = null) where T : BaseGameDialog
     {
@@ -87,7 +87,7 @@ public class DialogManager
         }
 
         dialog = GetDialog<T>(dialogId);
-        if (IsDialogShowing() || _queue.Count > 0)
+        if (!dialog.Showing && (IsDialogShowing() || _queue.Count > 0))
         {
             dialog.gameObject.SetActive(false);
             _queue.Add(dialog);
@@ -145,12 +145,18 @@ public class DialogManager
     }
 
     /// <summary>
-    /// A closed dialog of the type, cleared, or a new one. Creating it runs its Awake, which loads
-    /// its prefab.
+    /// The showing dialog of the type and id, else a closed dialog of the type, cleared, or a new one.
+    /// Creating it runs its Awake, which loads its prefab.
     /// </summary>
     private T GetDialog<T>(string dialogId) where T : BaseGameDialog
     {
-        T dialog = _dialogs.Find(d => d is T && !d.Showing && !_queue.Contains(d)) as T;
+        dialogId = dialogId ?? typeof(T).Name;
+        T dialog = _dialogs.Find(d => d is T && d.Showing && d.DialogId == dialogId) as T;
+        if (dialog != null)
+        {
+            return dialog;
+        }
+        dialog = _dialogs.Find(d => d is T && !d.Showing && !_queue.Contains(d)) as T;
         if (dialog != null)
         {
             dialog.ClearState();
@@ -162,14 +168,17 @@ public class DialogManager
             dialog = go.AddComponent<T>();
             _dialogs.Add(dialog);
         }
-        dialog.DialogId = dialogId ?? typeof(T).Name;
+        dialog.DialogId = dialogId;
         return dialog;
     }
 
     private void ShowDialog(BaseGameDialog dialog)
     {
-        dialog.gameObject.SetActive(true);
-        dialog.Show();
+        if (!dialog.Showing)
+        {
+            dialog.gameObject.SetActive(true);
+            dialog.Show();
+        }
     }
 
     private bool HandleCurrencyRequired(CurrencyRequiredEvent evt)

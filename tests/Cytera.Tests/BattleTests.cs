@@ -156,6 +156,24 @@ public class BattleTests
     }
 
     [Fact]
+    public void TapsBeforeThePlayersTurnShowOneWaitDialogAndOnceItIsClosedBackPauses()
+    {
+        OpenWorlds();
+        Tap("StandardChapterPrefab");
+        Tap("easyButton");
+        // The second off-turn tap gets the dialog that is up, not a second one.
+        Tap("Viz_PLAYER_Card0");
+        Tap("Viz_PLAYER_Card0");
+        EngineLoop.RunSeconds(0.5f);
+        Assert.Single(GameManager.DialogManager.DialogParent.GetComponentsInChildren<OvertapDialog>());
+
+        Tap("OvertapDialog/ConstructedSingleButtonDialogWithImage(Clone)/SingleButtonWidget/Container/OriginPrefab(Clone)/_Button");
+        RunUntil(PlayerToAct);
+        Input.SetKeyDown(KeyCode.Escape);
+        RunUntil(() => Showing<MissionPausedDialog>() != null);
+    }
+
+    [Fact]
     public void AMissionIsRefusedWithoutEnergyOrWithAnInvalidSquad()
     {
         Player player = OpenWorlds();
