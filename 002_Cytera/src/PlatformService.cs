@@ -82,6 +82,7 @@ public class PlatformService : IPlatformService
     {
         GameLog.Log("PlatformService::ShowNativeDialog:" + title + " body:" + body + " buttons:" + leftButton + "|" + rightButton, "INTEGRATION");
         _dialogDelegate = dialogDelegate;
+        NativeDialog.Show(title, body, leftButton, rightButton, InfoManager.INFO_MANAGER_OBJECT_NAME);
     }
 
     public void NativeDialogCallback(string message)
