@@ -267,6 +267,9 @@ public static class SceneTable
             operations.scrollView.gameObject.AddComponent<UIPanel>();
             operations.grid.transform.parent = operations.scrollView.transform;
             operations.arrows._ScrollingPanel = operations.scrollView.transform;
+            // A locked operation's lock shows its text.
+            At(operations.operationPrefab.missionLockContainer, "lockLabel", typeof(UILabel), typeof(LocalizeUILabel))
+                .GetComponent<LocalizeUILabel>().locKey = "MISSION_OPERATION_LOCKED";
         });
         ScreenGroup(typeof(CrewSceneManager), go =>
         {
@@ -359,6 +362,9 @@ public static class SceneTable
         // The confirm frame's description fades with an alpha tween.
         StoreCrateHandler crates = go.GetComponent<StoreSceneManager>()._StoreCrateHandler;
         crates.purchaseItemConfirmPrefab._descriptionContainer.AddComponent<TweenAlpha>();
+        // The confirm frame's buttons carry their texts' keys.
+        crates.purchaseItemConfirmPrefab.CancelButtonWidget._UnlockLocKey = "STORE_CONFIRM_BUTTON_CANCEL";
+        crates.purchaseItemConfirmPrefab.BuyButtonWidget._UnlockLocKey = "STORE_CONFIRM_BUTTON_BUY";
         // The complete frame's crate slides in, then opens.
         PurchaseCompleteFrame complete = crates.purchaseCompletePrefab;
         complete._crateContainer.AddComponent<TweenPosition>().onFinished.Add(new EventDelegate(complete, "OnCratePositionTweenFinished"));
