@@ -128,8 +128,8 @@ public class BattleTests
         Assert.Equal(MissionType.Special, MissionSceneManager.Instance.worldBank.mFocusWorld.MissionType);
 
         Tap("SpecialChapterPrefab");
-        WaitFor("0000_ev2001");
-        Assert.False(GameManager.Player.MissionManager().FindChapter("event1").IsLocked());
+        WaitFor("0000_SP1_TRA_WEP");
+        Assert.False(GameManager.Player.MissionManager().FindChapter("special_level02").IsLocked());
     }
 
     [Fact]

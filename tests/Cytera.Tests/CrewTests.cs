@@ -140,7 +140,7 @@ public class CrewTests
         Click("EvolveButtonWidget/Container/OriginPrefab(Clone)/_Button");
 
         Assert.NotNull(Showing<OutOfSoftMoneyDialog>());
-        Assert.Equal("ranger_t1", player.InventoryManager().GetCardById(0).GetPrototypeId());
+        Assert.Equal("han01", player.InventoryManager().GetCardById(0).GetPrototypeId());
         Assert.Equal(2, player.InventoryManager().Parts().Get("part_core").GetQuantity());
     }
 
