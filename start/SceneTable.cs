@@ -39,8 +39,27 @@ public static class SceneTable
             chapter.QuestAvailableComp = chapter.ButtonHandler.gameObject.AddComponent<AvailableForQuests>();
         }
         // A mission's rewards are covers that open at a tap.
-        Resources.Load<MissionCompleteFrame>("Battle/MissionCompleteFrame").missionRewardsFrame.RewardContainerPrefab
-            .gameObject.AddComponent<BoxCollider>();
+        MissionCompleteFrame complete = Resources.Load<MissionCompleteFrame>("Battle/MissionCompleteFrame");
+        complete.missionRewardsFrame.RewardContainerPrefab.gameObject.AddComponent<BoxCollider>();
+        // The mission's end frames and their three buttons tell the quests that they show; the final frame shows once swapped in.
+        complete.missionFinalFrame.gameObject.SetActive(false);
+        QuestId(complete.missionFinalFrame, "MissionFinalFrame");
+        MissionLostFrame lost = Resources.Load<MissionLostFrame>("Battle/MissionLostFrame");
+        QuestId(lost, "MissionLostFrame");
+        foreach ((ButtonWidgetAdapter left, ButtonWidgetAdapter center, ButtonWidgetAdapter right) in new[] {
+            (complete._LeftButtonAdapter, complete._CenterButtonAdapter, complete._RightButtonAdapter),
+            (lost._LeftButtonAdapter, lost._CenterButtonAdapter, lost._RightButtonAdapter) })
+        {
+            left._QuestId = "mission_complete_frame_left";
+            center._QuestId = "mission_complete_frame_center";
+            right._QuestId = "mission_complete_frame_right";
+        }
+    }
+
+    /// <summary>The widget tells the quests, under the id, when it shows and when it is tapped.</summary>
+    private static void QuestId(Component widget, string id)
+    {
+        widget.gameObject.AddComponent<AvailableForQuests>().uniqueId = id;
     }
 
     /// <summary>The scene's UI Root with its camera, and under it an object with the component.</summary>
@@ -71,11 +90,12 @@ public static class SceneTable
 
     /// <summary>
     /// The battle: the camera rig that walks the level, the battle's manager with its portraits of the player's cards
-    /// and the figures of the enemies, and the scripts that play and tell its turns.
+    /// and the figures of the enemies, the scripts that play and tell its turns, and its speech bubbles.
     /// </summary>
     private static void BuildBattle()
     {
         UI();
+        TextFX();
         EngineLoop.CreateSceneRoot("Main Camera", go => go.tag = "MainCamera", typeof(Camera), typeof(SimplePathMover));
         EngineLoop.CreateSceneRoot("BattleManager", go =>
         {
@@ -247,6 +267,9 @@ public static class SceneTable
             // The bottom bar's buttons, each named for its action (see BottomHud).
             Reporters(go.GetComponent<BottomHud>().buttonContainer, AnimatableUIPanel.BottomHud, "b_Events", "b_Crew", "b_Crates",
                 "b_Arena", "b_Other");
+            // The quests point at the special events' and the crew's buttons.
+            QuestId(go.GetComponent<BottomHud>().buttonContainer.Find("b_Events"), "mission_button");
+            QuestId(go.GetComponent<BottomHud>().buttonContainer.Find("b_Crew"), "edit_team_button");
         });
         foreach (Type hud in new[] { typeof(TitleBar), typeof(HintBar), typeof(BackButtonBar), typeof(TopHudEnergySale), typeof(TopHudGemSale) })
         {
@@ -350,6 +373,9 @@ public static class SceneTable
         front.HighlightFrameOrigin.AddComponent<UISprite>();
         // The bounty store's count shows in its container.
         Nest(front.CurrencyContainer, front.CurrencyLabel, front.CurrencyAmount);
+        // A tile's buy button is made from the storefront's button origins (one for each place and highlight).
+        front.ButtonLeftOrigin = front.ButtonCenterOrigin = front.ButtonRightOrigin = front.ButtonLeftGreenOrigin =
+            front.ButtonCenterGreenOrigin = front.ButtonRightGreenOrigin = EngineLoop.CreatePrefab("BuyButton", typeof(ButtonWidgetSource)).transform;
         PurchaseItemFrame item = Resources.Load<PurchaseItemFrame>("Store/PurchaseItemFrame");
         if (item.specialFrame != null)
         {
@@ -359,6 +385,7 @@ public static class SceneTable
         // The confirm frame's description fades with an alpha tween.
         StoreCrateHandler crates = go.GetComponent<StoreSceneManager>()._StoreCrateHandler;
         crates.purchaseItemConfirmPrefab._descriptionContainer.AddComponent<TweenAlpha>();
+        crates.purchaseItemConfirmPrefab.BuyButtonWidget._QuestId = "store_button_buy";
         // The complete frame's crate slides in, then opens.
         PurchaseCompleteFrame complete = crates.purchaseCompletePrefab;
         complete._crateContainer.AddComponent<TweenPosition>().onFinished.Add(new EventDelegate(complete, "OnCratePositionTweenFinished"));
@@ -483,6 +510,9 @@ public static class SceneTable
             typeof(CardClickReporter), typeof(BoxCollider));
         // A helper held shows its preview.
         crew.helperChoosePrefab.helperCardPrefab.GetComponent<CardClickReporter>()._HandleHold = true;
+        // The quests point at the helper chooser and at the launch button.
+        QuestId(crew.helperChoosePrefab, "HelperChooserFrame");
+        team.continueButtonWidgetAdapter._QuestId = "button_launch_team";
     }
 
     /// <summary>
@@ -514,6 +544,7 @@ public static class SceneTable
 
         // A card's detail: a scroller of all the player's cards.
         Scroller<CardDataProvider, CardDetailViewTemplate>(crew.detailFramePrefab.scroller, "cardDetail").bounds.enabled = false;
+        crew.detailFramePrefab._TrainButtonWidgetAdapter._QuestId = "button_train";
 
         // A part shows its name and count and takes taps. A card or part held shows its detail where the screen listens
         // for holds (training).
@@ -539,6 +570,9 @@ public static class SceneTable
         training.emptyMaterialsBuyCratesAdapter.transform.parent = training.emptyMaterialsContainer;
         training.emptyMaterialsPlayMissionsAdapter.transform.parent = training.emptyMaterialsContainer;
         training.GetComponent<SweepingPanel>()._SweepTween = Sweep(training.gameObject);
+        // The quests point at the card in training and at its train button.
+        QuestId(training.portraitCardTrainingContainer, "train_card_holder");
+        training.LevelUpButtonAdapter._QuestId = "consume_button";
 
         // The parts: a scroller of rows of two, and a part's detail in a scroller of all the parts.
         TwoPartsViewTemplate row = Scroller<TwoPartsDataProvider, TwoPartsViewTemplate>(crew.partsFramePrefab.scroller, "partsRow");
