@@ -236,12 +236,13 @@ public class GameManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Part of the restart chain: closes the dialogs and replaces the player and the world data,
-    /// which load only once, so the restart loads them anew.
+    /// Part of the restart chain: closes the dialogs, clears the onboarding glass pane and replaces
+    /// the player and the world data, which load only once, so the restart loads them anew.
     /// </summary>
     public void ClearForRestart()
     {
         _dialogManager.CloseAll();
+        _glassPaneManager.Clear();
 
         Destroy(_player as Player);
         _player = _servicesNode.AddComponent<Player>();

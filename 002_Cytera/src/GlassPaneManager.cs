@@ -102,6 +102,20 @@ public class GlassPaneManager : MonoBehaviour
     }
 
     /// <summary>
+    /// Removes everything on the pane, for every owner (a restart).
+    /// </summary>
+    public void Clear()
+    {
+        foreach (PaneItem item in _items.ToArray())
+        {
+            RemoveItem(item);
+        }
+        _landOfNo.Clear();
+        _blockers.Clear();
+        UpdateBlocker();
+    }
+
+    /// <summary>
     /// Removes the owner's items put there under the key.
     /// </summary>
     public void GarbageCollectItem(IQuestScript owner, string key)
@@ -189,7 +203,12 @@ public class GlassPaneManager : MonoBehaviour
         item = AddItem(owner, null, delegate
         {
             listener.onClick -= clicked;
-            if (lift && target != null)
+            // A target whose screen has gone (a restart) goes with it.
+            if (lift && target != null && oldParent == null)
+            {
+                Destroy(target);
+            }
+            else if (lift && target != null)
             {
                 target.transform.parent = oldParent;
             }
