@@ -53,7 +53,7 @@ public class BattleTests
     }
 
     /// <summary>On each of the player's turns, a tap on the first living enemy's figure, until the end.</summary>
-    private static void Fight(Func<bool> over)
+    internal static void Fight(Func<bool> over)
     {
         RunUntil(() => over() || PlayerToAct());
         while (!over())

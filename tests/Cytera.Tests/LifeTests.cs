@@ -115,6 +115,32 @@ public class LifeTests
     }
 
     [Fact]
+    public void AfterTheFirstMissionTheTutorialHoldsUpContinueOnTheFinalFrameThenTheNextLaunch()
+    {
+        const string Right = "_RightButtonAdapter/Container/OriginPrefab(Clone)/_Button";
+        ToWorldSelect();
+        Tap("hoistRoot/ButtonHandler");
+        Tap("hoistRoot/easyButton");
+        BattleTests.Fight(() => MissionCompleteFrame.Instance != null);
+        // The summary and the rewards go by untouched by the tutorial; it waits for the final frame.
+        WaitFor(Right);
+        while (!MissionCompleteFrame.Instance.missionFinalFrame.gameObject.activeSelf)
+        {
+            Assert.Null(ScreenText.Find("hoistRoot/_Button"));
+            Tap(Right);
+        }
+        WaitFor("hoistRoot/_Button");
+        Assert.Equal("Continue", ScreenText.Find("hoistRoot/_Button").GetComponentInChildren<UILabel>().text);
+        Assert.False(GameManager.Player.QuestManager().IsQuestComplete("prompt_continue"));
+
+        Tap("hoistRoot/_Button");
+        RunUntil(() => GameManager.Player.QuestManager().IsQuestComplete("prompt_continue"));
+        // Back on the operations, the next step holds up the second mission's Easy.
+        WaitFor("hoistRoot/easyButton");
+        Assert.Same(ServiceLocator.GetService<IQuestService>().GetAvailableWidget("ev1011_easy_button"), ScreenText.Find("hoistRoot/easyButton"));
+    }
+
+    [Fact]
     public void WithoutOnboardingNoQuestRuns()
     {
         ToWorldSelect(settings: (ConfigConstants.FEATURE_ENABLE_ONBOARDING, false));
