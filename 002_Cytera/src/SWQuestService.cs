@@ -115,15 +115,16 @@ public class SWQuestService : MonoBehaviour,IService, IQuestService
 			return;
 		}
 		
-		// Completed quests are removed in place. The index step-back keeps the next quest from
-		// being skipped. No QuestComplete toggle is raised here.
+		// Completed quests are removed in place, by identity: a script that the check starts may
+		// toggle a condition itself and remove the quest first. The index step-back keeps the next
+		// quest from being skipped. No QuestComplete toggle is raised here.
 		for (int index = 0; index < questList.Count; index++)
 		{
 			Quest quest = questList[index];
             quest.CheckCondition(conditionType, args);
 			if (quest.Complete)
 			{
-                questList.RemoveAt(index);
+                questList.Remove(quest);
 				index--;
 			}
 		}
