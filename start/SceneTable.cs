@@ -182,8 +182,9 @@ public static class SceneTable
         {
             clip.AddEvent(new AnimationEvent { functionName = "AnimationEnded", time = clip.length });
         }
-        text.GetComponent<LabelHandle>().label.gameObject.AddComponent<Animation>().clip = clip;
-        text.GetComponent<LabelHandle>().label.gameObject.AddComponent<TextFX>();
+        GameObject label = text.GetComponent<LabelHandle>().label.gameObject;
+        label.AddComponent<Animation>().clip = clip;
+        label.AddComponent<TextFX>();
         return text;
     }
 

@@ -203,14 +203,17 @@ public class GlassPaneManager : MonoBehaviour
         item = AddItem(owner, null, delegate
         {
             listener.onClick -= clicked;
-            // A target whose screen has gone (a restart) goes with it.
-            if (lift && target != null && oldParent == null)
+            if (lift && target != null)
             {
-                Destroy(target);
-            }
-            else if (lift && target != null)
-            {
-                target.transform.parent = oldParent;
+                // A target whose screen has gone (a restart) goes with it.
+                if (oldParent == null)
+                {
+                    Destroy(target);
+                }
+                else
+                {
+                    target.transform.parent = oldParent;
+                }
             }
         });
     }

@@ -1,7 +1,6 @@
 // Stand-in for the game engine's script messages: finds Awake, OnEnable, Update... by name and calls them as the engine does.
 using System;
 using System.Collections.Generic;
-using System.Linq;
 using System.Reflection;
 
 namespace UnityEngine
@@ -180,9 +179,9 @@ namespace UnityEngine
         internal static void Activate(GameObject go)
         {
             AwakeObject(go);
-            foreach (Animation animation in go._components.OfType<Animation>().ToArray())
+            foreach (Component c in go._components)
             {
-                animation.Activated();
+                (c as Animation)?.Activated();
             }
             foreach (Transform child in go.transform._children.ToArray())
             {
