@@ -174,6 +174,23 @@ public class BattleTests
     }
 
     [Fact]
+    public void BackFromTheHelperChooserShowsTheOperationsAndEasyBringsItAgain()
+    {
+        // The advanced player, past the tutorial and with no message of the day.
+        ToMain(30, new ConfigRobby(), true, ("MOTD_MINIMUM_LEVEL", 4));
+        Tap("StandardChapterPrefab");
+        Tap("0001_ev1011/easyButton");
+        WaitFor("helperChoosePrefab");
+        Input.SetKeyDown(KeyCode.Escape);
+        EngineLoop.RunSeconds(1f);
+        Assert.Equal(SceneContext.SceneContextId.MissionLauncher, SceneContextManager.CurrentContent.ContextId);
+        Assert.DoesNotContain("Choose a helper", ScreenText.Read());
+
+        Tap("0001_ev1011/easyButton");
+        WaitFor("helperChoosePrefab");
+    }
+
+    [Fact]
     public void AMissionIsRefusedWithoutEnergyOrWithAnInvalidSquad()
     {
         Player player = OpenWorlds();

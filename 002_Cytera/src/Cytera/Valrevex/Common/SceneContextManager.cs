@@ -20,6 +20,7 @@ namespace Cytera.Valrevex.Common
 
         private readonly Queue<ChangeUIStateEvent> _pending = new Queue<ChangeUIStateEvent>();
         private bool _changing;
+        private int _enteredFrame = -1;
 
         /// <summary>
         /// The context the game is in; null before the first change.
@@ -153,7 +154,9 @@ namespace Cytera.Valrevex.Common
                 {
                     _backStack.RemoveRange(index, _backStack.Count - index);
                 }
-                if (previous != null && previous.ContextId != next.ContextId)
+                // A context that hands on in the frame it was entered (the launch team's helper check sends
+                // the player to the helper chooser) was never shown, so back passes it by.
+                if (previous != null && previous.ContextId != next.ContextId && _enteredFrame != Time.frameCount)
                 {
                     _backStack.Add(previous);
                 }
@@ -199,6 +202,7 @@ namespace Cytera.Valrevex.Common
             }
 
             next.EnterState(previousId);
+            _enteredFrame = Time.frameCount;
 
             if (loadScene)
             {
@@ -217,6 +221,8 @@ namespace Cytera.Valrevex.Common
         {
             if (_pending.Count > 0)
             {
+                // Asked for before the context was entered, so not handed on by it.
+                _enteredFrame = -1;
                 ChangeUIStateEvent evt = _pending.Dequeue();
                 StartCoroutine(ChangeContext(evt.Context, evt.Force, false));
             }
