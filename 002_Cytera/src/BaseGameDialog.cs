@@ -43,8 +43,9 @@ public abstract class BaseGameDialog : MonoBehaviour
 
     public void Show()
     {
-        DoShow();
+        // Set first, so a dialog that closes itself as it shows is hidden.
         _showing = true;
+        DoShow();
 
         CrittercismHelper.LogBreadcrumb(string.Format("Dialog {0}", DialogId));
 

@@ -18,8 +18,8 @@ public class NoConnectionDialog : BaseStandardDialog
 	protected override void DoShow()
 	{
 		base.DoShow();
-		GameManager.ConnectionManager.TestConnection(Reconnected, false);
 		GameManager.GlassPaneManager.Pause(true);
+		GameManager.ConnectionManager.TestConnection(Reconnected, false);
 	}
 
 	private void Start()
