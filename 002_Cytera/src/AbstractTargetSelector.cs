@@ -59,7 +59,7 @@ public abstract class AbstractTargetSelector : ITargetSelector
             //if we have found more than one target, then trim our list down to one.
             if (validTargets.Count > 1)
             {
-                validTargets.Sort((x, y) => GameConstants.RANDOM.Next(-1, 1));
+                validTargets[0] = validTargets[GameConstants.RANDOM.Next(validTargets.Count)];
             }
 
             return validTargets[0];
