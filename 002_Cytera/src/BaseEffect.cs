@@ -6,7 +6,7 @@ using Cytera.Core;
 
 /// <summary>
 /// An effect goes NOT_STARTED, then ACTIVE, then REMOVABLE. It listens to battle events from
-/// construction until RemoveNow.
+/// construction until it is removed.
 /// </summary>
 [Serializable]
 public class BaseEffect
@@ -125,8 +125,7 @@ public class BaseEffect
 	
 	public BaseEffect(BasePower power, GameObject target, int priority = 1)
 	{
-		// Listeners are attached here, so any effect that never reaches RemoveNow stays
-		// subscribed.
+		// Listeners are attached here and detached when the effect is removed.
 		parentPower = power;
 		
 		mParentPowerID = power.Prototype().id;
@@ -208,6 +207,10 @@ public class BaseEffect
 		
 		if (mPostVisual != null)
 			BasePower.DisableParticleEmitters(mPostVisual.transform);
+
+		BattleHelper.BattleEventManager.DetachListener<EntityKilledEvent>(HandleEntityKilled);
+		BattleHelper.BattleEventManager.DetachListener<CardDeadEvent>(HandleCardDead);
+		BattleHelper.BattleEventManager.DetachListener<EffectRemovedEvent>(HandleEffectRemovedEvent);
 
 		Do_RemoveEffect();
 	}
