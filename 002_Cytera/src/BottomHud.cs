@@ -81,10 +81,7 @@ public class BottomHud : InitDependentMonoBehavior
             else
             {
                 // Disable the badge when there are no notifications
-                if (gameObject.activeSelf)
-                {
-                    noti.NotificationContainer.SetActive(false);
-                }
+                noti.NotificationContainer.SetActive(false);
             }
         }
     }
