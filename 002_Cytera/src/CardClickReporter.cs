@@ -28,6 +28,7 @@ public class CardClickReporter : MonoBehaviour
             if (state == true)
             {
                 HoldTime = Time.time;
+                SkipNextClick = false;
             }
         }
 
