@@ -48,6 +48,10 @@ public class CardDetailHandler : MonoBehaviour
                 // snap to the end value, and apply every transform in a single frame.
                 this.mAnimationTime = (this.mState == State.Simple) ? -0.01f : 1.01f;
             }
+            else
+            {
+                this.mPhase = (this.mState == State.Detail) ? Phase.Simple2Detail : Phase.Detail2Simple;
+            }
         }
     }
 
