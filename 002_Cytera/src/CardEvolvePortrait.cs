@@ -24,10 +24,11 @@ public class CardEvolvePortrait : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Clears nothing from before, so a card instance set earlier still takes priority in Update.
+	/// Drops any card instance set earlier, so Update shows the prototype's base stats.
 	/// </summary>
 	public void Activate(CardPrototype cardPrototype)
 	{
+		_cardInstance = null;
 		_cardPrototype = cardPrototype;
 	}
 	
