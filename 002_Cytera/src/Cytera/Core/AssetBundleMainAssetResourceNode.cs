@@ -38,7 +38,7 @@ namespace Cytera.Core
 			// Loaded at default priority; this waits for any load already in progress.
 			var ie = Preload();
 			while( ie.MoveNext() ) {
-				yield return null;
+				yield return ie.Current;
 			}
 			
 			if( !string.IsNullOrEmpty( this.wwwError ) ) {
