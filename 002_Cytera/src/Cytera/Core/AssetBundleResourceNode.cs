@@ -26,17 +26,21 @@ namespace Cytera.Core
 		public override IEnumerator GetResource< TType >( ResourceId id, ResourceReady< TType > successCallback, ResourceError errorCallback = null )
 		{
 			if( string.IsNullOrEmpty( assetPath ) ) {
-				errorCallback( id, "Invalid Asset Path", false, null );
+				if( errorCallback != null ) {
+					errorCallback( id, "Invalid Asset Path", false, null );
+				}
 				yield break;
 			}
 			if( version == 0 ) {
-				errorCallback( id, "No versioning for asset bundle", false, null );
+				if( errorCallback != null ) {
+					errorCallback( id, "No versioning for asset bundle", false, null );
+				}
 				yield break;
 			}
 			
 			var ie = Preload();
 			while( ie.MoveNext() ) {
-				yield return null;
+				yield return ie.Current;
 			}
 			
 			if( !string.IsNullOrEmpty( this.wwwError ) ) {
