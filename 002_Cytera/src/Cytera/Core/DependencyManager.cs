@@ -276,6 +276,8 @@ namespace Cytera.Core
 
             // reset all the actions - back to idle
             this.ResetActions();
+            _eventManager.DetachListener<DependencyActionCompleteEvent>(HandleActionComplete);
+            _eventManager.AddListener<DependencyActionCompleteEvent>(HandleActionComplete, EventManager.Priority.LAST);
 
             // start everything up again
             this.StartActions();
@@ -357,6 +359,10 @@ namespace Cytera.Core
                     if (antecedentAction == null)
                     {
                         throw new ApplicationException("[ValidateDependencies] Found Missing Dependency: " + breadcrumbs + " -> " + antecedent);
+                    }
+                    else if (Array.IndexOf(breadcrumbs.Split(new[] { " -> " }, StringSplitOptions.None), antecedent) >= 0)
+                    {
+                        throw new ApplicationException("[ValidateDependencies] Found Circular Dependency: " + breadcrumbs + " -> " + antecedent);
                     }
                     else
                     {
