@@ -106,9 +106,8 @@ namespace Cytera.Core
 		public string GetFromSafe(string key)
 		{
 			GameLog.Log("NullPlatformService::GetFromSafe:" + key, "INTEGRATION");
-			// Returns the key itself, not a stored value, so it never returns null for a non-null
-			// key.
-			return key;
+			// Nothing is stored, so there is never a value to return.
+			return null;
 		}
 		
 		public void DeleteFromSafe(string key)
