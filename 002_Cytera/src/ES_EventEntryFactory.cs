@@ -295,14 +295,14 @@ public class ES_EventEntryFactory
 		{
 			foreach (ES_EffectEntry entry in dependencies)
 			{
-				if (entry.evt is EffectAppliedEvent && ((PowerUsedEvent)(object)entry.evt).Power() == ((EffectAppliedEvent)(object)evt).Effect().ParentPower())
+				if (entry.evt is EffectAppliedEvent && (entry.evt as EffectAppliedEvent).Effect() == (evt as EffectOngoingEvent).Effect())
 				{
 					return entry;
 				}
 			}
 			foreach (ES_EffectEntry entry in dependencies)
 			{
-				if (entry.evt is PowerUsedEvent && (entry.evt as PowerUsedEvent).Power() == ((EffectModifiedEvent)(object)evt).Effect().ParentPower())
+				if (entry.evt is PowerUsedEvent && (entry.evt as PowerUsedEvent).Power() == (evt as EffectOngoingEvent).Effect().ParentPower())
 				{
 					return entry;
 				}
