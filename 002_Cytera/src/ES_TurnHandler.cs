@@ -322,14 +322,14 @@ public class ES_TurnHandler : MonoBehaviour
 		{
 			foreach (ES_DelayedReaction item in list)
 			{
-				if (item.evt is EffectAppliedEvent && ((PowerUsedEvent)item.evt).Power() == ((EffectAppliedEvent)evt).Effect().ParentPower())
+				if (item.evt is EffectAppliedEvent && ((EffectAppliedEvent)item.evt).Effect() == ((EffectOngoingEvent)evt).Effect())
 				{
 					return item.guid.ToString();
 				}
 			}
 			foreach (ES_DelayedReaction item in list)
 			{
-				if (item.evt is PowerUsedEvent && ((PowerUsedEvent)item.evt).Power() == ((EffectModifiedEvent)evt).Effect().ParentPower())
+				if (item.evt is PowerUsedEvent && ((PowerUsedEvent)item.evt).Power() == ((EffectOngoingEvent)evt).Effect().ParentPower())
 				{
 					return item.guid.ToString();
 				}
