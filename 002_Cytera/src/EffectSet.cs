@@ -147,14 +147,19 @@ public class EffectSet : MonoBehaviour
     }
 
     /// <summary>
-    /// Returns 1 when effect1 ranks lower or ties, so higher Priority sorts first and a full tie
-    /// never yields 0.
+    /// Returns 1 when effect1 ranks lower, -1 when it ranks higher and 0 on a full tie, so higher
+    /// Priority sorts first.
     /// </summary>
     private int CompareEffects(BaseEffect effect1, BaseEffect effect2)
     {
         if( effect1.Priority() == effect2.Priority())
         {
-            return effect1.SecPriority() <= effect2.SecPriority() ? 1 : -1;
+            if( effect1.SecPriority() == effect2.SecPriority())
+            {
+                return 0;
+            }
+
+            return effect1.SecPriority() < effect2.SecPriority() ? 1 : -1;
         }
 
         return effect1.Priority() < effect2.Priority() ? 1 : -1;
