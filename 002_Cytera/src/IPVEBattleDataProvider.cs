@@ -122,9 +122,9 @@ public abstract class IPVEBattleDataProvider : IBattleDataProvider
 			if (perCard > creditsLeft)
 				perCard = creditsLeft;
 						
-			// Random.Range(1, total) leaves out total, so the last card can only be picked when
-			// total is 1. Find gives 0 when no key matches, and that case is logged.
-			int randomWeight = UnityEngine.Random.Range(1, totalWeight);
+			// Random.Range(1, total + 1) covers 1 to total, so every card can be picked.
+			// Find gives 0 when no key matches, and that case is logged.
+			int randomWeight = UnityEngine.Random.Range(1, totalWeight + 1);
 			int key = new List<int>(weights.Keys).Find(obj => randomWeight <= obj);
 			
 			if (weights.ContainsKey(key))
@@ -175,9 +175,8 @@ public abstract class IPVEBattleDataProvider : IBattleDataProvider
 		// fill remaining treasure slots with optional spawns
 		for(; treasureCount < _limitTreasures && optionalSpawnPoints.Count > 0; treasureCount++)
 		{
-			// Only the first (limit - count) optional points can be picked. Example: 5 optional
-			// points with 2 slots left means only index 0 or 1 can be drawn.
-			int randomIndex = GameConstants.RANDOM.Next(Mathf.Min(optionalSpawnPoints.Count, _limitTreasures - treasureCount));
+			// Any of the remaining optional points can be picked.
+			int randomIndex = GameConstants.RANDOM.Next(optionalSpawnPoints.Count);
 			
 			UpdateTreasureSpawnPoint(optionalSpawnPoints[randomIndex], _treasures["default"].NextItem());
 			optionalSpawnPoints.RemoveAt(randomIndex);
