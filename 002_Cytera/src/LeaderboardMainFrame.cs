@@ -121,7 +121,7 @@ public class LeaderboardMainFrame : ActivatableIDMonoBehavior
         scroller.panel.SetDirty();
 
         // Coroutines cannot run on an inactive object, so an inactive frame finishes at once.
-        if ( this.gameObject.activeSelf ) 
+        if ( this.gameObject.activeInHierarchy )
         {
             this.StartCoroutine( WaitThenCompleteFetch () );
         }
@@ -139,7 +139,14 @@ public class LeaderboardMainFrame : ActivatableIDMonoBehavior
         GameManager.DialogManager.ForceDialog<LeaderboardErrorDialog>(null);
 
         // The dialog is forced before the wait, so it is up before the indicator stops.
-        this.StartCoroutine( WaitThenCompleteFetch () );
+        if ( this.gameObject.activeInHierarchy )
+        {
+            this.StartCoroutine( WaitThenCompleteFetch () );
+        }
+        else
+        {
+            CompleteFetch();
+        }
     }
 
     IEnumerator WaitThenCompleteFetch ()
