@@ -26,9 +26,10 @@ public abstract class CommonAcquireFontInitAction : GameInitAction
 				}, 
 				delegate(ResourceId rid, string errorMSG, bool timedOut, System.Exception ex)
 				{
-					// On failure only a log is written and CompleteAction is never called, so this
-					// action does not finish.
+					// On failure a log is written and the default fonts are used, so this
+					// action still finishes.
 					GameLog.LogAlways(string.Format("Failed to retrieve font {0} from the resources system. Error was '{1}'.", rid, errorMSG));
+					FontLoaded(null);
 				}
 			);
 		}
