@@ -32,6 +32,7 @@ public class MissionHelperChooseFrame : InitDependentMonoBehavior
 		// A disabled frame or a locked mission ignores the click.
 		if (enabled && !_missionEvent.IsLocked(true))
 		{
+			enabled = false;
 			_missionEvent.AssignHelper(_helper);
 			GameManager.EventManager.QueueEvent(
 				new ChangeUIStateEvent(new MissionLaunchRouterContext(_missionEvent, ResetUIState)));
