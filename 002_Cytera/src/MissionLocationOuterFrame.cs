@@ -60,9 +60,8 @@ public class MissionLocationOuterFrame : MonoBehaviour, IScrollingSetup
 
 		dragPanelContents.scrollView = MissionSceneManager.Instance.worldScrollView;
 		bool locked = missionWorld.IsLocked();
-		// The lock image is enabled while the world is unlocked, the opposite of what its name
-		// suggests.
-		lockImage.enabled = !locked;
+		// The lock image is enabled while the world is locked.
+		lockImage.enabled = locked;
 		worldImage.color = locked ? LOCKED_COLOR : UNLOCKED_COLOR;
 	}
 
