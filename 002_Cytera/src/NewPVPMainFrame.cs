@@ -289,7 +289,7 @@ public class NewPVPMainFrame : ActivatableIDMonoBehavior
 		// minutes are skipped when zero, but seconds always show.
 		TimeSpan span = new TimeSpan(0,0,pvpManager.ShieldsRemaining());
 		string timeLeft = string.Format("{0}: {1}{2}{3}", GameManager.TextManager.GetTextByKey("PVP_MAIN_TIME_REMAINING"),
-			span.Hours > 0 ? string.Format("{0} {1} ", span.Hours.ToString(), GameManager.TextManager.GetTextByKey("TIME_HOURS")) : string.Empty,
+			span.TotalHours >= 1 ? string.Format("{0} {1} ", ((int)span.TotalHours).ToString(), GameManager.TextManager.GetTextByKey("TIME_HOURS")) : string.Empty,
 			span.Minutes > 0 ? string.Format("{0} {1} ", span.Minutes.ToString(), GameManager.TextManager.GetTextByKey("TIME_MINUTES")) : string.Empty,
 			string.Format("{0} {1} ",span.Seconds.ToString(), GameManager.TextManager.GetTextByKey("TIME_SECONDS")));
 		ShieldCountdownLabel.text = timeLeft;

@@ -231,13 +231,13 @@ public class PVPMainFrame : InitDependentMonoBehavior
 
     private void UpdateShieldTime()
     {
-        // Seconds only, so 3725 seconds shows as 1 hour, 2 minutes, 5 seconds; days beyond 24
-        // hours are not shown.
+        // Seconds only, so 3725 seconds shows as 1 hour, 2 minutes, 5 seconds; whole days count
+        // as hours.
         TimeSpan span = new TimeSpan(0, 0, GameManager.Player.PVPManager().ShieldsRemaining());
         // Hours and minutes are left out when zero, but seconds always show, e.g. "0 seconds".
         string result = string.Format("{0}: {1}{2}{3}",
             GameManager.TextManager.GetTextByKey("PVP_MAIN_TIME_REMAINING"),
-            span.Hours > 0 ? string.Format("{0} {1} ", span.Hours.ToString(), GameManager.TextManager.GetTextByKey("TIME_HOURS")) : "",
+            span.TotalHours >= 1 ? string.Format("{0} {1} ", ((int)span.TotalHours).ToString(), GameManager.TextManager.GetTextByKey("TIME_HOURS")) : "",
             span.Minutes > 0 ? string.Format("{0} {1} ", span.Minutes.ToString(), GameManager.TextManager.GetTextByKey("TIME_MINUTES")) : "",
             string.Format("{0} {1} ", span.Seconds.ToString(), GameManager.TextManager.GetTextByKey("TIME_SECONDS")));
 
