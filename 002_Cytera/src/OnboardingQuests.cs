@@ -197,9 +197,9 @@ public class OnboardingQuests {
     helpLaunch.AddAvailableCriteria(QuestConditionType.QuestComplete, "helper_choose");
     helpLaunch.AddAvailableCriteria(QuestConditionType.MissionNotComplete, "KY_1010", 1);
     helpLaunch.onAvailable = new HelperLaunchScript();
-    // Shares its completion widget with helper_choose, so if that button is already showing, this
-    // step can complete right away.
-    helpLaunch.AddCompleteCriteria(QuestConditionType.WidgetAvailable, "button_launch_team");
+    // Shares its completion widget with helper_choose, but completes only once that button is
+    // tapped.
+    helpLaunch.AddCompleteCriteria(QuestConditionType.WidgetInteraction, "button_launch_team");
     questService.RegisterQuests(helpLaunch);
   }
 }

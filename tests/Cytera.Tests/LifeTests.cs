@@ -115,7 +115,7 @@ public class LifeTests
     }
 
     [Fact]
-    public void AfterTheFirstMissionTheTutorialHoldsUpContinueOnTheFinalFrameThenTheNextLaunch()
+    public void AfterTheFirstMissionTheTutorialHoldsUpContinueOnTheFinalFrameThenTheNextLaunchAndLaterTheHelpersLaunch()
     {
         const string Right = "_RightButtonAdapter/Container/OriginPrefab(Clone)/_Button";
         ToWorldSelect();
@@ -138,6 +138,32 @@ public class LifeTests
         // Back on the operations, the next step holds up the second mission's Easy.
         WaitFor("hoistRoot/easyButton");
         Assert.Same(ServiceLocator.GetService<IQuestService>().GetAvailableWidget("ev1011_easy_button"), ScreenText.Find("hoistRoot/easyButton"));
+
+        // The next two missions with a helper each, then the fourth: its steps hint at the helper, then at the launch,
+        // and the last waits for the launch's tap.
+        foreach (string easy in new[] { "hoistRoot/easyButton", "0002_ev1015/easyButton", "0003_KY_1010/easyButton" })
+        {
+            Tap(easy);
+            Tap("helperCard(Clone)");
+            WaitFor("continueButtonWidgetAdapter/Container/OriginPrefab(Clone)/_Button");
+            if (easy.Contains("KY_1010"))
+            {
+                break;
+            }
+            Tap("continueButtonWidgetAdapter/Container/OriginPrefab(Clone)/_Button");
+            BattleTests.Fight(() => MissionCompleteFrame.Instance != null);
+            do
+            {
+                Tap(Right);
+            }
+            while (!MissionCompleteFrame.Instance.missionFinalFrame.gameObject.activeSelf);
+            Tap(Right);
+        }
+        RunUntil(() => ScreenText.Read().Contains("Now start the mission."));
+        Assert.True(GameManager.Player.QuestManager().IsQuestComplete("helper_choose"));
+        Assert.False(GameManager.Player.QuestManager().IsQuestComplete("helper_launch"));
+        Tap("continueButtonWidgetAdapter/Container/OriginPrefab(Clone)/_Button");
+        RunUntil(() => GameManager.Player.QuestManager().IsQuestComplete("helper_launch"));
     }
 
     [Fact]
