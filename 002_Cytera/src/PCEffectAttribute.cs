@@ -64,12 +64,12 @@ public class PCEffectAttribute:PowerComponent
 			{
 				for(int t = 0; t < power.Targets().targets.Count; t++)
 				{
-					// The check looks for EffectAvoidAndReflect but removes EffectReflectDamage,
-					// so the two types are matched differently here.
+					// The check looks for EffectAvoidAndReflect and removes EffectAvoidAndReflect,
+					// so the two types are matched the same way here.
 					if (!power.Prototype().stackable &&
 						CardUtils.HasEffect(power.Targets().targets[t]._target, typeof(EffectAvoidAndReflect), AttributeType.Invalid))
 					{
-						CardUtils.ForceRemoveEffect(power.Targets().targets[t]._target, typeof(EffectReflectDamage), AttributeType.Invalid);
+						CardUtils.ForceRemoveEffect(power.Targets().targets[t]._target, typeof(EffectAvoidAndReflect), AttributeType.Invalid);
 					}
 					
 					EffectAvoidAndReflect effect = new EffectAvoidAndReflect(power, power.Targets().targets[t]._target, 1);
