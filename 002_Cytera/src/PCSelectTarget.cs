@@ -193,10 +193,13 @@ public class PCSelectTarget:PowerComponent
             }
             else
             {
+                Dictionary<GameObject, int> shuffleKeys = new Dictionary<GameObject, int>();
+                foreach (GameObject target in power.ValidTargets())
+                    shuffleKeys[target] = GameConstants.RANDOM.Next(0, int.MaxValue);
                 power.ValidTargets().Sort(delegate(GameObject x, GameObject y) {
-                    // Next(-1, 1) returns only -1 or 0, so this comparison gives an uneven,
-                    // inconsistent shuffle.
-                    return GameConstants.RANDOM.Next(-1, 1);
+                    // Each target gets one random key up front, so the comparison stays
+                    // consistent and the resulting order is shuffled.
+                    return shuffleKeys[x].CompareTo(shuffleKeys[y]);
                 });
 
 			    // The loop stops one before the end of ValidTargets, so the last shuffled entry is
