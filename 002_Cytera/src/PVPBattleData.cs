@@ -35,11 +35,13 @@ public class PVPBattleData : IBattleDataProvider
 		while (_levelData != null && _waitingOpponents.Count > 0)
 		{
 			PVPOpponent opponent = _waitingOpponents[0];
-			_waitingOpponents.RemoveAt(0);
 			
-			// If no empty spawn point is left, the opponent has already been taken off the queue
-			// and is dropped.
+			// If no empty spawn point is left, the opponent stays on the queue
+			// until one is free.
 			LevelDataEnemySpawnPoint spawnPoint = _levelData.EnemySpawnPoints.Find(obj => obj.Squad == null);
+			if (spawnPoint == null)
+				break;
+			_waitingOpponents.RemoveAt(0);
 			if (spawnPoint != null)
 			{
 				GameLog.Log("[PVPBattleData] Adding opponent " + opponent.Name + " squad " + opponent.Squad.id + " to spawn point", "BATTLE");
