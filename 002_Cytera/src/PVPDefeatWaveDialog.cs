@@ -78,6 +78,10 @@ public class PVPDefeatWaveDialog : BaseStandardDialog
 			{
 				DialogComp.RightButtonWidget.SetLock(true);
 			}
+			else
+			{
+				DialogComp.RightButtonWidget.SetLock(false);
+			}
 		}
 	}
 	
