@@ -25,6 +25,7 @@ public class PVPRevengeDrawerDialog : BaseStandardDialog
     {
         base.ClearState();
         _buttonEnabled = true;
+        _closing = false;
     }
 
     void Awake()
