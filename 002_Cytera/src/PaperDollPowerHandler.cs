@@ -49,9 +49,9 @@ public class PaperDollPowerHandler : MonoBehaviour {
 			float powerTime = power.Prototype().recharge;
 			// There is one cell per recharge step, e.g. a recharge of 10 at a rate of 2 gives 5
 			// cells.
-			int countOfCells = (int)(powerTime / rechargeRate);
+			int countOfCells = Mathf.Max(1, (int)(powerTime / rechargeRate));
 			// The 440-unit bar keeps 2 units between cells, e.g. 5 cells give (440 - 8) / 5 = 86.
-			// If recharge is less than the rate, the cell count is 0 and this divides by zero.
+			// If recharge is less than the rate, the bar still has one cell.
 			int cellWidth = (440 - (countOfCells - 1) * 2) / (countOfCells);
 			_activeCells.Add(ActiveCell);
 			ActiveCell.GetComponent<UISprite>().width = cellWidth;
