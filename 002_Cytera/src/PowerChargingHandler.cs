@@ -61,8 +61,8 @@ public class PowerChargingHandler : MonoBehaviour
 
             float val = powerBase.Prototype().recharge;
             // One cell per recharge step. Example: recharge 100 at rate 25 gives 4 cells. The
-            // result truncates, and a rate above the recharge gives 0 cells.
-            int numCells = (int)(val / rate);
+            // result truncates, and a rate above the recharge still gives 1 cell.
+            int numCells = Mathf.Max(1, (int)(val / rate));
             // Splits a 300-wide bar into numCells cells with 2-unit gaps. Example: 4 cells gives
             // (300 - 6) / 4 = 73.
             int activeCellWidth = (300 - (numCells - 1) * 2) / numCells;
