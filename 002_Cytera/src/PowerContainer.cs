@@ -341,7 +341,7 @@ public class PowerContainer : BasePower
 			dirty = dirty || mPCTargetFilter.InitializeInEditor(powerArgs, -1);
 
 		if(mPCTag != null)
-			dirty = dirty || mPCTag.InitializeInEditor(powerArgs, 1);
+			dirty = dirty || mPCTag.InitializeInEditor(powerArgs, 0);
 		
 		if(mSourceType != null)
 			dirty = dirty || mSourceType.InitializeInEditor(powerArgs, 1);
@@ -352,7 +352,7 @@ public class PowerContainer : BasePower
 		for(int i = 0; i < components.Length; ++i)
 		{
 			if(components[i] != null)
-				dirty = dirty || components[i].InitializeInEditor(powerArgs, i);
+				dirty = dirty || components[i].InitializeInEditor(powerArgs, i + MAGIC_COMP_INDEX);
 		}
 
 		return dirty;
