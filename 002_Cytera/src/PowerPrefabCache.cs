@@ -19,6 +19,7 @@ public class PowerPrefabCache
 		// The latch counts every prototype, including duplicates, so each branch below must count
 		// down exactly once per entry.
 		loading = new CountDownLatch(prototypes.Count);
+		CountDownLatch latch = loading;
 		IResourceService res = ServiceLocator.GetService<IResourceService>();
 
 		for(int i=0,max=prototypes.Count;i<max;i++)
@@ -30,11 +31,13 @@ public class PowerPrefabCache
 				currentList.Add(function);
 				res.LoadResource(new ResourceId(function,"Powers"),delegate(ResourceId id, GameObject resource)
 				{
+					if(latch != loading) return;
 					powerPrefabs[id.assetId] = resource;
 					loading.CountDown();
 					BattleHelper.BattleEventManager.QueueEvent(new BattleLoadProgressEvent("BATTLE_LOADING_POWERS",max-loading.Count,max));
 				},delegate(ResourceId id, string errorMSG, bool timedOut, System.Exception ex)
 				{
+					if(latch != loading) return;
 					GameManager.ReportingManager.LogError("Failed to load power prefab: "+id.assetId);
 					// A failed load is stored as null, so GetPowerPrefab cannot tell a failure
 					// from a missing key.
