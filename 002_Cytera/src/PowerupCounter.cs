@@ -81,9 +81,12 @@ public class PowerupCounter : MonoBehaviour
         {
             float total = powerBase.Prototype().recharge;
             float curr = Mathf.Clamp(powerBase.GetCurrentCharge(), 0.0f, total);
-            // A recharge of 0 would divide by zero here; HandlePowerUsed skips such powers, but
-            // Start and the other handlers do not.
-            SetValue(curr / total);
+            // A recharge of 0 would divide by zero here, so such powers leave the value as it is;
+            // HandlePowerUsed skips them as well.
+            if (total > 0)
+            {
+                SetValue(curr / total);
+            }
         }
         else
         {
