@@ -46,6 +46,10 @@ public class PurchaseCompleteFrame : RewardDisplayFrame
             || _crateGameObject.transform.GetChild(0).animation == null) 
         {
             _crateAnimationState = CrateAnimationState.Skip;
+            if (_crateGameObject != null)
+            {
+                ActivateRewardPanel();
+            }
             return;
         }
 
@@ -271,7 +275,7 @@ public class PurchaseCompleteFrame : RewardDisplayFrame
     /// </summary>
     private void HandleCrateAnimationStates()
     {
-        if(_crateAnimation == null) 
+        if(_crateAnimation == null && _crateAnimationState != CrateAnimationState.Skip) 
         {
             if(_crateAnimationState < CrateAnimationState.AnimationFinished)
             {
