@@ -68,7 +68,7 @@ public class ReportingObject
 		if (_timestampOffset < 0 && NetworkUtils.Instance.ServerTimeActive)
 		{
 			// Clearing the offset afterwards means the adjustment is applied at most once.
-			Timestamp = NetworkUtils.Instance.ServerTime - _timestampOffset;
+			Timestamp = NetworkUtils.Instance.ServerTime - (Mathf.FloorToInt(1000 * Time.realtimeSinceStartup) + _timestampOffset);
 			_timestampOffset = 0;
 		}
 		
