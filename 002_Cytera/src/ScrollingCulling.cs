@@ -33,9 +33,9 @@ public class ScrollingCulling : ScrollingNavigationBase {
 			// Hides slots that left on the left and right since the last update; ranges with from
 			// >= to do nothing.
 			this.SetVisibility(_LastIndex - NumberOfShownElements, _SlotIndex - NumberOfShownElements, false);
-			this.SetVisibility(_RightSlotIndex + NumberOfShownElements, _LastRightIndex + NumberOfShownElements, false);
+			this.SetVisibility(_RightSlotIndex + NumberOfShownElements + 1, _LastRightIndex + NumberOfShownElements + 1, false);
 		}
-		this.SetVisibility(_SlotIndex - NumberOfShownElements, _RightSlotIndex + NumberOfShownElements, true);
+		this.SetVisibility(_SlotIndex - NumberOfShownElements, _RightSlotIndex + NumberOfShownElements + 1, true);
 		
 		_LastIndex = _SlotIndex;
 		_LastRightIndex = _RightSlotIndex;
