@@ -12,6 +12,7 @@ public abstract class ScrollingNavigationBase : MonoBehaviour
 
 	private UIPanel _Panel;
 	protected UIGrid _Grid;
+	private bool _RightSlotIndexSet;
 
 	// === MonoBehaviour
 	private void Start()
@@ -28,10 +29,11 @@ public abstract class ScrollingNavigationBase : MonoBehaviour
 
 	private void SetActiveIndex( int newIndex )
 	{
-		// _RightSlotIndex is recomputed only when the left index changes, so resizing the view
-		// alone does not update it.
-		if ( newIndex != _SlotIndex )
+		// _RightSlotIndex is computed on the first call and recomputed only when the left index
+		// changes, so resizing the view alone does not update it.
+		if ( newIndex != _SlotIndex || !_RightSlotIndexSet )
 		{
+			_RightSlotIndexSet = true;
 			_SlotIndex = newIndex;
 			if ( _ActiveCentered )
 			{
