@@ -10,6 +10,7 @@ public class SoundManager : MonoBehaviour
 	
 	private bool _paused = false;
 	private bool _stinger = false;
+	private int _musicPlayId = 0;
 	private AudioSource _musicAudioSource = null;
 	/// <summary>
 	/// Free sound-effect sources. A source leaves the pool while playing and returns after its clip
@@ -225,6 +226,7 @@ public class SoundManager : MonoBehaviour
 		{
 			_musicAudioSource.clip = GetAudioClip(clipName);
 			_musicAudioSource.loop = loop;
+			++_musicPlayId;
 			
 			if (loop)
 			{
@@ -249,6 +251,7 @@ public class SoundManager : MonoBehaviour
 	private IEnumerator PlayMusicOneShot()
 	{
 		GameLog.Log("PlayMusicOneShot", "SOUND");
+		int playId = _musicPlayId;
 		if (null != _musicAudioSource.clip)
 		{
 			_musicAudioSource.Play();
@@ -256,6 +259,10 @@ public class SoundManager : MonoBehaviour
 		}
 
 		GameLog.Log("PlayMusicOneShot yield", "SOUND");
+		if (playId != _musicPlayId)
+		{
+			yield break;
+		}
 		// When a one-shot track such as a stinger ends, the next queued music starts.
 		DequeueMusic();
 	}
