@@ -22,9 +22,9 @@ public class StartSkippableSection : AbstractInstruction
 		state = ActivityScriptSequencer.SequenceState.COMPLETED;
 
 		List<AbstractInstruction> events = BattleManager.Instance.ActivityScript().activityEvents;
-		// Scans from the start of the script; any other StartSkippableSection before the first end
+		// Scans from this instruction onward; any other StartSkippableSection before the next end
 		// is marked completed so it never runs.
-		for (int i = 0, count = events.Count; i < count; i++)
+		for (int i = events.IndexOf(this) + 1, count = events.Count; i < count; i++)
 		{
 			AbstractInstruction inst = events[i];
 			if (inst != this && inst is StartSkippableSection)
