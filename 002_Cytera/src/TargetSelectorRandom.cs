@@ -17,10 +17,13 @@ public class TargetSelectorRandom : ITargetSelector
         GameObject avoidedTarget = null;
 
         // pick a random target
-        targetList.Sort(delegate(GameObject x, GameObject y)
+        for (int k = targetList.Count - 1; k > 0; k--)
         {
-            return GameConstants.RANDOM.Next(-1, 1);
-        });
+            int j = GameConstants.RANDOM.Next(0, k + 1);
+            GameObject tmp = targetList[k];
+            targetList[k] = targetList[j];
+            targetList[j] = tmp;
+        }
 
         for (int i = 0; i < targetList.Count; i++)
         {
