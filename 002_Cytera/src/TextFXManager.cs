@@ -192,7 +192,7 @@ public class TextFXManager : MonoBehaviour
 		if (f.Init(evt.LocKey, evt.SpeechTags, evt.SpeechConditionTags, evt.PortraitPath, evt.Waiter, evt.RequireClick, this))
 		{
 			// limit the number of dialogue bubbles on the screen to "MaxDialogBubbles"
-			for (int i=0; i < dialogFrames.Count; i+=2)
+			for (int i=dialogFrames.Count-MaxDialogBubbles; i >= 0; --i)
 				dialogFrames[i].Remove();
 
 			// The frame is added only after older bubbles are removed, so it is never removed by
@@ -262,7 +262,7 @@ public class TextFXManager : MonoBehaviour
 	/// </summary>
 	[NonSerialized]
 	private readonly List<TextDialogFrame>	dialogFrames	= new List<TextDialogFrame>();
-	private GameObject 		instructionText;
+	private static GameObject 	instructionText;
 	private UILabel 		instructionLabel;
 	private TweenScale 		instructionTween;
 }
