@@ -45,9 +45,9 @@ public class TintedAnimator : AbstractEventEffect
 
 			if (SerializableArgListUtils.Get(options, PARAM_PLACE_AT).boolValue)
 			{
-				// The target's world position is assigned as a local position under this
-				// transform.
-				model.transform.localPosition = GetVisualActor(targetCard).transform.position;
+				// The target's world position is assigned as the model's world position
+				// under this transform.
+				model.transform.position = GetVisualActor(targetCard).transform.position;
 			}
 
 			Renderer[] renderers = model.GetComponentsInChildren<Renderer>();
