@@ -26,9 +26,9 @@ public class TitleItem : MonoBehaviour
     {
         if ((transform.localPosition - mTargetPosition).magnitude != 0)
         {
-            // Moves at 200 units per unscaled second; dividing by timeScale cancels slow motion,
-            // and a timeScale of 0 gives a non-finite step.
-            Vector3 moveVector = (mTargetPosition - transform.localPosition).normalized * Time.deltaTime * 200f / Time.timeScale;
+            // Moves at 200 units per unscaled second; using unscaled delta time ignores slow motion
+            // and pauses.
+            Vector3 moveVector = (mTargetPosition - transform.localPosition).normalized * Time.unscaledDeltaTime * 200f;
 
             // A negative dot product means this step would overshoot, so the title snaps to the
             // target.

@@ -13,6 +13,12 @@ namespace UnityEngine
 
         public static float deltaTime { get; private set; }
 
+        /// <summary>deltaTime, as nothing scales time.</summary>
+        public static float unscaledDeltaTime
+        {
+            get { return deltaTime; }
+        }
+
         /// <summary>deltaTime; there is no frame-rate jitter to smooth.</summary>
         public static float smoothDeltaTime
         {
