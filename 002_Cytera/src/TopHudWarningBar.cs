@@ -54,11 +54,12 @@ public class TopHudWarningBar : InitDependentMonoBehavior
         if (String.IsNullOrEmpty(warningMessage))
         {
             WarningMessageContainer.SetActive(false);
+            thresholdMessage = null;
         }
         else
         {
-            // The label is only rewritten when the text changes. Hiding leaves the stored message
-            // in place, so if the same message comes back the container stays hidden.
+            // The label is only rewritten when the text changes. Hiding clears the stored message,
+            // so if the same message comes back the container is shown again.
             if(warningMessage != thresholdMessage)
             {
                 thresholdMessage = warningMessage;
