@@ -23,6 +23,8 @@ public class TweenSlider : UITweener
 	static public TweenSlider Begin (GameObject go, float duration, float sliderVal)
 	{
 		TweenSlider comp = UITweener.Begin<TweenSlider>(go, duration);
+		comp.from = go.GetComponent<UISlider>().value;
+		comp.to = sliderVal;
 		
 		if (duration <= 0f)
 		{
