@@ -40,10 +40,12 @@ public class UICutscene3DObject : MonoBehaviour
 		if (_Playing == false)
 			return;
 			
-		// Once the animation stops, the callback fires on every later frame, since _Playing is
-		// never cleared.
+		// Once the animation stops, _Playing is cleared and the callback fires once.
 		if ( _Animation.isPlaying == false)
+		{
+			_Playing = false;
 			OnFinishCallback ();
+		}
 	}
 	
 	private void OnFinishCallback ()
