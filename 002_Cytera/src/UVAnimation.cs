@@ -42,9 +42,8 @@ public class UVAnimation : MonoBehaviour {
         {
             mShownFrame = curFrame;
 
-            // The column is frame % TilesX. The row divides by TilesY, which equals the row only
-            // when the grid is square. Y counts down from the top.
-            Vector2 offset = new Vector2(mDefaultOffset.x + ((float)(curFrame % TilesX) / (float)TilesX), mDefaultOffset.y + 1.0f - ((float)(curFrame / TilesY) / (float)TilesY));
+            // The column is frame % TilesX and the row is frame / TilesX. Y counts down from the top.
+            Vector2 offset = new Vector2(mDefaultOffset.x + ((float)(curFrame % TilesX) / (float)TilesX), mDefaultOffset.y + 1.0f - ((float)(curFrame / TilesX) / (float)TilesY));
             // Keeps the offset within 0 to 1 after the default offset is added.
             if (offset.x > 1.0f)
             {
