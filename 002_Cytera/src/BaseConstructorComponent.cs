@@ -72,7 +72,7 @@ public class BaseConstructorComponent : MonoBehaviour
             // rather than adding a second one.
             parent.transform.DestroyAllChildren(true);
 
-            CreatedObject = NGUITools.AddChild(parent, (prefab as Transform).gameObject);
+            CreatedObject = NGUITools.AddChild(parent, prefab.gameObject);
 
             // Change the collider's layer to the widget's layer.
             // Do this by just going through every child, since we only really need the 1 transform.

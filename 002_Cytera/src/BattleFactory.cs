@@ -291,7 +291,7 @@ public class BattleFactory
                 PowerContainer power = powerObj.GetComponent<PowerContainer>();
                 // The prefab must carry a PowerContainer, or this line throws.
                 power.Initialize(prototype, owner);
-                return power as BasePower;
+                return power;
             }
 
             return null;

@@ -297,7 +297,7 @@ public class CheatsSceneManager : ISceneManager {
 		// ReadPixels reads the current back buffer, so the capture waits until rendering for this
 		// frame is complete.
 		yield return new WaitForEndOfFrame();
-		Texture2D texture = new Texture2D((int)Screen.width, (int)Screen.height, TextureFormat.RGB24, false);
+		Texture2D texture = new Texture2D(Screen.width, Screen.height, TextureFormat.RGB24, false);
 		texture.wrapMode = TextureWrapMode.Clamp;
 		texture.filterMode = FilterMode.Point;
 		texture.anisoLevel = 0;

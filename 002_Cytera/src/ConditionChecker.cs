@@ -239,7 +239,7 @@ public class ConditionChecker
                 }
                 else if (objectiveCondition.conditions[conditionIndex].test == "endTime")
                 {
-                    conditionTime = (long)GetTime(objectiveCondition.conditions[conditionIndex].attribute);
+                    conditionTime = GetTime(objectiveCondition.conditions[conditionIndex].attribute);
                     isObjective = true;
                 }
             }
@@ -279,7 +279,7 @@ public class ConditionChecker
                 }
                 else if (objectiveCondition.conditions[conditionIndex].test == "startTime")
                 {
-                    conditionTime = (long)GetTime(objectiveCondition.conditions[conditionIndex].attribute);
+                    conditionTime = GetTime(objectiveCondition.conditions[conditionIndex].attribute);
                     isObjective = true;
                 }
             }

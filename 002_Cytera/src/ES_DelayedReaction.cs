@@ -77,7 +77,7 @@ public class ES_DelayedReaction
 			{
 				// Only the first effect found in the hierarchy, including inactive objects, is
 				// executed.
-				AbstractEventEffect castedEffect = (AbstractEventEffect) childComponents[0];
+				AbstractEventEffect castedEffect = childComponents[0];
 				// inject hidden visual from reaction (DELAY... this will cause a crash if we hide something that excecutes)
 				castedEffect.mHiddenVisual = mHiddenVisual;
 				

@@ -109,7 +109,7 @@ public class EffectBuffAttribute : BaseEffect
             if (mBuffSourceValue != targetValue)
             {
                 // Killing a card: update effect's value to latest
-                if (TargetCard() != null && (this as EffectBuffAttribute) != null)
+                if (TargetCard() != null)
                 {
                     // Applies only the difference. If the ally count drops from 3 to 2 with
                     // multiplier 0.1, it passes -0.1 to Multiply. mFinalValue then holds that

@@ -130,7 +130,7 @@ public class HudTop : InitDependentMonoBehavior
                 
                 break;
             case HudConstants.BUTTON_CREDITS:
-                OutOfSoftMoneyDialog oosmDialog = GameManager.DialogManager.ForceDialog<OutOfSoftMoneyDialog>() as OutOfSoftMoneyDialog;
+                OutOfSoftMoneyDialog oosmDialog = GameManager.DialogManager.ForceDialog<OutOfSoftMoneyDialog>();
                 oosmDialog.SetType(OutOfXType.Buy);
                 break;
             case HudConstants.BUTTON_ADD_SPACE:
@@ -145,7 +145,7 @@ public class HudTop : InitDependentMonoBehavior
                 }
                 else
                 {
-                    OutOfEnergyDialog dialog = GameManager.DialogManager.ForceDialog<OutOfEnergyDialog>() as OutOfEnergyDialog;
+                    OutOfEnergyDialog dialog = GameManager.DialogManager.ForceDialog<OutOfEnergyDialog>();
                     dialog.SetType(OutOfXType.Buy);
                 }
                 break;
@@ -232,7 +232,7 @@ public class HudTop : InitDependentMonoBehavior
             {
                 mCurrentTimeValueSec = secs;
                 int seconds = mCurrentTimeValueSec % 60;
-                int minute = (int)(mCurrentTimeValueSec / 60);
+                int minute = mCurrentTimeValueSec / 60;
 
                 if (energyTimeLabel != null)
                 {

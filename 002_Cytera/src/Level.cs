@@ -257,7 +257,7 @@ public class Level
                 case ScriptCommand.InstructionType.Delay:
                     if ( command.args.ContainsKey( "seconds" ) )
                     {
-                        events.Add( new Delay( (float)command.args.Get( "seconds" ).floatValue ) );
+                        events.Add( new Delay( command.args.Get( "seconds" ).floatValue ) );
                     }
                     else
                     {
@@ -267,7 +267,7 @@ public class Level
                 case ScriptCommand.InstructionType.ShowInstruction:
                     if ( command.args.ContainsKey( "lockey" ) )
                     {
-                        events.Add( new FlyText( (string)command.args.Get( "lockey" ).stringValue, FlyText.Style.INSTRUCT ) );
+                        events.Add( new FlyText( command.args.Get( "lockey" ).stringValue, FlyText.Style.INSTRUCT ) );
                     }
                     else
                     {
@@ -280,7 +280,7 @@ public class Level
                 case ScriptCommand.InstructionType.ShowScreenText:
                     if ( command.args.ContainsKey( "lockey" ) )
                     {
-                        events.Add( new FlyText( (string)command.args.Get( "lockey" ).stringValue, FlyText.Style.BONUS ) );
+                        events.Add( new FlyText( command.args.Get( "lockey" ).stringValue, FlyText.Style.BONUS ) );
                     }
                     else
                     {
@@ -398,7 +398,7 @@ public class Level
                     break;
                 case ScriptCommand.InstructionType.FlagNextBattle:
                     // Unlike most commands, "id" is read without a ContainsKey check.
-                    flag_BattleFlag_NextId = (string)command.args.Get( "id" ).stringValue;
+                    flag_BattleFlag_NextId = command.args.Get( "id" ).stringValue;
                     break;
                 case ScriptCommand.InstructionType.StartTransitionWipe:
                     StartTransitionWipe( command, events );

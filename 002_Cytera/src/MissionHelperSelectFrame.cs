@@ -34,11 +34,11 @@ public class MissionHelperSelectFrame : InitDependentMonoBehavior
 
 		List<IMissionHelper> allyList = GameManager.Player.FriendManager().GetBattleAllies();
 		// Each list is capped at three, so the grid holds at most six cards.
-		int allyCount = (int) Mathf.Min(allyList.Count, 3);
+		int allyCount = Mathf.Min(allyList.Count, 3);
 		int allyDisplayCount = 0;
 
 		List<IMissionHelper> wandererList = GameManager.Player.FriendManager().GetBattleWanderers();
-		int wandererCardCount = (int) Mathf.Min(wandererList.Count, 3);
+		int wandererCardCount = Mathf.Min(wandererList.Count, 3);
 
 		if (allyCount == 0)
 		{

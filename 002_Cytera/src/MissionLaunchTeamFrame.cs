@@ -79,24 +79,24 @@ public class MissionLaunchTeamFrame : DragCardParentFrame
 
 	private void HideContinueButton()
 	{
-		((Component)continueButtonWidgetAdapter).gameObject.SetActive(false);
+		continueButtonWidgetAdapter.gameObject.SetActive(false);
 	}
 
 	private void ShowContinueButton()
 	{
-		((Component)continueButtonWidgetAdapter).gameObject.SetActive(true);
+		continueButtonWidgetAdapter.gameObject.SetActive(true);
 	}
 
 	private void HideDetailButtons()
 	{
-		((Component)changeButtonWidgetAdapter).gameObject.SetActive(false);
-		((Component)keepButtonWidgetAdapter).gameObject.SetActive(false);
+		changeButtonWidgetAdapter.gameObject.SetActive(false);
+		keepButtonWidgetAdapter.gameObject.SetActive(false);
 	}
 
 	private void ShowDetailButtons()
 	{
-		((Component)changeButtonWidgetAdapter).gameObject.SetActive(true);
-		((Component)keepButtonWidgetAdapter).gameObject.SetActive(true);
+		changeButtonWidgetAdapter.gameObject.SetActive(true);
+		keepButtonWidgetAdapter.gameObject.SetActive(true);
 	}
 
 	public void SetMissionEvent(MissionOperationInstance operation)

@@ -32,7 +32,7 @@ public class PVPLaunchRouterState : BasePVPContext
 		if(valid)
 			valid = _pvpInstance.CheckShields(true, ConfirmShields, _resetUIState);
 		if(valid)
-			valid = GameManager.Player.EnergyManager().CheckEnergy((IEnergyDeductor)_pvpInstance, true, _resetUIState);
+			valid = GameManager.Player.EnergyManager().CheckEnergy(_pvpInstance, true, _resetUIState);
 		if(valid)
 			_pvpInstance.StartBattle();
 	}

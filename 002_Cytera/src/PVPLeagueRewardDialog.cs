@@ -209,7 +209,7 @@ public class PVPLeagueRewardDialog : BaseStandardDialog
 
     private void DisplayPartsFrame(PartsController controller)
     {
-        IInventoryItem item = controller.model as IInventoryItem;
+        IInventoryItem item = controller.model;
         // Creates a new detail object on each click, which is handed to detailCardFrame.
         GameObject cardFrameObject = (GameObject) Instantiate(Resources.Load<GameObject>("Reusable/DetailPart"));
         cardFrameObject.GetComponent<PartsDetailController>().model = item;
@@ -219,7 +219,7 @@ public class PVPLeagueRewardDialog : BaseStandardDialog
 
     private void DisplayCardFrame(PortraitCardController controller)
     {
-        IInventoryItem item = controller.model as IInventoryItem;
+        IInventoryItem item = controller.model;
         GameObject cardFrameObject = (GameObject)Instantiate(Resources.Load("Reusable/DetailCard"));
         cardFrameObject.SetActive(true);
         cardFrameObject.GetComponent<PortraitCardController>().model = item;

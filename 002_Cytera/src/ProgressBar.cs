@@ -23,19 +23,19 @@ public class ProgressBar : MonoBehaviour {
     ) {
 		
 		// If we need an animation, check to see that the object even has an animation
-		if( ((UnityEngine.Component)base.transform.parent).animation != null && withAnimation )
+		if( base.transform.parent.animation != null && withAnimation )
         {
-			((UnityEngine.Component)base.transform.parent).animation.Play();
+			base.transform.parent.animation.Play();
 		}
 		
 		// With no TweenSlider the bar jumps to the end value on a radial sprite; any other sprite
 		// type is left untouched.
-		TweenSlider s = (TweenSlider)base.GetComponent<TweenSlider>();
+		TweenSlider s = base.GetComponent<TweenSlider>();
 		
 		// Sprite-filled progress bar
 		if(s == null)
 		{
-			UISprite sprite = (UISprite)base.GetComponent<UISprite>();
+			UISprite sprite = base.GetComponent<UISprite>();
 			
 			// Radial Fills
 			if(sprite.type == UISprite.Type.Filled && sprite.fillDirection == UISprite.FillDirection.Radial360)

@@ -24,7 +24,7 @@ public class TestScrollerFunctions : InitDependentMonoBehavior {
 
 		if (prototype != null)
 		{
-			scroller.CenterOn((System.Object)prototype);
+			scroller.CenterOn(prototype);
 		}
 	}
 }

@@ -108,7 +108,7 @@ public class TextManager
 			}
 		}
 		stringReader2.Close();
-		((TextReader) stringReader2).Dispose();
+		stringReader2.Dispose();
 		return true;
 	}
 
