@@ -117,7 +117,7 @@ public class OldOnboardingQuests {
 		Quest recommend_training = new Quest("recommend_training");
 		// Recommend, prompt and suggest are alternative training hints, and each has its own
 		// mission and frame conditions.
-		recommend_training.AddAvailableCriteria (QuestConditionType.MissionComplete, new object[] {"ev1017",1});	// SWGB-6033
+		recommend_training.AddAvailableCriteria (QuestConditionType.MissionComplete, new object[] {"ev1017",1});
 		recommend_training.AddAvailableCriteria (QuestConditionType.WidgetAvailable,"MissionFinalFrame");
 		recommend_training.AddAvailableCriteria (QuestConditionType.WidgetAvailable,"mission_complete_frame_center");
 		recommend_training.onAvailable = new RecommendTrainingScript();
@@ -126,7 +126,7 @@ public class OldOnboardingQuests {
 
 		//PROMPT TRAINING LOST
 		Quest prompt_training = new Quest("prompt_training");
-		prompt_training.AddAvailableCriteria (QuestConditionType.MissionComplete, new object[] {"ev1016",1});	// SWGB-6033
+		prompt_training.AddAvailableCriteria (QuestConditionType.MissionComplete, new object[] {"ev1016",1});
 		// Needs the lost frame, so this is the hint shown after a defeat.
 		prompt_training.AddAvailableCriteria (QuestConditionType.WidgetAvailable,"MissionLostFrame");		
 		prompt_training.AddAvailableCriteria (QuestConditionType.WidgetAvailable,"mission_complete_frame_center");

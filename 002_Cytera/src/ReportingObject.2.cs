@@ -64,7 +64,7 @@ public class ReportingObject
 	/// </summary>
 	public void ProcessMessage()
 	{
-		// adjust timestamp, not sure logic. Time.realtimeSinceStartup starting at zero after UNITY3DDEV-5300
+		// adjust timestamp, not sure logic. Time.realtimeSinceStartup starting at zero
 		if (_timestampOffset < 0 && NetworkUtils.Instance.ServerTimeActive)
 		{
 			// Clearing the offset afterwards means the adjustment is applied at most once.
