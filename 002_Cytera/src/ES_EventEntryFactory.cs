@@ -83,19 +83,19 @@ public class ES_EventEntryFactory
 			BasePower parentPower;
 			bool allowFlyingText;
 			
-			EventSequencerHelper.GetEventProperties(evt, out allowFlyingText,out parentPower, out powerId, out eventType, out owner, out target, out delay, out attribute);
+			EventSequencerHelper.GetEventProperties(evt, out allowFlyingText,out parentPower, out powerId, out eventType, out target, out owner, out delay, out attribute);
 			
-			// With no target, only an ActionComplete entry, if any, is returned.
-			if (target != null) 
+			// With no owner, only an ActionComplete entry, if any, is returned.
+			if (owner != null) 
 			{
-				AddDelayedReactionForEffect(allowFlyingText,parentPower, powerId, CardUtils.GetArmyType(target), eventType, target, owner, evt, delay, attribute, newEntry, turnContainerContext);
+				AddDelayedReactionForEffect(allowFlyingText,parentPower, powerId, CardUtils.GetArmyType(owner), eventType, owner, target, evt, delay, attribute, newEntry, turnContainerContext);
 				
 				// The reaction entries go into the same list after the primary ones. They are
 				// added only when the reacting lookup yields a parent power.
-				EventSequencerHelper.GetReactingEventProperties(evt, out allowFlyingText, out parentPower, out powerId, out eventType, out owner, out target, out delay, out attribute);
+				EventSequencerHelper.GetReactingEventProperties(evt, out allowFlyingText, out parentPower, out powerId, out eventType, out target, out owner, out delay, out attribute);
 				if (parentPower != null)
 				{
-					AddDelayedReactionForEffect(allowFlyingText,parentPower, powerId, CardUtils.GetArmyType(target), eventType, target, owner, evt, delay, attribute, newEntry, turnContainerContext);
+					AddDelayedReactionForEffect(allowFlyingText,parentPower, powerId, CardUtils.GetArmyType(owner), eventType, owner, target, evt, delay, attribute, newEntry, turnContainerContext);
 				}
 			}
 		}

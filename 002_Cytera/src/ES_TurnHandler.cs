@@ -132,16 +132,16 @@ public class ES_TurnHandler : MonoBehaviour
 		GameObject target;
 		float delay;
 		PowerComponent.AttributeType attribute;
-		EventSequencerHelper.GetEventProperties(evt, out allowflyingText, out parentPower, out powerId, out eventType, out owner, out target, out delay, out attribute);
-		if (target != null)
+		EventSequencerHelper.GetEventProperties(evt, out allowflyingText, out parentPower, out powerId, out eventType, out target, out owner, out delay, out attribute);
+		if (owner != null)
 		{
-			AddDelayedReactionForEffect(allowflyingText, parentPower, powerId, CardUtils.GetArmyType(target), eventType, target, owner, evt, delay, attribute);
+			AddDelayedReactionForEffect(allowflyingText, parentPower, powerId, CardUtils.GetArmyType(owner), eventType, owner, target, evt, delay, attribute);
 			// The same locals are reused for the reacting side. A second reaction is added only
 			// when that side has a parent power.
-			EventSequencerHelper.GetReactingEventProperties(evt, out allowflyingText, out parentPower, out powerId, out eventType, out owner, out target, out delay, out attribute);
+			EventSequencerHelper.GetReactingEventProperties(evt, out allowflyingText, out parentPower, out powerId, out eventType, out target, out owner, out delay, out attribute);
 			if (parentPower != null)
 			{
-				AddDelayedReactionForEffect(allowflyingText, parentPower, powerId, CardUtils.GetArmyType(target), eventType, target, owner, evt, delay, attribute);
+				AddDelayedReactionForEffect(allowflyingText, parentPower, powerId, CardUtils.GetArmyType(owner), eventType, owner, target, evt, delay, attribute);
 			}
 		}
 	}
