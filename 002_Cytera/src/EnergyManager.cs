@@ -133,10 +133,10 @@ public class EnergyManager : ITransactionBatchListener, IPlayerData, IUpdateList
     {
         // The timestamp is in milliseconds. Integer division truncates it first, so 4999 ms gives
         // 4 seconds.
-        return Mathf.FloorToInt((float)(NextRechargeTimestamp() / 1000L));
+        return Mathf.FloorToInt((float)(NextRechargeMillis() / 1000L));
     }
 
-    public long NextRechargeTimestamp()
+    public long NextRechargeMillis()
     {
         // This is the number of milliseconds until the next tick. It is clamped at zero, so a tick
         // that is overdue reads as 0.
@@ -164,7 +164,7 @@ public class EnergyManager : ITransactionBatchListener, IPlayerData, IUpdateList
             // recharge after spending waits a full period instead of firing at once.
             if (_currentEnergy < _maxEnergy)
             {
-                if (NextRechargeTimestamp() <= 0)
+                if (NextRechargeMillis() <= 0)
                 {
                     //Do a small refresh if we dont have enough
                     long elapsedTime = _lastEnergyRefresh + UPDATE_FREQUENCY - NetworkUtils.Instance.ServerTime;

@@ -244,7 +244,7 @@ public class HudTop : InitDependentMonoBehavior
             {
                 // The bar fills as the recharge approaches; it reads 0.75 when a quarter of
                 // UPDATE_FREQUENCY remains.
-                energyTimeBar.GetComponent<UISlider>().value = 1 - ((float)energyMgr.NextRechargeTimestamp() / (float)energyMgr.UPDATE_FREQUENCY);
+                energyTimeBar.GetComponent<UISlider>().value = 1 - ((float)energyMgr.NextRechargeMillis() / (float)energyMgr.UPDATE_FREQUENCY);
             }
         }
     }

@@ -214,7 +214,7 @@ public class LifeTests
         Assert.Contains("Your crew is waiting for you!", messages);
         Assert.Contains("Your energy is full again!", messages);
         // Five energy come back one an update period, starting with the next.
-        long full = GameManager.Player.EnergyManager().NextRechargeTimestamp() + 4 * GameManager.Player.EnergyManager().UPDATE_FREQUENCY;
+        long full = GameManager.Player.EnergyManager().NextRechargeMillis() + 4 * GameManager.Player.EnergyManager().UPDATE_FREQUENCY;
         Assert.InRange(device.Scheduled.Single(n => n.Value == "Your energy is full again!").Key, full / 1000 - 60, full / 1000 + 60);
         Assert.DoesNotContain("Your shield is down. Your base can be attacked!", messages);
 

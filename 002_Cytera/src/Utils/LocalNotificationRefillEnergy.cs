@@ -27,8 +27,8 @@ namespace Utils
                 return null;
             }
 
-            // The next point comes after NextRechargeTimestamp, each further one a full period later.
-            long msToFull = energy.NextRechargeTimestamp() + (energy.FullRechargeAmount - 1) * energy.UPDATE_FREQUENCY;
+            // The next point comes after NextRechargeMillis, each further one a full period later.
+            long msToFull = energy.NextRechargeMillis() + (energy.FullRechargeAmount - 1) * energy.UPDATE_FREQUENCY;
             double currTime = Math.Round((DateTime.Now - new DateTime(1970, 1, 1)).TotalMinutes);
             double timeToNotification = currTime + msToFull / (double)(LocalNotificationManager.MSEC_PER_SEC * LocalNotificationManager.SEC_PER_MIN);
             if (timeToNotification >= fromTime && timeToNotification < toTime)
