@@ -68,8 +68,8 @@ using SimpleJSON;
 				GameLog.LogError("[RewardManager] Could not find roll class for " + className);
 				return null;
 			}
-			// IsSubclassOf is false for interfaces, so this check compares against the
-			// IPlayerChange interface type itself.
+			// IPlayerChange is an abstract class, so only the change classes that derive from it
+			// pass.
 			if (!playerChangeType.IsSubclassOf(_playerChange))
 			{
 				GameLog.LogError("[RewardManager] Does not extend proper PlayerChange abstract class " + className);
