@@ -45,7 +45,7 @@ public class AddCardToSquad : AbstractInstruction
         int openIndex = -1;
         GameObject squadGO = BattleManager.Instance.GetCurrentSquadFor(_armyType);
         // Slots 0 to 4 are checked in order, and the first empty one is used.
-        for (int i = 0; i < 5; i++)
+        for (int i = 0; i < BattleConstants.MAX_SQUAD_SIZE; i++)
         {
             GameObject neoGO = SquadUtils.GetCardAt(squadGO, i);
             if (CardUtils.IsEmpty(neoGO))

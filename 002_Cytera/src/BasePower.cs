@@ -100,7 +100,7 @@ public abstract class BasePower : MonoBehaviour
 			// to 4 and the centre slot are skipped.
 			for(int slot = squadSlot - mPowerRange; slot <= squadSlot + mPowerRange; ++slot)
 			{
-				if( slot < 0 || slot >= 5 || slot == squadSlot )
+				if( slot < 0 || slot >= BattleConstants.MAX_SQUAD_SIZE || slot == squadSlot )
 				    continue;
 
 				GameObject targetInRange = SquadUtils.GetCardAt(CardUtils.Squad(targets.targets[i]._target), slot);

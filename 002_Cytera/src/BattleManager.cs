@@ -751,7 +751,7 @@ public class TurnManagerRounds : ITurnManager
         }
 
         int entry = 0;
-        for (int iSlot = 0; iSlot < 5; iSlot++)
+        for (int iSlot = 0; iSlot < BattleConstants.MAX_SQUAD_SIZE; iSlot++)
         {
             GameObject card = SquadUtils.GetCardAt(evt.Squad(), iSlot);
             // Empty slots still take one position so each side's order stays aligned; a card with

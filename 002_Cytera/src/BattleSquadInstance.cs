@@ -39,6 +39,6 @@ public class BattleSquadInstance : SquadInstance
     protected override bool ValidSlot(int slot)
     {
         // Valid slots are 0-4, matching the helper's fixed slot 4.
-        return slot >= 0 && slot < 5;
+        return slot >= 0 && slot < BattleConstants.MAX_SQUAD_SIZE;
     }
 }

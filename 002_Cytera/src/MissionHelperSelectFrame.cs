@@ -34,11 +34,11 @@ public class MissionHelperSelectFrame : InitDependentMonoBehavior
 
 		List<IMissionHelper> allyList = GameManager.Player.FriendManager().GetBattleAllies();
 		// Each list is capped at three, so the grid holds at most six cards.
-		int allyCount = Mathf.Min(allyList.Count, 3);
+		int allyCount = Mathf.Min(allyList.Count, GameConstants.ALLY_SLOTS);
 		int allyDisplayCount = 0;
 
 		List<IMissionHelper> wandererList = GameManager.Player.FriendManager().GetBattleWanderers();
-		int wandererCardCount = Mathf.Min(wandererList.Count, 3);
+		int wandererCardCount = Mathf.Min(wandererList.Count, GameConstants.WANDERER_SLOTS);
 
 		if (allyCount == 0)
 		{

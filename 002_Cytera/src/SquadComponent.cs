@@ -10,7 +10,7 @@ public class SquadComponent : MonoBehaviour
     public GameObject squad;
     private bool activated;
     private bool initialized;
-    protected GameObject[] slots = new GameObject[5];
+    protected GameObject[] slots = new GameObject[BattleConstants.MAX_SQUAD_SIZE];
 
     public void Init(GameObject squad, GameObject[] cards)
     {
@@ -32,7 +32,7 @@ public class SquadComponent : MonoBehaviour
     private void OnDestroy()
     {
         // The squad owns its cards and destroys them with itself.
-        for (int i = 0; i < 5; i++)
+        for (int i = 0; i < BattleConstants.MAX_SQUAD_SIZE; i++)
         {
             UnityEngine.Object.Destroy( this.slots[i]);
             this.slots[i] = null;
@@ -123,7 +123,7 @@ public class SquadComponent : MonoBehaviour
         {
             this.activated = true;
             BattleHelper.BattleEventManager.QueueEvent(new ActivateWaveEvent( this.gameObject));
-            for (int i = 0; i < 5; i++)
+            for (int i = 0; i < BattleConstants.MAX_SQUAD_SIZE; i++)
             {
                 GameObject slotCard = this.slots[i];
                 if (!CardUtils.IsEmpty(slotCard))
@@ -137,6 +137,6 @@ public class SquadComponent : MonoBehaviour
     private void AssertValidSlot(int slot)
     {
         Assert.Test(slot >= 0, "Assert Failed");
-        Assert.Test(slot < 5, "Assert Failed");
+        Assert.Test(slot < BattleConstants.MAX_SQUAD_SIZE, "Assert Failed");
     }
 }

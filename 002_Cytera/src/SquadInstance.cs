@@ -18,7 +18,7 @@ public class SquadInstance : IPlayerData
     /// Five slots are always allocated, but ValidSlot limits use to MaxSquadSlots. Slots at or
     /// above that stay -1 and are still returned by AsData and GetCards.
     /// </summary>
-    protected int[] _slots = new int[5];
+    protected int[] _slots = new int[BattleConstants.MAX_SQUAD_SIZE];
 
     public SquadInstance(string name)
     {

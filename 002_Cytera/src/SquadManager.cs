@@ -101,7 +101,7 @@ public class SquadManager : IPlayerData, IUpdateListener
 				},
 			 
 			 */
-			for ( int slot=0; slot<squadContents.Count && slot <5; slot++ )
+			for ( int slot=0; slot<squadContents.Count && slot <BattleConstants.MAX_SQUAD_SIZE; slot++ )
 			{
 				// This will end up being an int, but come in as a string....
 				string cardIdString = (string)squadContents[slot];
