@@ -255,10 +255,8 @@ public class BaseEffect
 	{
 		durationRemaining = 0;
 		effectState = BaseEffect.EffectState.REMOVABLE;
+		// The effect set's removal calls RemoveEffect, which detaches the listeners.
 		CardUtils.ForceRemoveEffect(mTargetCard, this);
-		BattleHelper.BattleEventManager.DetachListener<EntityKilledEvent>(HandleEntityKilled);
-		BattleHelper.BattleEventManager.DetachListener<CardDeadEvent>(HandleCardDead);
-		BattleHelper.BattleEventManager.DetachListener<EffectRemovedEvent>(HandleEffectRemovedEvent);
 	}
 	
 	protected bool IsSuccessful()

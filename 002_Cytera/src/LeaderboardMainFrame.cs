@@ -120,15 +120,7 @@ public class LeaderboardMainFrame : ActivatableIDMonoBehavior
         }
         scroller.panel.SetDirty();
 
-        // Coroutines cannot run on an inactive object, so an inactive frame finishes at once.
-        if ( this.gameObject.activeInHierarchy )
-        {
-            this.StartCoroutine( WaitThenCompleteFetch () );
-        }
-        else 
-        {
-            CompleteFetch();
-        }
+        FinishFetch();
     }
 
     private void HandleFetchFail(string errorText)
@@ -139,11 +131,19 @@ public class LeaderboardMainFrame : ActivatableIDMonoBehavior
         GameManager.DialogManager.ForceDialog<LeaderboardErrorDialog>(null);
 
         // The dialog is forced before the wait, so it is up before the indicator stops.
+        FinishFetch();
+    }
+
+    /// <summary>
+    /// Coroutines cannot run on an inactive object, so an inactive frame finishes at once.
+    /// </summary>
+    private void FinishFetch()
+    {
         if ( this.gameObject.activeInHierarchy )
         {
             this.StartCoroutine( WaitThenCompleteFetch () );
         }
-        else
+        else 
         {
             CompleteFetch();
         }
