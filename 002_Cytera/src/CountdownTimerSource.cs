@@ -29,8 +29,8 @@ public class CountdownTimerSource : CountdownTimerBehavior
 
     public void SetTimer(long to)
     {
-        // An end time already past fires OnComplete at once; OnComplete must not be null then.
-        if(NetworkUtils.Instance.ServerTimeSeconds > to)
+        // An end time already past fires OnComplete, when set, at once.
+        if(NetworkUtils.Instance.ServerTimeSeconds > to && OnComplete != null)
         {
             OnComplete();
         }

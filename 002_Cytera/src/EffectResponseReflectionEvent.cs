@@ -23,12 +23,12 @@ public class EffectResponseReflectionEvent : EffectResponseEvent
 	}
 
 	/// <summary>
-	/// Returns "Deflection" while mMissed is false, which is the default, and "Reflection" while it
+	/// Returns "Reflection" while mMissed is false, which is the default, and "Deflection" while it
 	/// is true.
 	/// </summary>
 	public override string GetSequencerName()
 	{
-		return (!mMissed) ? "Deflection" : "Reflection";
+		return (!mMissed) ? "Reflection" : "Deflection";
 	}
 
 	public override bool ExecuteHandler(object obj)

@@ -19,8 +19,8 @@ public class FlyText : AbstractInstruction
 
     public override void Execute()
     {
-        // HELPER matches no branch, so it queues nothing but still completes.
-        if (style == Style.BONUS)
+        // BONUS and HELPER both go to the full screen text, which picks its prefab by style.
+        if (style == Style.BONUS || style == Style.HELPER)
         {
             GameManager.EventManager.QueueEvent(new FullScreenTextEvent(textKey, style));
         }

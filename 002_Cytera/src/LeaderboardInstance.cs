@@ -121,14 +121,14 @@ public class LeaderboardInstance
 			
 			for(int i = 0; i < _entries.Count; i++)
 			{
-				if(score < _entries[i].Score)
-				{
-					userNewRank = _entries[i].Rank + 1;
-				}
-				
 				if(_entries[i].Score < ceiling && _entries[i].Score > floor)
 				{
 					_entries[i].ResetValues(_entries[i].Rank + deltaChange, _entries[i].Score);
+				}
+				
+				if(score < _entries[i].Score)
+				{
+					userNewRank = _entries[i].Rank + 1;
 				}
 			}
 			

@@ -268,6 +268,31 @@ public class PVPTests
         Assert.Equal("The leaderboard could not be loaded.", Text("LeaderboardErrorDialog/ConstructedSingleButtonDialog(Clone)/BodyText"));
     }
 
+    /// <summary>The offline service, serving the league's board in place of the server: the player on top with a score above the one they now hold.</summary>
+    private class BoardPersistence : LocalPersistenceService
+    {
+        public override void PopulateLeaderboard(LeaderboardInstance leaderboard, PersistenceCallback onComplete, FailureCallback onError)
+        {
+            int elo = GameManager.Player.PVPManager().ELO;
+            leaderboard.Entries.Add(new LeaderboardEntry(NetworkUtils.Instance.UserId, "Me", 1, 1, elo + 50));
+            leaderboard.Entries.Add(new LeaderboardEntry("rival", "Rival", 2, 2, elo + 10));
+            leaderboard.Entries.Add(new LeaderboardEntry("third", "Third", 3, 3, elo - 10));
+            onComplete();
+        }
+    }
+
+    [Fact]
+    public void LeaderboardPlacesAFallenPlayerRightAfterTheRivalTheyFellBelow()
+    {
+        PVPManager pvp = OpenArena((ConfigConstants.FEATURE_ENABLE_LEADERBOARDS, true));
+        ServiceLocator.Register<IPersistenceService>(new BoardPersistence());
+        TapButton("LeagueButton");
+        EngineLoop.RunSeconds(1f);
+        LeaderboardInstance board = null;
+        GameManager.Player.LeaderboardManager().GetLeaderboard(pvp.GetCurrentLeagueId(), b => board = b, null);
+        Assert.Equal(new[] { "Rival 1", "Me 2", "Third 3" }, board.Entries.ConvertAll(e => e.Name + " " + e.Rank));
+    }
+
     [Fact]
     public void RenamingRefusesAnEmptyNameAndTakesAGoodOneOnce()
     {
